@@ -1,0 +1,20 @@
+using UnityEngine;
+
+/// <summary>
+/// Never completes: CheckChallenge always returns false.
+/// </summary>
+public class Destructor:Challenge
+{
+	public Destructor():base(){}
+	
+	public Destructor(ChallengeType type, ChallengeTier tier, string nameId, string titleId, string msgId, string reward)
+		:base(type, tier,nameId,titleId, msgId,reward)
+	{
+	}
+	
+	public override bool CheckChallenge()
+	{
+		Debug.Log("Soy destructor ");
+		return false;
+	}
+}

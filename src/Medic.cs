@@ -1,0 +1,20 @@
+using UnityEngine;
+
+/// <summary>
+/// Never completes: CheckChallenge always returns false.
+/// </summary>
+public class Medic:Challenge
+{
+	public Medic():base(){}
+	
+	public Medic(ChallengeType type, ChallengeTier tier, string nameId, string titleId, string msgId, string reward)
+		:base(type, tier,nameId,titleId, msgId,reward)
+	{
+		
+	}
+	public override bool CheckChallenge()
+	{
+		Debug.Log(" Soy Medic ");
+		return false;
+	}
+}
