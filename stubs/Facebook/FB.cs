@@ -1,0 +1,177 @@
+// Stand-in for the Facebook sign-in SDK: one local user with a plain profile, no friends or likes, recorded app requests.
+using System;
+using System.Collections.Generic;
+using System.Text.Encodings.Web;
+using System.Text.Json;
+using Facebook;
+
+namespace Facebook
+{
+    public delegate void FacebookDelegate(FBResult result);
+
+    public delegate void InitDelegate();
+
+    public enum HttpMethod { GET, POST, DELETE }
+
+    public class OGActionType { }
+}
+
+public class FBResult
+{
+    public FBResult(string text, string error = null)
+    {
+        Text = text;
+        Error = error;
+    }
+
+    public string Text { get; private set; }
+    public string Error { get; private set; }
+
+    public override string ToString() => Error ?? Text;
+}
+
+// Callbacks are called at once, before the call returns.
+public static class FB
+{
+    public class AppRequestRecord
+    {
+        public string Id;
+        public string Message;
+        public string[] To;
+        public string Title;
+        public string Data;
+    }
+
+    public const string LocalUserId = "100000000000001";
+    public const string LocalFirstName = "Local";
+    public const string LocalName = "Local Player";
+    private const string LocalAccessToken = "local-access-token";
+
+    // Every AppRequest the game sent, in order.
+    public static readonly List<AppRequestRecord> SentRequests = new List<AppRequestRecord>();
+    // For tests only: page ids the local user likes (answered on "/me/likes/ID"); empty otherwise.
+    public static readonly List<string> TestLikedPages = new List<string>();
+    // For tests only: requests the local user received (answered on "/me/apprequests"), each an
+    // object with "id", "message", "from" {"id","name"}, "to", "application"; empty otherwise.
+    public static readonly List<Dictionary<string, object>> TestRequests = new List<Dictionary<string, object>>();
+
+    private static readonly JsonSerializerOptions WriteOptions = new JsonSerializerOptions
+    {
+        Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping
+    };
+
+    public static bool IsLoggedIn { get; private set; }
+    public static string UserId { get; private set; } = "";
+    public static string AccessToken { get; private set; } = "";
+
+    public static void Init(InitDelegate onInitComplete) => onInitComplete?.Invoke();
+
+    public static void Login(string scope = "", FacebookDelegate callback = null)
+    {
+        IsLoggedIn = true;
+        UserId = LocalUserId;
+        AccessToken = LocalAccessToken;
+        Answer(callback, new Dictionary<string, object>
+        {
+            { "is_logged_in", true },
+            { "user_id", UserId },
+            { "access_token", AccessToken }
+        });
+    }
+
+    public static void Logout()
+    {
+        IsLoggedIn = false;
+        UserId = "";
+        AccessToken = "";
+    }
+
+    public static void API(string query, HttpMethod method, FacebookDelegate callback = null, Dictionary<string, string> formData = null)
+    {
+        string path = query;
+        string arguments = "";
+        int mark = query.IndexOf('?');
+        if (mark >= 0)
+        {
+            path = query.Substring(0, mark);
+            arguments = query.Substring(mark + 1);
+        }
+        path = path.Trim('/');
+
+        if (!IsLoggedIn)
+        {
+            Fail(callback, "An active access token must be used to query information about the current user.");
+        }
+        else if (path == "me")
+        {
+            Answer(callback, new Dictionary<string, object>
+            {
+                { "id", UserId },
+                { "first_name", LocalFirstName },
+                { "name", LocalName },
+                { "friends", Data(new List<object>()) }
+            });
+        }
+        else if (path == "me/apprequests")
+        {
+            Answer(callback, Data(new List<object>(TestRequests)));
+        }
+        else if (path.StartsWith("me/likes/", StringComparison.Ordinal))
+        {
+            string page = path.Substring("me/likes/".Length);
+            List<object> likes = new List<object>();
+            if (TestLikedPages.Contains(page))
+            {
+                likes.Add(new Dictionary<string, object> { { "id", page }, { "name", page } });
+            }
+            Answer(callback, Data(likes));
+        }
+        else if ((method == HttpMethod.DELETE || arguments.Contains("method=delete"))
+            && TestRequests.RemoveAll(r => Equals(r["id"], path)) > 0)
+        {
+            Answer(callback, new Dictionary<string, object> { { "success", true } });
+        }
+        else
+        {
+            Fail(callback, "Unsupported get request: " + query);
+        }
+    }
+
+    // Used as AppRequest(message, (OGActionType)null, objectId, to, data, title, callback).
+    public static void AppRequest(string message, OGActionType actionType, string objectId, string[] to, string data = "", string title = "", FacebookDelegate callback = null)
+    {
+        Record(message, to, data, title, callback);
+    }
+
+    // Used with the names message:, to:, title:, callback:, or with all eight positions.
+    public static void AppRequest(string message, string[] to = null, List<object> filters = null, string[] excludeIds = null, int? maxRecipients = null, string data = "", string title = "", FacebookDelegate callback = null)
+    {
+        Record(message, to, data, title, callback);
+    }
+
+    private static void Record(string message, string[] to, string data, string title, FacebookDelegate callback)
+    {
+        AppRequestRecord record = new AppRequestRecord
+        {
+            Id = (200000000000000L + SentRequests.Count + 1).ToString(),
+            Message = message,
+            To = to ?? new string[0],
+            Title = title,
+            Data = data
+        };
+        SentRequests.Add(record);
+        Answer(callback, new Dictionary<string, object>
+        {
+            { "request", record.Id },
+            { "to", new List<object>(record.To) }
+        });
+    }
+
+    private static Dictionary<string, object> Data(List<object> items) => new Dictionary<string, object> { { "data", items } };
+
+    private static void Answer(FacebookDelegate callback, Dictionary<string, object> body) =>
+        callback?.Invoke(new FBResult(JsonSerializer.Serialize(body, WriteOptions)));
+
+    private static void Fail(FacebookDelegate callback, string error) =>
+        callback?.Invoke(new FBResult("{\"error\":{\"message\":" + JsonSerializer.Serialize(error) + "}}", error));
+}
