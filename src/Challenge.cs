@@ -82,7 +82,7 @@ public abstract class Challenge
 			case Reward.RewardType.Item:
 	            CustomItem item = CustomItem.GetItemFromId(Reward.RewardItem);
 				// An item the player already owns in any way is not given again.
-				if (Player.Owns(item) == OwnType.None)
+				if (Player.Owns(item) == Player.E_ITEM_OWNED.ITEM_NOT_OWNED)
 					Player.AddItem(item);
 				break;
 		}

@@ -288,20 +288,20 @@ public class CombatResolutions : MonoBehaviour
 
 		// A successful attack costs 4% of the weapon type's energy consumption and a failed one
 		// costs 2%. Defence results use fixed amounts.
-		staminaLoss[(int)E_ACTION_RESULT.ACTION_BLUGEON_LARGE_ATTACK_SCCSS] = CustomItem.EnergyConsumption(CustomItem.WeaponType.Bludgeon_Large) * 0.04f;
-		staminaLoss[(int)E_ACTION_RESULT.ACTION_BLUGEON_LARGE_ATTACK_FAIL] = CustomItem.EnergyConsumption(CustomItem.WeaponType.Bludgeon_Large) * 0.02f;
-		staminaLoss[(int)E_ACTION_RESULT.ACTION_BLUGEON_SHORT_ATTACK_SCCSS] = CustomItem.EnergyConsumption(CustomItem.WeaponType.Bludgeon_Short) * 0.04f;
-		staminaLoss[(int)E_ACTION_RESULT.ACTION_BLUGEON_SHORT_ATTACK_FAIL] = CustomItem.EnergyConsumption(CustomItem.WeaponType.Bludgeon_Short) * 0.02f;
-		staminaLoss[(int)E_ACTION_RESULT.ACTION_SHARP_LARGE_ATTACK_SCCSS] = CustomItem.EnergyConsumption(CustomItem.WeaponType.Sharp_Large) * 0.04f;
-		staminaLoss[(int)E_ACTION_RESULT.ACTION_SHARP_LARGE_ATTACK_FAIL] = CustomItem.EnergyConsumption(CustomItem.WeaponType.Sharp_Large) * 0.02f;
-		staminaLoss[(int)E_ACTION_RESULT.ACTION_SHARP_SHORT_ATTACK_SCCSS] = CustomItem.EnergyConsumption(CustomItem.WeaponType.Sharp_Short) * 0.04f;
-		staminaLoss[(int)E_ACTION_RESULT.ACTION_SHARP_SHORT_ATTACK_FAIL] = CustomItem.EnergyConsumption(CustomItem.WeaponType.Sharp_Short) * 0.02f;
-		staminaLoss[(int)E_ACTION_RESULT.ACTION_FIST_ATTACK_SCSS] = CustomItem.EnergyConsumption(CustomItem.WeaponType.Fist) * 0.04f;
-		staminaLoss[(int)E_ACTION_RESULT.ACTION_FIST_ATTACK_FAIL] = CustomItem.EnergyConsumption(CustomItem.WeaponType.Fist) * 0.02f;
-		staminaLoss[(int)E_ACTION_RESULT.ACTION_KICK_ATTACK_SCCSS] = CustomItem.EnergyConsumption(CustomItem.WeaponType.Kick) * 0.04f;
-		staminaLoss[(int)E_ACTION_RESULT.ACTION_KICK_ATTACK_FAIL] = CustomItem.EnergyConsumption(CustomItem.WeaponType.Kick) * 0.02f;
-		staminaLoss[(int)E_ACTION_RESULT.ACTION_DEFENSE_SCCSS] = 0.08f;
-		staminaLoss[(int)E_ACTION_RESULT.ACTION_DEFENSE_FAIL] = 0.02f;
+		staminaLoss[(int)E_ACTION_RESULT.Bludgeon_Large_SUCCESFUL_HIT] = CustomItem.EnergyConsumption(CustomItem.WeaponType.Bludgeon_Large) * 0.04f;
+		staminaLoss[(int)E_ACTION_RESULT.Bludgeon_Large_FAILED_HIT] = CustomItem.EnergyConsumption(CustomItem.WeaponType.Bludgeon_Large) * 0.02f;
+		staminaLoss[(int)E_ACTION_RESULT.Bludgeon_Short_SUCCESFUL_HIT] = CustomItem.EnergyConsumption(CustomItem.WeaponType.Bludgeon_Short) * 0.04f;
+		staminaLoss[(int)E_ACTION_RESULT.Bludgeon_Short_FAILED_HIT] = CustomItem.EnergyConsumption(CustomItem.WeaponType.Bludgeon_Short) * 0.02f;
+		staminaLoss[(int)E_ACTION_RESULT.Sharp_Large_SUCCESFUL_HIT] = CustomItem.EnergyConsumption(CustomItem.WeaponType.Sharp_Large) * 0.04f;
+		staminaLoss[(int)E_ACTION_RESULT.Sharp_Large_FAILED_HIT] = CustomItem.EnergyConsumption(CustomItem.WeaponType.Sharp_Large) * 0.02f;
+		staminaLoss[(int)E_ACTION_RESULT.Sharp_Short_SUCCESFUL_HIT] = CustomItem.EnergyConsumption(CustomItem.WeaponType.Sharp_Short) * 0.04f;
+		staminaLoss[(int)E_ACTION_RESULT.Sharp_Short_FAILED_HIT] = CustomItem.EnergyConsumption(CustomItem.WeaponType.Sharp_Short) * 0.02f;
+		staminaLoss[(int)E_ACTION_RESULT.Fist_SUCCESFUL_HIT] = CustomItem.EnergyConsumption(CustomItem.WeaponType.Fist) * 0.04f;
+		staminaLoss[(int)E_ACTION_RESULT.Fist_FAILED_HIT] = CustomItem.EnergyConsumption(CustomItem.WeaponType.Fist) * 0.02f;
+		staminaLoss[(int)E_ACTION_RESULT.Kick_SUCCESFUL_HIT] = CustomItem.EnergyConsumption(CustomItem.WeaponType.Kick) * 0.04f;
+		staminaLoss[(int)E_ACTION_RESULT.Kick_FAILED_HIT] = CustomItem.EnergyConsumption(CustomItem.WeaponType.Kick) * 0.02f;
+		staminaLoss[(int)E_ACTION_RESULT.SUCCESFUL_DEFENSE] = 0.08f;
+		staminaLoss[(int)E_ACTION_RESULT.FAILED_DEFENSE] = 0.02f;
 	}
 
 	/// <summary>

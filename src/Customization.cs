@@ -186,7 +186,7 @@ public class Customization : MonoBehaviour
 				specs[q].Level = Items[k][j].m_ArmorWeaponsDatabase.m_level;
 				// Only one of Price and RPrice is non-zero, depending on which currency the item
 				// uses. Other code tells the currencies apart by checking whether Price is zero.
-				specs[q].Price = Items[k][j].m_ArmorWeaponsDatabase.m_Currency==CustomItem.Currency.Gold? Items[k][j].m_ArmorWeaponsDatabase.m_BaseStats.m_Cost : 0;
+				specs[q].Price = Items[k][j].m_ArmorWeaponsDatabase.m_Currency==CustomItem.Currency.Coin? Items[k][j].m_ArmorWeaponsDatabase.m_BaseStats.m_Cost : 0;
 				specs[q].RPrice = Items[k][j].m_ArmorWeaponsDatabase.m_Currency==CustomItem.Currency.Diamond? Items[k][j].m_ArmorWeaponsDatabase.m_BaseStats.m_Cost : 0;
 				specs[q].VisibleOnStore = Items[k][j].m_ArmorWeaponsDatabase.m_isVisibleInStore;
 				specs[q].IsDimonds = Items[k][j].m_ArmorWeaponsDatabase.m_isDimonds;
@@ -208,7 +208,7 @@ public class Customization : MonoBehaviour
 						
 						if(m_Item_1.m_ArmorWeaponsDatabase.m_Currency != m_Item_2.m_ArmorWeaponsDatabase.m_Currency)
 						{
-							if(m_Item_1.m_ArmorWeaponsDatabase.m_Currency == CustomItem.Currency.Gold)
+							if(m_Item_1.m_ArmorWeaponsDatabase.m_Currency == CustomItem.Currency.Coin)
 							{
 								CustomItem temp_Item = new CustomItem();
 								
@@ -387,9 +387,9 @@ public class Customization : MonoBehaviour
 				// AFFORDABLE lists only items the player does not own yet and whose cost fits the
 				// balance of that item's own currency. Gold is compared with soft currency and
 				// Diamond with hard currency.
-				if(Player.Owns(CatalogItem.MyItem) == false)
+				if(Player.Owns(CatalogItem.MyItem) == Player.E_ITEM_OWNED.ITEM_NOT_OWNED)
 				{
-					if((CatalogItem.MyItem.m_ArmorWeaponsDatabase.m_Currency == CustomItem.Currency.Gold && CatalogItem.MyItem.m_ArmorWeaponsDatabase.m_BaseStats.m_Cost <= Player.GetSoftCurrency() ) || 
+					if((CatalogItem.MyItem.m_ArmorWeaponsDatabase.m_Currency == CustomItem.Currency.Coin && CatalogItem.MyItem.m_ArmorWeaponsDatabase.m_BaseStats.m_Cost <= Player.GetSoftCurrency() ) || 
 					   (CatalogItem.MyItem.m_ArmorWeaponsDatabase.m_Currency == CustomItem.Currency.Diamond && CatalogItem.MyItem.m_ArmorWeaponsDatabase.m_BaseStats.m_Cost <= Player.GetHardCurrency() ))
 					{
 						CatalogItemList[i].SetActive(true);
@@ -410,7 +410,7 @@ public class Customization : MonoBehaviour
 			{
 					CatalogItem CatalogItem = CatalogItemList[i].transform.Find("ItemIcon").GetComponent<CatalogItem>();
 					// OWNED shows exactly the items Player.Owns reports.
-					if(Player.Owns(CatalogItem.MyItem) != false)
+					if(Player.Owns(CatalogItem.MyItem) != Player.E_ITEM_OWNED.ITEM_NOT_OWNED)
 					{
 						CatalogItemList[i].SetActive(true);
 						CatalogItemList[i].SetActive(true);

@@ -326,7 +326,7 @@ public class EnemyBattleManager : MonoBehaviour
         mEnemy.m_defenseActions.Clear();
         for (int i = 0; i < m_player.m_attackActions.Count; i++)
         {
-            mEnemy.m_defenseActions.Add((UnityEngine.Random.Range(0, 2) == 1) ? ChooseDefencePanel.DefenceType.Dodge : ChooseDefencePanel.DefenceType.Block);
+            mEnemy.m_defenseActions.Add((UnityEngine.Random.Range(0, 2) == 1) ? ChooseDefencePanel.DefenceType.Evade : ChooseDefencePanel.DefenceType.Defense);
         }
     }
 

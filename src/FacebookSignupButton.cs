@@ -108,6 +108,7 @@ public class FacebookSignupButton : MonoBehaviour {
         {
 			webLoading.PlayForward();
 			webSprite.enabled = true;
+			SignUpCheckFailed();
         }
         else
         {

@@ -850,7 +850,16 @@ public class GameSettingsManager : MonoBehaviour {
         userInfo[GROUP_EXPLOSIVE] = currentGroupExplosiveGrenades;
 
         Debug.LogWarning("IS THE PARSE OBJECT DIRTY "+userInfo.IsDirty);
-        userInfo.SaveAsync();
+        // The save's outcome goes once to whoever waits on this upload (ParseLogout).
+        userInfo.SaveAsync().ContinueWith(t =>
+        {
+            UserControl.OnSuccess onSuccess = waitingSuccessCallback;
+            UserControl.OnFailure onFailure = waitingFailureCallback;
+            waitingSuccessCallback = null;
+            waitingFailureCallback = null;
+            if (!t.IsFaulted && onSuccess != null) onSuccess();
+            if (t.IsFaulted && onFailure != null) onFailure();
+        });
         Debug.LogWarning("SAVED: " + userInfo.IsDirty);
 
     }
@@ -2397,11 +2406,11 @@ public class GameSettingsManager : MonoBehaviour {
                 TutorialSection += 1;
             }
 
-            foreach(Confrontation.Unlock mission in confrontation.m_lstUnlocks)
+            foreach(Confrontation.Unlock unlock in confrontation.m_lstUnlocks)
             {                
-                Mission newMission = Mission.GetMission(mission.missionName);                
+                Mission newMission = Mission.GetMission(unlock.missionName);                
                 MissionStatus newMissionStatus = new MissionStatus(newMission.m_nMissionNumber);
-                ConfrontationStatus confrontationStatus = new ConfrontationStatus(newMission.m_nMissionNumber, mission.confrontationId);
+                ConfrontationStatus confrontationStatus = new ConfrontationStatus(newMission.m_nMissionNumber, unlock.confrontationId);
                 
                 // An unlock target that is already at 100 or more is skipped, so its percentage
                 // does not keep growing.
@@ -2429,7 +2438,7 @@ public class GameSettingsManager : MonoBehaviour {
                     // Percentages accumulate across fights. Two unlock entries of 50 reach 100 on
                     // the second win, and only then do the radio chapter and mission move to the
                     // unlocked mission.
-                    confrontationStatus.UnlockPorcentage += mission.porcentage;
+                    confrontationStatus.UnlockPorcentage += unlock.porcentage;
                     if (confrontationStatus.IsUnlocked)
                     {
                         CityviewRadioChapter = newMission.m_nChapter;

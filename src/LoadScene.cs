@@ -254,7 +254,7 @@ public class LoadScene : MonoBehaviour
             List<CustomItem> outfitItems = new List<CustomItem>();
             outfitItems.Add(CustomItem.GetSkinFromId(m_Confrotation.headGear));
             // When the skin item is a chest part, legs, arms and torso are not added.
-            if(outfitItems[0].m_ArmorWeaponsDatabase.m_BodyPartType != CustomItem.CustomBodyPartType.Chest)
+            if(outfitItems[0].m_ArmorWeaponsDatabase.m_BodyPartType != CustomItem.BodyPartType.All)
             {
                 outfitItems.Add(CustomItem.GetPantsFromId(m_Confrotation.legs));
                 outfitItems.Add(CustomItem.GetArmsFromId(m_Confrotation.arms));

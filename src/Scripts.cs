@@ -39,7 +39,9 @@ public enum E_ACTION_RESULT
 	Kick_SUCCESFUL_HIT,
 	Kick_FAILED_HIT,
 	FAILED_DEFENSE,
-	SUCCESFUL_DEFENSE
+	SUCCESFUL_DEFENSE,
+	ENEMY_SUCCESFUL_HIT,
+	ENEMY_FAILED_EVASION
 }
 /// <summary>
 /// Defines how the collision group should be created.
@@ -93,6 +95,111 @@ public enum Anchor
 	UpperCenter,
 	UpperRight
 }
+
+/// <summary>
+/// Orientation of a UFTSprite's plane.
+/// </summary>
+public enum PlaneType
+{
+	XY,
+	XZ,
+	YZ
+}
+
+/// <summary>
+/// Winding order of a UFTSprite's triangles.
+/// </summary>
+public enum WindingMode
+{
+	CW,
+	CCW
+}
+
+/// <summary>
+/// Values 0 to 4 are the armour slots, in the order of HeroEquipment.i_Equipment.
+/// </summary>
+public enum e_EquipmentType
+{
+	Head,
+	Chest,
+	Armguards,
+	Legs,
+	Boots,
+	Weapons
+}
+
+/// <summary>
+/// The player's mood after a fight; stored as its number by DialogsText.
+/// </summary>
+public enum StateTextType
+{
+	Funny,
+	Motivated,
+	Positive,
+	Aggressive,
+	Negative,
+	Scared
+}
+
+public enum SwipeMessageType
+{
+	Bad,
+	Good,
+	Great,
+	Excellent
+}
+
+/// <summary>
+/// The weapon index of a tutorial attack block; ignored for an energy block.
+/// </summary>
+public enum TypeOfBlock
+{
+	Stamina = 0
+}
+
+/// <summary>
+/// The number of a tutorial attack block; 4 builds an energy (stamina) block.
+/// </summary>
+public enum NumberOfBlock
+{
+	Stamina = 4
+}
+
+/// <summary>
+/// Event names of the character state nodes (StateNodes/Player and StateNodes/Enemy).
+/// </summary>
+public enum AgentEvents
+{
+	Action_Atention,
+	Action_Attack,
+	Action_Defend,
+	Anim_Distraction,
+	Anim_Normal_Attack,
+	Arrived,
+	Attack,
+	Cough,
+	CoughEnded,
+	CounterAttack,
+	DefeatExit,
+	Defend,
+	Died,
+	EnemyisDead_YES,
+	ExplosiveGrenade,
+	ExplosiveToxicGrenade,
+	GetAttention,
+	Joined,
+	JoinedPlayerIsHidden,
+	ReachedPos,
+	ReplacingDeadEnemy,
+	Return,
+	Revealing,
+	Run,
+	StealthAttack,
+	TakeCover,
+	ThrowedGrenade,
+	VictoryExit,
+	WalkedBack
+}
 internal class it{
 
 }
@@ -104,6 +211,10 @@ public delegate void EquipItem(int ID);
 public delegate void BuyTool(int ToolID);
 public delegate void BuyConsumable(Consumable Item);
 public delegate void FilterCatalog(FilterCatalogObjects.filters filterType);
+public delegate void SetUp(e_EquipmentType type);
+public delegate void upgradeEquipment(int ID,string Category);
+public delegate void SaleItem(int ID,string Category,int Discount);
+public delegate void WeaponPanelSetUp(int type);
 
 /// <summary>
 /// Consumable is a value type: BuyConsumable handlers get a copy, so changing Quantity there does
@@ -117,6 +228,87 @@ public struct Consumable
     public int Price;
     public int Efect;
     public int Quantity;
+}
+
+/// <summary>
+/// The stats of one upgrade level of an old-store item. UpgradePanel lists the fields by position
+/// against its labels and skips the last two, Price and RPrice, so keep this order.
+/// </summary>
+public struct Specs
+{
+    public int AtkFist, AtkKick, AtkHammer, AtkKnives, AtkBats, AtkBlades;
+    public int AccFist, AccKick, AccHammer, AccKnives, AccBats, AccBlades;
+    public int ResFist, ResKick, ResHammer, ResKnives, ResBats, ResBlades, ResGun;
+    public int DefFist, DefKick, DefHammer, DefKnives, DefBats, DefBlades;
+    public int Stealth;
+    public int Intimidation;
+    public int Price;
+    public int RPrice;
+}
+
+/// <summary>
+/// An item of the old XML store (Equipment.xml), with its stats for levels 1 to 5.
+/// </summary>
+public struct ItemInfo
+{
+    public int ID;
+    public string Name;
+    public string Description;
+    public string Asset;
+    public string Icon;
+    public bool Unlocked;
+    public string Category;
+    public float Version;
+    public int ItemLevel;
+    public int Level;
+    public int Price;
+    public int RPrice;
+    public int Chapter;
+    public bool VisibleOnStore;
+    public Specs LvL1, LvL2, LvL3, LvL4, LvL5;
+}
+
+/// <summary>
+/// The part of an item a catalogue node shows.
+/// </summary>
+public struct catalogSpecs
+{
+    public int ID;
+    public string Name;
+    public string Icon;
+    public bool Unlocked;
+    public int Level;
+    public string Category;
+    public float Version;
+    public int Price;
+    public int RPrice;
+    public int Chapter;
+    public bool VisibleOnStore;
+    public bool IsDimonds;
+}
+
+/// <summary>
+/// An item on sale (Sale.xml).
+/// </summary>
+public struct SaleStruct
+{
+    public int ID;
+    public int Discount;
+    public string Category;
+    public string Icon;
+    public string Name;
+}
+
+/// <summary>
+/// A tool of the item inventory; the field names are also its JSON keys.
+/// </summary>
+public struct ToolStruct
+{
+    public int ID;
+    public string Name;
+    public string Icon;
+    public int RPrice;
+    public bool Unlocked;
 }
 
 internal struct ABCDStruct
@@ -161,6 +353,18 @@ public struct AudioData
 	/// <summary>
 	/// Whether or not other sounds should lower their volume when your audio clip is triggered.
 	/// </summary>
+	public bool lowerOtherSoundsVolume;
+}
+
+/// <summary>
+/// The loaded form of an AudioData entry: the clip itself with its playing parameters.
+/// </summary>
+public class PlayerAudioData
+{
+	public AudioClip clip;
+	public bool isLoop;
+	public float volume;
+	public float pitch;
 	public bool lowerOtherSoundsVolume;
 }
 

@@ -74,7 +74,7 @@ public class StoreSelectedItem : MonoBehaviour
 		Price = _price;
 		PriceLabel.text = (_price).ToString();
 		// Soft currency shows bills; every other currency shows gems.
-		if(Info.m_ArmorWeaponsDatabase.m_Currency==CustomItem.Currency.Soft)
+		if(Info.m_ArmorWeaponsDatabase.m_Currency==CustomItem.Currency.Coin)
 		{
 			CurrencyIcon.spriteName = "store_bills";
 		}

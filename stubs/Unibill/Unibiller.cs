@@ -3,8 +3,10 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
+// The game imports this namespace; a namespace only reaches another assembly through a type in it.
 namespace Unibill
 {
+    internal static class NamespaceMarker { }
 }
 
 public enum UnibillState { SUCCESS }
