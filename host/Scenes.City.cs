@@ -68,7 +68,8 @@ public static partial class Scenes
         manager.m_BackGroundObj = background.transform;
         manager.m_BackGrounColBtn = background;
 
-        // The mission list of the phone, filled by CityviewLoadMissions.
+        // The mission list of the phone, filled by CityviewLoadMissions. The phone's panels start active
+        // (their cells are set up through GetComponentInChildren); CellPanelManager shows one at a time.
         GameObject cellphone = Obj("Cellphone", root);
         QuestList quests = CityQuestList(cellphone);
         CityviewLoadMissions loader = Add<CityviewLoadMissions>(Obj("CityviewLoadMissions"));
@@ -235,7 +236,6 @@ public static partial class Scenes
     static QuestList CityQuestList(GameObject cellphone)
     {
         GameObject go = Obj("Quests", cellphone);
-        go.SetActive(false);
         QuestList quests = Add<QuestList>(go);
         quests.m_ActiveBtnIDLanguage = "quest_btn_active";
         quests.m_CompletedBtnIDLanguage = "quest_btn_completed";
@@ -282,7 +282,6 @@ public static partial class Scenes
         ringObj.transform.parent = cellphone.transform.parent;
 
         GameObject contactsObj = Obj("Contacts", cellphone);
-        contactsObj.SetActive(false);
         ContactList contacts = Add<ContactList>(contactsObj);
         conversations.m_myContactList = contacts;
         panels.m_contactList = contacts;
@@ -299,7 +298,6 @@ public static partial class Scenes
         });
 
         GameObject chatObj = Obj("Chat", cellphone);
-        chatObj.SetActive(false);
         CellChatManager chat = Add<CellChatManager>(chatObj);
         panels.m_chatManager = chat;
         chat.m_cellManager = panels;
@@ -314,6 +312,7 @@ public static partial class Scenes
         // Shown when the lair tutorial conversation ends: its button goes to the lair.
         chat.m_lairObject = Obj("LairUnlocked", chatObj);
         CityButton("GoToLair", chat.m_lairObject, lairButton, "exit");
+        foreach (GameObject hidden in new[] { chat.m_sendButton, chat.m_hangUpButton, chat.m_returnButton, chat.m_lairObject }) hidden.SetActive(false);
         chat.m_npcBalloon = Engine.BuildAsset(() =>
         {
             GameObject balloon = Obj("NpcBalloon", null, typeof(CellConvBalloon));
@@ -329,7 +328,6 @@ public static partial class Scenes
         });
 
         GameObject questObj = Obj("QuestInfo", cellphone);
-        questObj.SetActive(false);
         CellQuestManager quest = Add<CellQuestManager>(questObj);
         panels.m_questManager = quest;
         quest.m_CellPanelManager = panels;

@@ -83,15 +83,16 @@ public class CellPanelManager : MonoBehaviour
 				break;
 		}
 
-		// Only the chosen panel stays visible.
+		// Only the chosen panel stays visible. The others are shrunk, not deactivated: ContactList and
+		// QuestList add rows to them while another panel shows, and find the rows' labels only when active.
 		foreach (MonoBehaviour other in new MonoBehaviour[] { m_contactList, m_chatManager, m_questList, m_questManager })
 		{
 			if (other != null && other != panel)
-				other.gameObject.SetActive(false);
+				other.transform.localScale = Vector3.zero;
 		}
 
 		m_currentPanel = panel.gameObject;
-		m_currentPanel.SetActive(true);
+		m_currentPanel.transform.localScale = Vector3.one;
 		m_currentPanel.SendMessage("OnEnter", SendMessageOptions.DontRequireReceiver);
 	}
 
@@ -101,7 +102,7 @@ public class CellPanelManager : MonoBehaviour
 			return;
 
 		m_currentPanel.SendMessage("OnExit", SendMessageOptions.DontRequireReceiver);
-		m_currentPanel.SetActive(false);
+		m_currentPanel.transform.localScale = Vector3.zero;
 		m_currentPanel = null;
 	}
 }

@@ -3,6 +3,8 @@ using System;
 using System.Collections.Generic;
 using System.Text.Encodings.Web;
 using System.Text.Json;
+using System.Threading;
+using System.Threading.Tasks;
 using Facebook;
 
 namespace Facebook
@@ -30,7 +32,7 @@ public class FBResult
     public override string ToString() => Error ?? Text;
 }
 
-// Callbacks are called at once, before the call returns.
+// Callbacks come after the calling code returns, on the frame loop (as the network answers later), before the next frame.
 public static class FB
 {
     public class AppRequestRecord
@@ -64,7 +66,7 @@ public static class FB
     public static string UserId { get; private set; } = "";
     public static string AccessToken { get; private set; } = "";
 
-    public static void Init(InitDelegate onInitComplete) => onInitComplete?.Invoke();
+    public static void Init(InitDelegate onInitComplete) => Later(() => onInitComplete?.Invoke());
 
     public static void Login(string scope = "", FacebookDelegate callback = null)
     {
@@ -169,9 +171,30 @@ public static class FB
 
     private static Dictionary<string, object> Data(List<object> items) => new Dictionary<string, object> { { "data", items } };
 
-    private static void Answer(FacebookDelegate callback, Dictionary<string, object> body) =>
-        callback?.Invoke(new FBResult(JsonSerializer.Serialize(body, WriteOptions)));
+    private static void Answer(FacebookDelegate callback, Dictionary<string, object> body)
+    {
+        FBResult result = new FBResult(JsonSerializer.Serialize(body, WriteOptions));
+        Later(() => callback?.Invoke(result));
+    }
 
-    private static void Fail(FacebookDelegate callback, string error) =>
-        callback?.Invoke(new FBResult("{\"error\":{\"message\":" + JsonSerializer.Serialize(error) + "}}", error));
+    private static void Fail(FacebookDelegate callback, string error)
+    {
+        FBResult result = new FBResult("{\"error\":{\"message\":" + JsonSerializer.Serialize(error) + "}}", error);
+        Later(() => callback?.Invoke(result));
+    }
+
+    // Queued on the frame loop's scheduler when called from it; at once otherwise (a test's direct call).
+    private static void Later(Action answer)
+    {
+        if (TaskScheduler.Current == TaskScheduler.Default)
+        {
+            answer();
+            return;
+        }
+        Task.Factory.StartNew(() =>
+        {
+            try { answer(); }
+            catch (Exception e) { UnityEngine.Debug.LogException(e); }
+        }, CancellationToken.None, TaskCreationOptions.None, TaskScheduler.Current);
+    }
 }

@@ -142,12 +142,18 @@ public class UICamera : MonoBehaviour
     // The host's input: sends one event to an object, keeping the current touch's drag total.
     public static void Notify(GameObject go, string funcName, object obj)
     {
-        if (funcName == "OnPress" && obj is bool && (bool)obj) currentTouch.totalDelta = Vector2.zero;
+        // The touch hits the pressed object at its position and then moves with each drag (one unit a pixel).
+        if (funcName == "OnPress" && obj is bool && (bool)obj && go != null)
+        {
+            currentTouch.totalDelta = Vector2.zero;
+            lastHit = new RaycastHit { collider = go.GetComponent<Collider>(), point = go.transform.position };
+        }
         if (funcName == "OnDrag" && obj is Vector2)
         {
             Vector2 d = (Vector2)obj;
             currentTouch.delta = d;
             currentTouch.totalDelta = new Vector2(currentTouch.totalDelta.x + d.x, currentTouch.totalDelta.y + d.y);
+            lastHit = new RaycastHit { collider = lastHit.collider, point = lastHit.point + new Vector3(d.x, d.y, 0f) };
         }
         if (go != null) go.SendMessage(funcName, obj, SendMessageOptions.DontRequireReceiver);
     }

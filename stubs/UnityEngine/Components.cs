@@ -244,7 +244,7 @@ namespace UnityEngine
         {
             if (state == null) return new AnimationInfo[0];
             var clip = new AnimationClip();
-            clip.name = ClipOf(state);
+            clip.name = state;
             clip.length = Length;
             return new[] { new AnimationInfo { clip = clip } };
         }
