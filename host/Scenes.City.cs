@@ -422,6 +422,9 @@ public static partial class Scenes
         master.bIsLastOfChapter = page == 2;
         master.nextLevelName = comic + "." + (page + 1);
         master.backgroundMusicId = "laircomic";
+        // The page's picture, taken before the next page loads, for the turn.
+        master.frontPageTexture = new Texture2D(Screen.width, Screen.height);
+        master.retinaTexture = new Texture2D(2048, 1536);
         if (page == 1)
         {
             master.completePage = Obj("ComicPageTurn", null, typeof(Animator));

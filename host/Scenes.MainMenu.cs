@@ -75,12 +75,12 @@ public static partial class Scenes
         reset.FacebookLabel = GameObject.Find("FacebookLogin_Button");
         TextLabel(reset.gameObject, "menu_reset", "RESET");
 
-        // Options: each slider sends its own name to OptionsPanel on press and drag.
+        // Options: each slider moves on a drag and then sends its own name to OptionsPanel.
         OptionsMenu options = Add<OptionsMenu>(Obj("OptionsPanel", root));
         TextLabel(options.gameObject, "menu_options", "OPTIONS");
-        options.sliderFx = Add<UISlider>(Obj("SoundFX", options.gameObject, typeof(SliderButton)));
+        options.sliderFx = Obj("SoundFX", options.gameObject, typeof(UISlider), typeof(SliderButton)).GetComponent<UISlider>();
         TextLabel(options.sliderFx.gameObject, "menu_sounds", "SOUNDS");
-        options.sliderMusic = Add<UISlider>(Obj("Music", options.gameObject, typeof(SliderButton)));
+        options.sliderMusic = Obj("Music", options.gameObject, typeof(UISlider), typeof(SliderButton)).GetComponent<UISlider>();
         TextLabel(options.sliderMusic.gameObject, "menu_music", "MUSIC");
 
         // The debug jump to any confrontation.

@@ -197,10 +197,6 @@ public class DataCombatItems
 		int groupExplosive
 		)
 	{
-		// This shares the isInit guard with LoadSettings, so it applies only while nothing has
-		// been loaded yet.
-		if( isInit ) return;
-		
 		m_HealthPacks = healthPacks;
 		m_StaminaPacks = staminaPacks;
 		m_AdrenalinePacks = adrenalinePacks;

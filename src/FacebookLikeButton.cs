@@ -24,6 +24,8 @@ public class FacebookLikeButton : MonoBehaviour
                 // The flag is set before the reward, so a later click or Start will not grant it
                 // again.
                 Player.GiveSoftCurrency(12);
+                // Stored at once, or the next InitAnalytics would read the old flag back.
+                GameSettingsManager.SaveAnalitycsInfo();
                 Deactivate();
             }
             else

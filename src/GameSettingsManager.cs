@@ -1015,7 +1015,7 @@ public class GameSettingsManager : MonoBehaviour {
         Intimidation = currentIntimidation;
         // Rebuilt from mission name and id, so the setter also writes the "mission_current" and
         // "confrontation_current" keys.
-        CurrentConfrontation = Mission.GetConfrontation(currentMission, currentConfrontation);
+        if (currentMission != String.Empty) CurrentConfrontation = Mission.GetConfrontation(currentMission, currentConfrontation);
         CityviewRadioChapter = currentRadioChapter;
         CityviewRadioMission = currentRadioMission;
         TutorialSection = currentTutorialSection;
@@ -1025,6 +1025,8 @@ public class GameSettingsManager : MonoBehaviour {
         IsActiveRadio = (parseActiveRadio == 0) ? false : true;
         ShowWeaponDrag = showWeaponDrag;
 
+        // The cloud's bills, kept in SoftCurrency by OverrideInfoFromParse, go to the balance the game reads.
+        Player.GiveSoftCurrency(SoftCurrency - Player.GetSoftCurrency());
         Player.OverrideOwnedStuff(ownedStuffJSON);
         Player.OverrideEquippedStuff(equippedStuffJSON);
         Player.OverrideEquippedWeapons(equippedWeaponsJSON);

@@ -83,6 +83,7 @@ public class ItemInventory : MonoBehaviour
             }
             itemarray.Add(new JSONValue(intemobject));
         }
+        PlayerPrefs.SetString("InventoryItems", itemarray.ToString());
     }
 
 
@@ -99,11 +100,13 @@ public class ItemInventory : MonoBehaviour
             }
             toolarray.Add(new JSONValue(intemobject));
         }
+        PlayerPrefs.SetString("InventoryTools", toolarray.ToString());
     }
 
     void LoadfromJSON()
     {
-        JSONArray itemarray = null;
+        if (!PlayerPrefs.HasKey("InventoryItems")) createDatabase();
+        JSONArray itemarray = JSONArray.Parse(PlayerPrefs.GetString("InventoryItems"));
         Items = new Consumable[itemarray.Length];
         for (int i = 0; i < itemarray.Length; i++)
         {
@@ -116,7 +119,7 @@ public class ItemInventory : MonoBehaviour
             Items[i].Quantity = int.Parse(myobj.GetValue("Quantity").Str);
         }
 
-        JSONArray toolarray = null;
+        JSONArray toolarray = JSONArray.Parse(PlayerPrefs.GetString("InventoryTools"));
         Tools = new ToolStruct[toolarray.Length];
         for (int i = 0; i < toolarray.Length; i++)
         {

@@ -199,15 +199,19 @@ public class Mission
 
         List<Mission> listMission = new List<Mission>();
         
-        // Create arrays for the new savgame mecanic
-        GameSettingsManager.missionIdArray = new int[JSmissionArray.Length];
-        // Sized from the raw file length, so a skipped mission still occupies a slot.
-        GameSettingsManager.missionStatusUnlockArray = new int[JSmissionArray.Length];
-        GameSettingsManager.missionStatusFinishedArray = new bool[JSmissionArray.Length];
-        GameSettingsManager.confrontationIdArray = new int[JSconfrontationArray.Length];
-        GameSettingsManager.confrontationUnlockArray = new int[JSconfrontationArray.Length];
-        GameSettingsManager.confrontationFinishCountArray = new int[JSconfrontationArray.Length];
-        GameSettingsManager.confrontationMissionNumberArray = new int[JSconfrontationArray.Length];
+        // Create arrays for the new savgame mecanic, once: a later load keeps the status that
+        // InitAnalytics read into them, as CellphoneData does with its arrays.
+        if (GameSettingsManager.missionIdArray == null)
+        {
+            GameSettingsManager.missionIdArray = new int[JSmissionArray.Length];
+            // Sized from the raw file length, so a skipped mission still occupies a slot.
+            GameSettingsManager.missionStatusUnlockArray = new int[JSmissionArray.Length];
+            GameSettingsManager.missionStatusFinishedArray = new bool[JSmissionArray.Length];
+            GameSettingsManager.confrontationIdArray = new int[JSconfrontationArray.Length];
+            GameSettingsManager.confrontationUnlockArray = new int[JSconfrontationArray.Length];
+            GameSettingsManager.confrontationFinishCountArray = new int[JSconfrontationArray.Length];
+            GameSettingsManager.confrontationMissionNumberArray = new int[JSconfrontationArray.Length];
+        }
 
         for (int i = 0; i < JSmissionArray.Length; ++i)
         {

@@ -121,7 +121,8 @@ public class NVAgentBehaviour : StateMachineBehaviourEx
 	}
 
 	/// <summary>
-	/// The player's target is chosen by the battle; an enemy's target is always the player.
+	/// The player's target is chosen by the battle, and is the enemies' leader until then; an enemy's
+	/// target is always the player.
 	/// </summary>
 	public Transform EnemyTransform
 	{
@@ -132,6 +133,12 @@ public class NVAgentBehaviour : StateMachineBehaviourEx
 				GameObject player = GameObject.Find("Player");
 				if (player != null)
 					_enemyTransform = player.transform;
+			}
+			else if (_enemyTransform == null && GameManager.s_current != null && GameManager.s_current.m_BattleActions.m_enemiesManager != null)
+			{
+				EnemyBattleManager enemies = GameManager.s_current.m_BattleActions.m_enemiesManager;
+				if (enemies.m_activeEnemies != null && enemies.m_activeEnemies.Count > 0)
+					_enemyTransform = enemies.GetEnemyLeader().transform;
 			}
 			return _enemyTransform;
 		}

@@ -35,6 +35,9 @@ public class ParseLogout : MonoBehaviour  {
 				// The callbacks only set flags; Update does the logout and interface work.
 				GameSettingsManager.waitingSuccessCallback += successFunction;
 				GameSettingsManager.waitingFailureCallback+=failureFunction;
+				// The upload sends items and packs as the last local save left them, so they are saved first.
+				Player.SavePlayerInfo();
+				DataCombatItems.current.SaveSettings();
 				GameSettingsManager.UploadInfoToParse();
 				Debug.Log (" Finished uploading info to parse ");
 				webLoading.PlayForward();

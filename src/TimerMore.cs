@@ -227,7 +227,7 @@ public class TimerMore : MonoBehaviour
             return;
         }
         Seconds -= (int)(Time.time - StartTime);
-        StartTime = Time.time;
+        StartTime += (int)(Time.time - StartTime);
         if (Seconds < 0)
         {
             Seconds = 59;

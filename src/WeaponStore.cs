@@ -34,6 +34,11 @@ public class WeaponStore : MonoBehaviour
 		public EquipHeroItems EquipItems;
 		public LoadAssets loadAssets;
 		public Stats Stats;
+		public CategoriesPanel Categories;
+		public CatalogPanel Catalog;
+		public SalePanel Sale;
+		public EquipPanel Equip;
+		public UpgradePanel Upgrade;
 	
 		// Use this for initialization
 		void Start ()
@@ -349,6 +354,7 @@ public class WeaponStore : MonoBehaviour
 						ItemSpecs [cu].Version = ((ItemInfo)item.Value).Version;
 						ItemSpecs [cu].Price = ((ItemInfo)item.Value).Price;
 						ItemSpecs [cu].RPrice = ((ItemInfo)item.Value).RPrice;
+						ItemSpecs [cu].VisibleOnStore = ((ItemInfo)item.Value).VisibleOnStore;
 						cu++;
 				}
 		
@@ -368,6 +374,9 @@ public class WeaponStore : MonoBehaviour
 				}
 		
 				int OnSaleItemPos = getItemonSale (Sales);
+				StartCoroutine (Categories.setCategories (allCategories));
+				StartCoroutine (Catalog.setCatalog (ItemSpecs));
+				Sale.setSaleItem ((m_SaleshTables ["Weapons"] as SaleStruct[]) [OnSaleItemPos]);
 				// HEquipment.i_Weapons[CurrentWeaponIndex] must hold an ID present in the "All"
 				// table, or the cast of a null lookup throws.
 				StartCoroutine (EquipItems.LoadWeapon (getWeaponAssetfromID (HEquipment.i_Weapons [CurrentWeaponIndex])));
@@ -411,6 +420,8 @@ public class WeaponStore : MonoBehaviour
 						}
 				}
 
+				Equip.setItem (item, Discount);
+				Upgrade.setUpgradePanel (item);
 				StartCoroutine (EquipItems.SwapWeapon (item.Asset));
 		}
 
@@ -439,8 +450,10 @@ public class WeaponStore : MonoBehaviour
 						newCatalog [count].Version = ((ItemInfo)item.Value).Version;
 						newCatalog [count].Price = ((ItemInfo)item.Value).Price;
 						newCatalog [count].RPrice = ((ItemInfo)item.Value).RPrice;
+						newCatalog [count].VisibleOnStore = ((ItemInfo)item.Value).VisibleOnStore;
 						count++;
 				}
+				StartCoroutine (Catalog.setCatalog (newCatalog));
 		
 		}
 

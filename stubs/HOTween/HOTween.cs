@@ -1,6 +1,8 @@
-// Stand-in for the HOTween tweening library: a tween sets its end values at once, by property or field name, and fires OnComplete.
+// Stand-in for the HOTween tweening library: a tween sets its end values, by property or field name, and fires OnComplete when the frame it started in ends (after the code that started it).
 using System.Collections.Generic;
 using System.Reflection;
+using System.Threading;
+using System.Threading.Tasks;
 using UnityEngine;
 using Holoville.HOTween.Core;
 
@@ -79,7 +81,7 @@ namespace Holoville.HOTween
         }
 
         List<Channel> channels = new List<Channel>();
-        object target;
+        internal object target;
 
         internal Tweener(object target, TweenParms parms, bool from)
         {
@@ -134,13 +136,17 @@ namespace Holoville.HOTween
         public static Tweener To(object target, float duration, TweenParms parms) { return Start(target, parms, false); }
         public static Tweener From(object target, float duration, TweenParms parms) { return Start(target, parms, true); }
 
-        // Tweens end as they start, so none is left running to kill.
-        public static int Kill(object target) { return 0; }
+        static readonly List<Tweener> running = new List<Tweener>();
+
+        // A killed tween stays where it is and never completes.
+        public static int Kill(object target) { return running.RemoveAll(t => t.target == target); }
 
         static Tweener Start(object target, TweenParms parms, bool from)
         {
             var t = new Tweener(target, parms, from);
-            t.Complete();
+            if (TaskScheduler.Current == TaskScheduler.Default) { t.Complete(); return t; }
+            running.Add(t);
+            Task.Factory.StartNew(() => { if (running.Remove(t)) t.Complete(); }, CancellationToken.None, TaskCreationOptions.None, TaskScheduler.Current);
             return t;
         }
     }

@@ -67,7 +67,11 @@ public class UIProgressBar : MonoBehaviour
     }
 }
 
-public class UISlider : UIProgressBar { }
+public class UISlider : UIProgressBar
+{
+    // A drag moves the thumb along the bar, which is 100 pixels long.
+    void OnDrag(Vector2 delta) { value += delta.x / 100f; }
+}
 
 public class UIButton : MonoBehaviour
 {
@@ -143,10 +147,10 @@ public class UICamera : MonoBehaviour
     public static void Notify(GameObject go, string funcName, object obj)
     {
         // The touch hits the pressed object at its position and then moves with each drag (one unit a pixel).
-        if (funcName == "OnPress" && obj is bool && (bool)obj && go != null)
+        if (funcName == "OnPress" && obj is bool && (bool)obj)
         {
             currentTouch.totalDelta = Vector2.zero;
-            lastHit = new RaycastHit { collider = go.GetComponent<Collider>(), point = go.transform.position };
+            if (go != null) lastHit = new RaycastHit { collider = go.GetComponent<Collider>(), point = go.transform.position };
         }
         if (funcName == "OnDrag" && obj is Vector2)
         {

@@ -66,7 +66,10 @@ namespace UnityEngine
                 foreach (Component c in go.components)
                     if (type.IsInstanceOfType(c)) found.Add(c);
             }
-            return found.ToArray();
+            // As in Unity, the array is of the type asked for (callers cast it with `as T[]`).
+            Object[] result = typeof(Object).IsAssignableFrom(type) ? (Object[])Array.CreateInstance(type, found.Count) : new Object[found.Count];
+            found.CopyTo(result);
+            return result;
         }
         public static T[] FindObjectsOfType<T>() where T : Object { return FindObjectsOfType(typeof(T)).Cast<T>().ToArray(); }
     }
@@ -110,7 +113,7 @@ namespace UnityEngine
 
         public Component AddComponent(Type type)
         {
-            var c = (Component)Activator.CreateInstance(type, true);
+            var c = (Component)Messages.New(type);
             c.go = this;
             components.Add(c);
             if (!asset) Engine.Added(c);
@@ -387,6 +390,20 @@ namespace UnityEngine
 
     internal static class Messages
     {
+        // A component class with only a constructor that takes arguments is made without running one, as
+        // the engine does before it fills the inspector values.
+        internal static object New(Type type)
+        {
+            const BindingFlags all = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+            if (type.GetConstructor(all, null, Type.EmptyTypes, null) != null)
+                return Activator.CreateInstance(type, true);
+            object made = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type);
+            Type baseType = type.BaseType;
+            while (baseType.GetConstructor(all, null, Type.EmptyTypes, null) == null) baseType = baseType.BaseType;
+            baseType.GetConstructor(all, null, Type.EmptyTypes, null).Invoke(made, null);
+            return made;
+        }
+
         static readonly Dictionary<string, MethodInfo> cache = new Dictionary<string, MethodInfo>();
 
         internal static MethodInfo Find(Type type, string name)
@@ -481,7 +498,7 @@ namespace UnityEngine
             foreach (Component c in src.components)
             {
                 if (c is Transform || c.destroyed) continue;
-                var copy = (Component)Activator.CreateInstance(c.GetType(), true);
+                var copy = (Component)Messages.New(c.GetType());
                 copy.go = go;
                 go.components.Add(copy);
                 map[c] = copy;

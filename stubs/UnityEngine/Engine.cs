@@ -54,6 +54,7 @@ namespace UnityEngine
             Time.time = Time.realtimeSinceStartup = 0f; Time.timeScale = 1f; Time.deltaTime = FrameTime;
             Application.persistentDataPath = persistentDataPath;
             Directory.CreateDirectory(persistentDataPath);
+            Directory.CreateDirectory(Path.Combine(Application.dataPath, "Resources"));
             PlayerPrefs.Load();
         }
 
@@ -302,6 +303,7 @@ namespace UnityEngine
                     Task t;
                     lock (queue) { if (queue.Count == 0) return; t = queue.Dequeue(); }
                     TryExecuteTask(t);
+                    if (t.IsFaulted) Exception(t.Exception.InnerException);
                 }
             }
         }
@@ -374,7 +376,8 @@ namespace UnityEngine
         public byte[] bytes { get { return new byte[0]; } }
         public Texture2D texture { get { return new Texture2D(2, 2); } }
         public AudioClip audioClip { get { return null; } }
-        public AssetBundle assetBundle { get { return null; } }
+        // A bundle in StreamingAssets is a local file, not a download: it opens (its art is blank).
+        public AssetBundle assetBundle { get { return url.StartsWith(Application.streamingAssetsPath) ? new AssetBundle() : null; } }
         public void LoadImageIntoTexture(Texture2D tex) { }
         public static WWW LoadFromCacheOrDownload(string url, int version) { return new WWW(url); }
         public void Dispose() { }
@@ -488,7 +491,7 @@ namespace UnityEngine
             string placeholderKey = "blank:" + type.Name + ":" + path;
             if (Engine.assets.TryGetValue(placeholderKey, out asset)) return asset;
             if (type == typeof(GameObject) || type == typeof(Object))
-                asset = Engine.BuildAsset(() => { var go = new GameObject(Path.GetFileName(path)); go.AddComponent<MeshRenderer>(); return go; });
+                asset = Engine.BuildAsset(() => { var go = new GameObject(Path.GetFileName(path)); go.AddComponent<MeshRenderer>().sharedMaterial = new Material(Shader.Find("Diffuse")); return go; });
             else if (typeof(Texture).IsAssignableFrom(type)) asset = new Texture2D(2, 2);
             else if (type == typeof(AudioClip)) asset = new AudioClip();
             else if (type == typeof(Material)) asset = new Material(Shader.Find("Diffuse"));

@@ -93,13 +93,14 @@ namespace UnityEngine
     {
         public Object mainAsset { get { return null; } }
 
-        public AssetBundleRequest LoadAsync(string name, Type type) { return new AssetBundleRequest { isDone = true }; }
+        // The bundle's art is missing: its object is a blank placeholder.
+        public AssetBundleRequest LoadAsync(string name, Type type) { return new AssetBundleRequest { isDone = true, asset = Engine.BuildAsset(() => new GameObject(name)) }; }
         public void Unload(bool unloadAllLoadedObjects) { }
     }
 
     public class AssetBundleRequest : AsyncOperation
     {
-        public Object asset { get { return null; } }
+        public Object asset { get; internal set; }
     }
 
     public static class Caching

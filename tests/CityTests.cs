@@ -1,0 +1,191 @@
+// The city view (issue 7): mission selection and Go with its refusals, the level-up screen, the radio
+// and a whole cellphone conversation, through the host's scn_Cityview.
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class CityTests : HostTest
+{
+    // A guest game with mission 1 played through (its last, repeatable confrontation is done and the
+    // conversation its second fight unlocked waits on the phone) goes on from the main menu's
+    // Continue to the lair, and from there to the city view.
+    void ReachCity(System.Action save = null)
+    {
+        Boot();
+        PlayerPrefs.SetString("LocalGame", "LocalGame");
+        for (int c = 0; c < 3; c++) PlayerPrefs.SetInt("mission_1_" + c, 1);
+        PlayerPrefs.SetInt("mission_1", 100);
+        PlayerPrefs.SetInt("mission_1_Porcentage_2", 100);
+        PlayerPrefs.SetInt("cellphone_0", 100);
+        PlayerPrefs.SetInt("cellphone_lastNoRead_", 0);
+        PlayerPrefs.SetInt("UNLOCKLAIR", 1);
+        PlayerPrefs.SetInt("UNLOCKRADIO", 1);
+        if (save != null) save();
+        Restart();
+        Cmd("click NEW_GAME");
+        Cmd("wait 2");
+        Assert.Equal("scn_Lair", Application.loadedLevelName);
+        Cmd("click CityviewButton");
+        Cmd("wait 1");
+        Assert.Equal("scn_Cityview", Application.loadedLevelName);
+    }
+
+    // Runs frames until the scene is loaded, for at most the given game time. scn_LoadScene hands on at
+    // once (to the battle's loading), so its kept LoadScene object tells that it was reached.
+    static bool Reaches(string scene, float seconds)
+    {
+        System.Func<bool> reached = () => scene == "scn_LoadScene" ? Object.FindObjectOfType<LoadScene>() != null : Application.loadedLevelName == scene;
+        for (float t = 0f; t < seconds && !reached(); t += Engine.FrameTime) Engine.Frame();
+        return reached();
+    }
+
+    static string[] Texts(string path) { return GameObject.Find(path).GetComponentsInChildren<UILabel>().Select(l => l.text).ToArray(); }
+
+    [Fact]
+    public void PressingAConfrontationShowsItAndGoStartsIt()
+    {
+        ReachCity();
+        Cmd("click IconComplete(Clone)");
+        Assert.Equal("First Night", LabelAt("InfoConfro/MissionName").text);
+        Assert.Equal("Old Warehouse", LabelAt("InfoConfro/ConfrontationName").text);
+        Assert.Equal("Thug", LabelAt("InfoConfro/Archetype").text);
+        Assert.Equal("Level 2", LabelAt("InfoConfro/Level").text);
+        NoExceptions();
+
+        Cmd("click GoButton");
+        Assert.True(Reaches("scn_LoadScene", 1f));
+        Assert.Equal("mission01", PlayerPrefs.GetString("mission_current"));
+        Assert.Equal(2, PlayerPrefs.GetInt("confrontation_current"));
+    }
+
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void GoIsRefusedForLowStaminaOrHealthUntilAPackIsUsed(bool health)
+    {
+        ReachCity();
+        if (health) Player.CurrentHealth = 10; else Player.CurrentStamina = 10;
+        DataCombatItems.current.m_StaminaPacks = 1;
+        DataCombatItems.current.m_HealthPacks = 1;
+        string notice = health ? "HealthNotification" : "StaminaNotification";
+        Cmd("click IconComplete(Clone)");
+        Assert.True(GameObject.Find("InfoConfro/" + notice) != null);
+        Assert.False(GameObject.Find("GoButton").GetComponent<ColliderButton>().m_IsEnableButton);
+
+        Cmd("click GoButton");
+        Assert.False(Reaches("scn_LoadScene", 1f));
+
+        // With a pack in stock the notice offers it; using it closes the notice and frees Go.
+        Cmd("click " + (health ? "HealthGo" : "StaminaGo"));
+        Assert.True(GameObject.Find("InfoConfro/" + notice) == null);
+        Assert.True(health ? Player.CurrentHealth >= 30 : Player.CurrentStamina >= 25);
+        NoExceptions();
+        Cmd("click GoButton");
+        Assert.True(Reaches("scn_LoadScene", 1f));
+    }
+
+    [Fact]
+    public void ALevelGainedSinceTheLastVisitShowsTheLevelUpScreenOnce()
+    {
+        ReachCity(() => PlayerPrefs.SetInt("playerlevel", 2));
+        Assert.Equal("2", LabelAt("LevelUp/Level").text);
+        Assert.Equal("New level!", LabelAt("LevelUp/NewLevel").text);
+        Assert.Equal(2, PlayerPrefs.GetInt("playerlevelLast"));
+
+        Cmd("click CloseLevelUp");
+        Cmd("click LairButton");
+        Assert.True(Reaches("scn_Lair", 1f));
+        Cmd("click CityviewButton");
+        Assert.True(Reaches("scn_Cityview", 1f));
+        Cmd("wait 0.5");
+        Assert.Equal("", LabelAt("LevelUp/Level").text);
+        NoExceptions();
+    }
+
+    [Fact]
+    public void TheRadioDialTunesTheChapterAndLeavingItReloadsTheMissions()
+    {
+        // A save restored from the cloud starts at chapter 0, which lists no mission.
+        ReachCity(() => PlayerPrefs.SetInt("radio_chapter", 0));
+        Assert.DoesNotContain("First Night", Texts("Quests/ActiveList"));
+
+        Cmd("click RadioButton");
+        Cmd("send ChapterDial OnPress true");
+        Cmd("send ChapterDial OnDrag 100,0");
+        Cmd("send ChapterDial OnPress false");
+        Assert.Equal(1, PlayerPrefs.GetInt("radio_chapter"));
+        Assert.Equal(1, PlayerPrefs.GetInt("radio_mission"));
+        Assert.Equal("01", LabelAt("Radio/Chapter").text);
+        Assert.Equal("01", LabelAt("RadioButton/ChapterValue").text);
+
+        Cmd("click Background");
+        Assert.Contains("First Night", Texts("Quests/ActiveList"));
+        NoExceptions();
+    }
+
+    [Fact]
+    public void APendingConversationPlaysOnGameTimeAndHangingUpAppliesIt()
+    {
+        ReachCity();
+        Cmd("click CellphoneRing");
+        Cmd("wait 0.5");
+        Assert.Empty(Texts("Chat/ChatPanel"));
+        Cmd("wait 2");
+        Assert.Equal(new[] { "I know where the thugs hide.", "Tell me." }, Texts("Chat/ChatPanel"));
+        Assert.True(GameObject.Find("SendButton") != null);
+
+        // The hero's line waits for Send; the phone cannot be left meanwhile.
+        Cmd("click Background");
+        Cmd("wait 3");
+        Assert.Equal(2, Texts("Chat/ChatPanel").Length);
+        Cmd("click SendButton");
+        Cmd("wait 0.5");
+        Assert.Equal("The old warehouse. Go tonight.", Texts("Chat/ChatPanel").Last());
+
+        Cmd("click HangUpButton");
+        Assert.Equal(-1, PlayerPrefs.GetInt("cellphone_lastNoRead_"));
+        Assert.Equal(1, PlayerPrefs.GetInt("cellphone_Readed_0"));
+        Assert.Equal("0,", PlayerPrefs.GetString("cellphone_Conversations_"));
+        Assert.Equal(200, PlayerPrefs.GetInt("mission_1_Porcentage_2"));
+        Assert.Equal(100, PlayerPrefs.GetInt("cellphone_2"));
+        Assert.Equal(0, PlayerPrefs.GetInt("cellphone_Readed_2"));
+
+        // Opened again, the phone lists the contact, whose conversation shows at once.
+        Cmd("click CellphoneRing");
+        Assert.Equal("Informant", LabelAt("Contact(Clone)/Name").text);
+        Cmd("click Contact(Clone)");
+        Assert.Equal(3, Texts("Chat/ChatPanel").Length);
+        Cmd("click QuestsTab");
+        Cmd("click Quest(Clone)");
+        Assert.Equal("01 : 01", LabelAt("QuestInfo/RadioFrequency").text);
+        NoExceptions();
+    }
+
+    [Fact]
+    public void AConversationEndingInItsComicPlaysItAndAfterTheLastMissionTheStoryEndsInTheCredits()
+    {
+        // Conversation 0 was read and unlocked conversation 2, which the phone now offers.
+        ReachCity(() =>
+        {
+            PlayerPrefs.SetInt("mission_1_FINISHED ", 1);
+            PlayerPrefs.SetInt("cellphone_lastNoRead_", -1);
+            PlayerPrefs.SetInt("cellphone_Readed_0", 1);
+            PlayerPrefs.SetString("cellphone_Conversations_", "0,");
+            PlayerPrefs.SetInt("cellphone_2", 100);
+        });
+        Cmd("click CellphoneRing");
+        Cmd("wait 1.5");
+        Assert.Equal(new[] { "Remember how it all began? Look." }, Texts("Chat/ChatPanel"));
+        Cmd("click SendButton");
+        Assert.True(Reaches("ch1_comic1.1", 2f));
+        Assert.Equal(1, PlayerPrefs.GetInt("cellphone_Readed_2"));
+
+        Cmd("wait 0.1");
+        Cmd("click SkipComic");
+        Assert.True(Reaches("ch1_comic1.2", 1f));
+        Cmd("wait 0.1");
+        Cmd("click SkipComic");
+        Assert.True(Reaches("scn_Credits", 1f));
+        NoExceptions();
+    }
+}
