@@ -53,6 +53,8 @@ public static class Program
             case "click":
                 Input(rest, go =>
                 {
+                    // The touch screen reaches a button through its collider: a switched-off one takes no touch.
+                    if (go.GetComponent<Collider>() != null && !go.GetComponent<Collider>().enabled) { Console.WriteLine(rest + " takes no touch"); return; }
                     UICamera.Notify(go, "OnPress", true);
                     UICamera.Notify(go, "OnPress", false);
                     UICamera.Notify(go, "OnClick", null);

@@ -168,10 +168,10 @@ public static partial class Scenes
         return setter;
     }
 
-    // The button that moves a tutorial on to its next text.
+    // A button that moves a tutorial on to its next text.
     static ColliderButton TutoNext(string name, GameObject parent, GameObject target, string message = "NextTuto")
     {
-        ColliderButton button = BattleButton(name, parent, target, name, "NEXT");
+        ColliderButton button = BattleButton(name, parent, target, name, name == "TutoNext" ? "NEXT" : null);
         button.messageName = message;
         return button;
     }
@@ -513,7 +513,7 @@ public static partial class Scenes
         swipe.TutoTextFirstArrow = "You need to swipe over the arrow";
         swipe.TutoTextSecondArrow = "You need to swipe in the direction of the arrow";
         swipe.TutoTextThirdArrow = "You can swipe anywhere on the screen in the direction of the arrow";
-        swipe.TutoExpToShow = Obj("TutoExp", go);
+        swipe.TutoExpToShow = TutoNext("TutoExp", go, go, "TutoNextText").gameObject;
         swipe.TutoLabelExp = TutoText("Text", swipe.TutoExpToShow);
         swipe.TutoBlackSprite = Obj("TutoBlack", go);
         swipe.TutoGoBox = TutoNext("TutoNext", go, go, "TutoNextText").gameObject;

@@ -1,7 +1,5 @@
 // scn_Cityview (mission selection, radio, cellphone, level-up, challenge legend, notifications), the story
 // comic pages `<comic>.1`, `<comic>.2`, the comic gallery scn_ComicViewer and the credits scn_Credits.
-using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json;
@@ -303,9 +301,9 @@ public static partial class Scenes
         chat.m_cellManager = panels;
         chat.m_chatPanel = Add<UIScrollView>(Obj("ChatPanel", chatObj, typeof(UIPanel)));
         chat.m_sendButton = CityButton("SendButton", chatObj, chatObj, "send").gameObject;
-        Label("Label", chat.m_sendButton, "Send");
+        Add<LabelLanguageSetter>(Label("Label", chat.m_sendButton, "Send").gameObject).LabelID = "cell_btn_send";
         chat.m_hangUpButton = CityButton("HangUpButton", chatObj, chatObj, "hangUp").gameObject;
-        Label("Label", chat.m_hangUpButton, "Hang up");
+        Add<LabelLanguageSetter>(Label("Label", chat.m_hangUpButton, "Hang up").gameObject).LabelID = "cell_btn_hangup";
         chat.m_returnButton = CityButton("ReturnButton", chatObj, chatObj, "back").gameObject;
         chat.m_sendBtnID = "cell_btn_send";
         chat.m_hangUpBtnID = "cell_btn_hangup";

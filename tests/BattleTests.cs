@@ -41,22 +41,37 @@ public class BattleTests : HostTest
     [Fact]
     public void Debug()
     {
+        try { DebugRun(); }
+        finally { System.IO.File.WriteAllLines("/tmp/h4-debug.txt", Log.Concat(new[] { "STATE " + State })); }
+    }
+
+    void DebugRun()
+    {
         StartBattle();
-        Cmd("click Option_Go");
-        Assert.True(Until(() => Ready("Option_Attack"), 5f));
-        Cmd("click Option_Attack");
-        Cmd("wait 3");
-        Cmd("click EnemyFrame1/Choose");
-        Cmd("wait 4");
-        Cmd("click TutoNext");
-        Cmd("click TutoNext");
-        Cmd("send Block6 OnDrag -200,0");
-        Cmd("wait 2");
-        Cmd("click Go");
-        Assert.True(Until(() => State == "Action_Defend", 10f));
-        Cmd("wait 3");
-        foreach (OptionBox o in Object.FindObjectsOfType<OptionBox>())
-            Log.Add("OPT " + o.m_eventName + " " + o.m_OptionBoxType + " collider " + o.GetComponent<Collider>().enabled + " tuto " + o.TutoDeactive);
-        System.IO.File.WriteAllLines("/tmp/h4-debug.txt", Log);
+        string last = null;
+        for (int step = 0; step < 400 && Application.loadedLevelName == Scenes.Environment; step++)
+        {
+            if (step % 20 == 0) { Log.Add("step " + step + " ts " + Time.timeScale + " energy " + GameManager.s_current.m_panelsManager.m_CurrentEnergy); var sw = new System.IO.StringWriter(); var old = System.Console.Out; System.Console.SetOut(sw); Program.Show(""); System.Console.SetOut(old); Log.Add(sw.ToString()); var pm = GameManager.s_current.m_panelsManager; Log.Add("enemyWin " + pm.m_EnemyWindow.activeSelf + " atkWin " + pm.m_AttackWindow.activeSelf + " active " + GameManager.s_current.m_BattleActions.m_enemiesManager.m_activeEnemies.Count + " joining " + GameManager.s_current.m_BattleActions.m_enemiesManager.m_joiningEnemies.Count); }
+            if (State != last) { last = State; Log.Add("== " + State + " t=" + Time.time + " hp " + Player.CurrentHealth + " enemy " + string.Join(",", Object.FindObjectsOfType<GameEnemy>().Select(e => e.name + ":" + e.GetComponent<NVCharacterBehaviour>().m_health))); }
+            if (GameObject.Find("TutoNext") != null) Cmd("click TutoNext");
+            else if (GameObject.Find("SwipeDefense/TutoExp") != null) Cmd("click SwipeDefense/TutoExp");
+            else if (GameObject.Find("Arrow") != null)
+            {
+                Vector3 up = GameObject.Find("Arrow").transform.parent.up;
+                Cmd("send Arrow OnDrag " + up.x * 100 + "," + up.y * 100);
+            }
+            else if (GameObject.Find("EnemyFrame1/Choose") != null) Cmd("click EnemyFrame1/Choose");
+            else if (GameObject.Find("ChooseAttack/Go") != null)
+            {
+                var hinted = Object.FindObjectsOfType<WeaponInfoPuzzle>().Where(b => b.m_SpriteDragTuto.activeSelf).FirstOrDefault();
+                var block = Object.FindObjectsOfType<WeaponInfoPuzzle>().Where(b => b.m_PointsUse != 0 && b.gameObject.activeInHierarchy && b.m_uiDrag.enabled).FirstOrDefault();
+                if (hinted != null) Cmd("send Block" + hinted.PosInRow + " OnDrag " + (hinted.m_SpriteDragTuto.transform.localScale.x > 0 ? "-200,0" : "100,0"));
+                else if (block != null && !Object.FindObjectOfType<ChooseAttackPuzzle>().isTuto) Cmd("send Block" + block.PosInRow + " OnDrag -200,0");
+                else Cmd("click ChooseAttack/Go");
+            }
+            else foreach (string o in new[] { "Option_Attack", "Option_Go", "Option_Exit" }) if (Ready(o)) { Cmd("click " + o); break; }
+            Cmd("wait 0.5");
+        }
+        Log.Add("END level " + Application.loadedLevelName + " hp " + Player.CurrentHealth);
     }
 }

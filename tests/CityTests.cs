@@ -64,7 +64,8 @@ public class CityTests : HostTest
     public void GoIsRefusedForLowStaminaOrHealthUntilAPackIsUsed(bool health)
     {
         ReachCity();
-        if (health) Player.CurrentHealth = 10; else Player.CurrentStamina = 10;
+        Player.CurrentHealth = health ? 10 : 100;
+        Player.CurrentStamina = health ? 100 : 10;
         DataCombatItems.current.m_StaminaPacks = 1;
         DataCombatItems.current.m_HealthPacks = 1;
         string notice = health ? "HealthNotification" : "StaminaNotification";
@@ -82,6 +83,18 @@ public class CityTests : HostTest
         NoExceptions();
         Cmd("click GoButton");
         Assert.True(Reaches("scn_LoadScene", 1f));
+    }
+
+    [Fact]
+    public void WithNoPackAndNoBillsTheStaminaNoticeSendsToTheStore()
+    {
+        ReachCity();
+        Player.CurrentStamina = 10;
+        DataCombatItems.current.m_StaminaPacks = 0;
+        Cmd("click IconComplete(Clone)");
+        Cmd("click StaminaGo");
+        Assert.True(Reaches("scn_MyGearStore", 1f));
+        Assert.True(Player.ShowStaminaInStore);
     }
 
     [Fact]

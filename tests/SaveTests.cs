@@ -5,10 +5,8 @@ using Parse;
 using UnityEngine;
 using Xunit;
 
-public class SaveTests : HostTest
+public class SaveTests : LairHostTest
 {
-    public SaveTests() { SocialTests.FreshServices(); }
-
     string SavedFile(string name) { return File.ReadAllText(Path.Combine(SaveDir, name)); }
 
     // Another run of the host, as its own process on this save folder, fed the given commands.
@@ -41,7 +39,7 @@ public class SaveTests : HostTest
         CustomItem jacket = CustomItem.GetItemFromId("B_Torso_Jacket");
         Engine.RunOnLoop(() =>
         {
-            if (Player.Owns(jacket) == Player.E_ITEM_OWNED.ITEM_NOT_OWNED) Player.AddItem(jacket);
+            Player.AddItem(jacket);
             Player.EquipItem(jacket);
             Player.GiveSoftCurrency(250);
             Player.BuyConsumable(ConsumableBuyButton.ItemType.Health, DataCombatItems.CombatItemsType.Individual_Distraction, 0, 3);
@@ -55,7 +53,7 @@ public class SaveTests : HostTest
         Assert.Contains("[scn_MainMenu]", run);
         Assert.DoesNotContain("Exception", run);
         Assert.Equal("B_Torso_Jacket", SavedFile("PlayerItems.txt"));
-        Assert.Contains("B_Torso_Jacket", SavedFile("PlayerOwnedStuff.txt"));
+        Assert.Equal("B_Torso_Jacket", SavedFile("PlayerOwnedStuff.txt"));
         Engine.Reset(SaveDir);
         Assert.Equal(packs, PlayerPrefs.GetInt("healthpacks"));
         Assert.Equal(250, PlayerPrefs.GetInt("unibill_balance_Bills"));
@@ -83,7 +81,11 @@ public class SaveTests : HostTest
     [Fact]
     public void CloudProgressComesBackAfterLogoutAndResetAll()
     {
-        SocialTests.SavedGame(SaveDir, false);
+        // A player who has won mission 1 and is past the lair tutorial logs in with Facebook.
+        Engine.Reset(SaveDir);
+        foreach (Confrontation c in Mission.LoadMissions()[0].m_lstConfrontations)
+            new GameSettingsManager.ConfrontationStatus(1, c.m_nID).FinishCount = 1;
+        GameSettingsManager.TutorialSection = 5;
         PlayerPrefs.Save();
         Boot();
         Cmd("click FacebookLogin_Button");

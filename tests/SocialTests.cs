@@ -6,10 +6,8 @@ using Parse;
 using UnityEngine;
 using Xunit;
 
-public class SocialTests : HostTest
+public class SocialTests : LairHostTest
 {
-    public SocialTests() { FreshServices(); }
-
     // The services and statics a fresh process starts with: no Facebook session, nothing on the server.
     internal static void FreshServices()
     {
@@ -24,29 +22,9 @@ public class SocialTests : HostTest
         FacebookLoginButton.failureFunction = null;
         FacebookLoginButton.getInfoSucces = null;
         FacebookLoginButton.successFunctionNoParseData = null;
-    }
-
-    // The saved game of a player who has won every fight of mission 1 and is past the lair tutorial.
-    internal static void SavedGame(string saveDir, bool guest)
-    {
-        Engine.Reset(saveDir);
-        foreach (Confrontation c in Mission.LoadMissions()[0].m_lstConfrontations)
-            new GameSettingsManager.ConfrontationStatus(1, c.m_nID).FinishCount = 1;
-        GameSettingsManager.TutorialSection = 5;
-        if (guest) GameSettingsManager.SetPrefbsInfo();
-        PlayerPrefs.Save();
-    }
-
-    // Continue from the main menu: with mission 1 won, it leads to the lair.
-    void ContinueToLair(float health = 100f)
-    {
-        SavedGame(SaveDir, true);
-        PlayerPrefs.Save();
-        Boot();
-        Player.CurrentHealth = health;
-        Cmd("click NEW_GAME");
-        Engine.Run(1f);
-        Assert.Equal("scn_Lair", Application.loadedLevelName);
+        UserControl.waitingSuccessCallback = null;
+        UserControl.waitingFailureCallback = null;
+        GameSettingsManager.parseInfoToOverride = null;
     }
 
     static Dictionary<string, object> Request(string id, string fromId, string textKey)
@@ -63,7 +41,7 @@ public class SocialTests : HostTest
     [Fact]
     public void LikeOpensThePageUntilItIsLikedThenGivesTwelveBillsOnce()
     {
-        ContinueToLair();
+        ToLair("tutorialpart", 10);
         Cmd("click FacebookLike_Button");
         Assert.Equal(new[] { GameSettingsManager.NVFacebookPageURL }, Engine.OpenedUrls);
         Assert.Equal("0", LabelAt("CurrencyBar/Bills").text);
@@ -76,18 +54,20 @@ public class SocialTests : HostTest
         Assert.Equal(1, PlayerPrefs.GetInt("likedNVPage"));
         Assert.False(GameObject.Find("FacebookLike_Button").GetComponent<BoxCollider>().enabled);
 
-        // Back in the main menu the flag is read again from the save, so no second reward.
+        // The main menu reads the flag again from the save, so back in the lair there is no second reward.
         Cmd("click MainMenuButton");
         Engine.Run(1f);
-        Assert.True(GameSettingsManager.hasLikedNVPage);
-        Assert.Single(Engine.OpenedUrls);
+        Cmd("click NEW_GAME");
+        Engine.Run(1f);
+        Cmd("click FacebookLike_Button");
+        Assert.Equal("12", LabelAt("CurrencyBar/Bills").text);
         NoExceptions();
     }
 
     [Fact]
     public void FriendRequestsConnectThenAcceptAllGivesAPackEachAndDeletesThem()
     {
-        ContinueToLair();
+        ToLair("tutorialpart", 10);
         FB.TestRequests.Add(Request("r1", "201", "Facebook_SendHealth"));
         FB.TestRequests.Add(Request("r2", "202", "Facebook_SendPill"));
         FB.TestRequests.Add(Request("r3", "203", "Facebook_AskPill"));
@@ -119,7 +99,7 @@ public class SocialTests : HostTest
     [Fact]
     public void AskFriendsWithoutLoginConnectsFirstAndAFriendBoxAnswersItsRequest()
     {
-        ContinueToLair(10f);
+        ToLair("tutorialpart", 10, "lastt_health", 10f, "oldDate", System.DateTime.Now.ToString());
         Cmd("click HealthTimer");
         Cmd("click AskFriends");
         Assert.Null(GameObject.Find("PacksPopup"));
