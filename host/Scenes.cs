@@ -49,7 +49,11 @@ public static partial class Scenes
     static void Splash()
     {
         GameObject plugins = Obj("LorlabexPlugins");
-        Add<LorlabexPlugins>(plugins);
+        LorlabexPlugins lorlabex = Add<LorlabexPlugins>(plugins);
+        lorlabex.CurrencyToGiveAfterVideo = 10;
+        lorlabex.AFTER_VIDEO_VUNGLE_POPUP = Obj("AfterVideoPopup", plugins);
+        Add<LabelLanguageSetter>(Label("Label", Obj("Box", lorlabex.AFTER_VIDEO_VUNGLE_POPUP)).gameObject);
+        lorlabex.AFTER_VIDEO_VUNGLE_POPUP.SetActive(false);
         GameObject splash = Obj("Splash");
         PlayVideo video = Add<PlayVideo>(splash);
         video.SplashTexture = Add<UITexture>(Obj("SplashTexture", splash));
