@@ -476,7 +476,8 @@ public static partial class Scenes
     }
 
     // The defence: twelve places for the arrows, the arrow the game clones (its alias Arrow says which
-    // way to swipe), the whole-screen swipe area and the tutorial's texts.
+    // way to swipe; it takes the swipe itself unless the whole-screen area does), the whole-screen swipe
+    // area and the tutorial's texts.
     static SwipeDefensePanel SwipeDefense(GameObject panel)
     {
         GameObject go = Obj("SwipeDefense", panel);
@@ -490,7 +491,7 @@ public static partial class Scenes
         swipe.Button = Engine.BuildAsset(() =>
         {
             var arrow = new GameObject("SwipeButton");
-            arrow.AddComponent<BoxCollider>();
+            arrow.AddComponent<BoxCollider>().enabled = false;
             arrow.AddComponent<TweenScale>();
             SwipeButton button = Add<SwipeButton>(arrow);
             GameObject message = Obj("Message", arrow);
@@ -507,6 +508,7 @@ public static partial class Scenes
         });
         GameObject screen = Obj("SwipeScreen", go, typeof(BoxCollider));
         Add<SwipeScreen>(screen);
+        Add<ScreenSwipe>(screen);
         swipe.swipeCollider = screen.GetComponent<Collider>();
         swipe.TutoTextDefPhaExp = "This is the defense phase";
         swipe.TutoTextNumberArrow = "The number of arrows depends on your defence against the enemy";
@@ -529,11 +531,31 @@ public class TouchAlias : MonoBehaviour
 {
     protected GameObject Target { get { return transform.parent.gameObject; } }
 
-    bool Touchable { get { Collider c = Target.GetComponent<Collider>(); return c == null || c.enabled; } }
+    bool Touchable
+    {
+        get
+        {
+            Collider c = Target.GetComponent<Collider>();
+            if (c != null && !c.enabled) Debug.Log(name + " takes no touch");
+            return c == null || c.enabled;
+        }
+    }
 
     void OnPress(bool down) { if (Touchable) Target.SendMessage("OnPress", down, SendMessageOptions.DontRequireReceiver); }
-    void OnClick() { Debug.Log("DBG click " + name + " touchable " + Touchable + " cb " + Target.GetComponent<ColliderButton>().CanTouch + "/" + Target.GetComponent<ColliderButton>().m_IsEnableButton); if (Touchable) Target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver); }
+    void OnClick() { if (Touchable) Target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver); }
     void OnDrag(Vector2 delta) { if (Touchable) Target.SendMessage("OnDrag", delta, SendMessageOptions.DontRequireReceiver); }
+}
+
+// A swipe over the whole-screen area (InitData's dragAllScreen): a typed drag is one whole gesture,
+// pressed, dragged and let go off the area (OnDragOut).
+public class ScreenSwipe : MonoBehaviour
+{
+    void OnDrag(Vector2 delta)
+    {
+        if (!GetComponent<Collider>().enabled) { Debug.Log(name + " takes no touch"); return; }
+        UICamera.currentTouch.totalDelta = delta;
+        SendMessage("OnDragOut", SendMessageOptions.DontRequireReceiver);
+    }
 }
 
 // An option box is touched at its label, named Option_<its event>, e.g. Option_Go.
@@ -542,7 +564,8 @@ public class OptionTouch : TouchAlias
     void LateUpdate() { name = "Option_" + Target.GetComponent<OptionBox>().m_eventName; }
 }
 
-// An attack block is touched as Block<its row>, and says what it is: its kind and weight.
+// An attack block is touched as Block<its row>, and says what it is (its kind and weight) and, in the
+// tutorial, which way its hint tells to drag it.
 public class BlockTouch : TouchAlias
 {
     UILabel label;
@@ -552,7 +575,8 @@ public class BlockTouch : TouchAlias
         WeaponInfoPuzzle block = Target.GetComponent<WeaponInfoPuzzle>();
         name = "Block" + block.PosInRow;
         if (label == null) label = gameObject.AddComponent<UILabel>();
-        label.text = block.m_SpriteAttack.spriteName + " " + block.m_Weight + (block.m_isCombo ? " combo" : "");
+        string hint = !block.m_SpriteDragTuto.activeSelf ? "" : block.m_SpriteDragTuto.transform.localScale.x > 0f ? " <- drag left" : " -> drag right";
+        label.text = block.m_SpriteAttack.spriteName + " " + block.m_Weight + (block.m_isCombo ? " combo" : "") + hint;
     }
 }
 

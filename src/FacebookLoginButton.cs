@@ -38,10 +38,10 @@ public class FacebookLoginButton : MonoBehaviour
     void Start()
     {
         buttonHide = GameObject.Find("ButtonIntroFaceToggler");
-        successFunction += OnSuccess;
-        failureFunction += OnFailure;
-        getInfoSucces+=GetInfoSuccess;
-        successFunctionNoParseData += OnSuccessNoParseData;
+        successFunction = OnSuccess;
+        failureFunction = OnFailure;
+        getInfoSucces=GetInfoSuccess;
+        successFunctionNoParseData = OnSuccessNoParseData;
         NewGameSimple = GameObject.Find("SignUp_Button");
         NewGameLabel = GameObject.Find("NEW_GAME").transform.FindChild("Label").GetComponent <UILabel>();
         webLoading = GameObject.Find("WebLoadingSprite").GetComponent<TweenScale>();

@@ -246,6 +246,9 @@ public class UserControl
             }
             waitingFailureCallback();
         }
+        // Handed on: the next login must not run them again.
+        waitingSuccessCallback = null;
+        waitingFailureCallback = null;
     }
 
     public static void GetFriends()

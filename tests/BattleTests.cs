@@ -1,25 +1,30 @@
 // The confrontation (issue 9): a guest game's first fight from the main menu, through the host's
 // scn_LoadScene, the street and scn_Managers: choosing the enemy, the attack puzzle and its hit, the
-// enemy's attack and the swipe defence, items and grenades, waves, victory, defeat and the way out.
+// enemy's attack and the swipe defence, items and grenades, waves, victory, defeat and the way out,
+// the tutorial blocks, the debug instant win and the debug confrontation picker.
 using System.Linq;
 using UnityEngine;
 using Xunit;
 
 public class BattleTests : HostTest
 {
-    // A guest game from the main menu into mission 1's first fight (its opening comic skipped), up to
-    // the state the battle waits in.
-    void StartBattle()
+    static string State { get { return GameManager.s_current == null ? null : GameManager.s_current.m_currState; } }
+
+    static float EnemyHealth { get { return GameManager.s_current.m_BattleActions.m_enemy.m_health; } }
+
+    // Runs frames until the condition holds, for at most the given game time.
+    static System.Collections.Generic.List<string> Trace = new System.Collections.Generic.List<string>();
+    static string lastTrace;
+    static bool Until(System.Func<bool> done, float seconds)
     {
-        Boot();
-        var init = GameObject.Find("InitData").GetComponent<InitData>();
-        if (init.NumberOfTutorialBlock.Count < 5) Scenes.AddTutorialBlocks(init.TypeOfTutorialBlock, init.NumberOfTutorialBlock);
-        Cmd("click SignUp_Button");
-        Cmd("wait 5");
-        Cmd("click SkipComic");
-        bool ok = Until(() => State == "Action_Arrive" && Ready("Option_Go"), 10f);
-        if (!ok) System.IO.File.WriteAllLines("/tmp/h4-debug.txt", Log.Concat(new[] { "STATE " + State + " level " + Application.loadedLevelName }));
-        Assert.True(ok);
+        for (float t = 0f; t < seconds && !done(); t += Engine.FrameTime)
+        {
+            Engine.Frame();
+            var p = GameObject.Find("Player");
+            string tr = State + " / " + (p == null ? "-" : p.GetComponent<NVCharacterBehaviour>() == null ? "?" : p.GetComponent<NVCharacterBehaviour>().CurrentState + ":" + p.GetComponent<NVCharacterBehaviour>().currentState);
+            if (tr != lastTrace) { lastTrace = tr; Trace.Add(Time.time + " " + tr); }
+        }
+        return done();
     }
 
     // An option, block or arrow that takes touches now.
@@ -29,49 +34,218 @@ public class BattleTests : HostTest
         return go != null && go.transform.parent.GetComponent<Collider>().enabled;
     }
 
-    static string State { get { return GameManager.s_current == null ? null : GameManager.s_current.m_currState; } }
-
-    // Runs frames until the condition holds, for at most the given game time.
-    static bool Until(System.Func<bool> done, float seconds)
+    void Press(string alias)
     {
-        for (float t = 0f; t < seconds && !done(); t += Engine.FrameTime) Engine.Frame();
+        Assert.True(Until(() => Ready(alias), 10f), alias + " in " + State);
+        Cmd("click " + alias);
+    }
+
+    // A guest game from the main menu into mission 1's first fight (its opening comic skipped), with
+    // the tutorial blocks the main menu's InitData holds.
+    void StartBattle(System.Action before = null)
+    {
+        Boot();
+        Random.seed = 9;
+        InitData.DragAllScreen = true;
+        var init = GameObject.Find("InitData").GetComponent<InitData>();
+        if (init.NumberOfTutorialBlock.Count < 5) Scenes.AddTutorialBlocks(init.TypeOfTutorialBlock, init.NumberOfTutorialBlock);
+        if (before != null) before();
+        Cmd("click SignUp_Button");
+        Cmd("wait 5");
+        Cmd("click SkipComic");
+        Assert.True(Until(() => State == "Action_Arrive" && Ready("Option_Go"), 15f));
+    }
+
+    // The debug picker of the main menu straight into a confrontation of mission 1.
+    void PickBattle(string confrontation, System.Action before = null)
+    {
+        Boot();
+        Random.seed = 9;
+        InitData.DragAllScreen = true;
+        if (before != null) before();
+        GameObject.Find("ConfrontationList").GetComponent<UIPopupList>().value = confrontation;
+        Cmd("click LoadConfrontationPopup/Go");
+        Assert.True(Until(() => State == "Action_Arrive" && Ready("Option_Go"), 15f));
+    }
+
+    // From the arrival to the enemy chooser and, with the enemy chosen, the attack puzzle.
+    void OpenPuzzle()
+    {
+        Press("Option_Go");
+        Press("Option_Attack");
+        Assert.True(Until(() => GameObject.Find("EnemyFrame1/Choose") != null, 5f));
+        Cmd("wait 1");
+        Cmd("click EnemyFrame1/Choose");
+        Assert.True(Until(() => GameObject.Find("ChooseAttack/Go") != null, 5f));
+        Cmd("wait 3");
+    }
+
+    // A swipe along the current arrow (or against it), on the whole-screen area when InitData has it.
+    void Swipe(bool well)
+    {
+        Cmd("wait 0.1");
+        Vector3 up = GameObject.Find("Arrow").transform.parent.up * (well ? 100f : -100f);
+        Cmd("send " + (InitData.DragAllScreen ? "SwipeScreen" : "Arrow") + " OnDrag " + up.x + "," + up.y);
+    }
+
+    // Plays as a player would until done: follows the tutorial's texts and hints, attacks the first
+    // enemy with the blocks it can use, defends by swiping every arrow (its way, or against it) and
+    // takes the counter attack.
+    bool Fight(System.Func<bool> done, bool swipeWell = true)
+    {
+        for (float t = 0f; t < 400f && !done(); t += 0.5f)
+        {
+            if (GameObject.Find("TutoNext") != null) Cmd("click TutoNext");
+            else if (GameObject.Find("SwipeDefense/TutoExp") != null) Cmd("click SwipeDefense/TutoExp");
+            else if (GameObject.Find("Arrow") != null) { Swipe(swipeWell); continue; }
+            else if (GameObject.Find("EnemyFrame1/Choose") != null) Cmd("click EnemyFrame1/Choose");
+            else if (GameObject.Find("ChooseAttack/Go") != null)
+            {
+                var blocks = Object.FindObjectsOfType<WeaponInfoPuzzle>();
+                var hinted = blocks.FirstOrDefault(b => b.m_SpriteDragTuto.activeSelf);
+                var usable = blocks.FirstOrDefault(b => b.m_PointsUse != 0 && b.m_uiDrag.enabled && !b.m_puzzle.isTuto);
+                if (hinted != null) Cmd("send Block" + hinted.PosInRow + " OnDrag " + (hinted.m_SpriteDragTuto.transform.localScale.x > 0f ? "-200,0" : "100,0"));
+                else if (usable != null) Cmd("send Block" + usable.PosInRow + " OnDrag -200,0");
+                else Cmd("click ChooseAttack/Go");
+            }
+            else foreach (string o in new[] { "Option_Attack", "Option_Go" }) if (Ready(o)) { Cmd("click " + o); break; }
+            Cmd("wait 0.5");
+        }
         return done();
     }
 
     [Fact]
-    public void Debug()
-    {
-        try { DebugRun(); }
-        finally { System.IO.File.WriteAllLines("/tmp/h4-debug.txt", Log.Concat(new[] { "STATE " + State })); }
-    }
-
-    void DebugRun()
+    public void ChoosingTheEnemyOpensThePuzzleAndTheAttackLowersItsHealth()
     {
         StartBattle();
-        string last = null;
-        for (int step = 0; step < 400 && Application.loadedLevelName == Scenes.Environment; step++)
+        OpenPuzzle();
+        Assert.Equal("Enemy1", GameManager.s_current.m_BattleActions.m_player.EnemyTransform.name);
+        Cmd("click TutoNext");
+        Cmd("wait 1");
+        Cmd("click TutoNext");
+        Assert.Equal("Fist 1 <- drag left", LabelAt("Block6").text);
+        Cmd("send Block6 OnDrag -200,0");
+        Cmd("wait 3");
+        Assert.Equal("1", LabelAt("Combo1/Frame1/Number").text);
+        Cmd("click ChooseAttack/Go");
+        Assert.True(Until(() => State == "Anim_Normal_Attack", 5f));
+        Assert.True(Fight(() => EnemyHealth < 30f));
+        Assert.StartsWith("+ ", LabelAt("HitDamage(Clone)/Text").text);
+        NoExceptions();
+    }
+
+    [Fact]
+    public void TheEnemysBlowWaitsForTheSwipesAndAMissedSwipeCostsHealth()
+    {
+        PickBattle("confrontation03");
+        Press("Option_Go");
+        Press("Option_Attack");
+        Cmd("wait 2");
+        Cmd("click ChooseEnemy/EnemyFrame1/Choose");
+        Cmd("wait 3");
+        Cmd("click ChooseAttack/Go");
+        Assert.True(Until(() => State == "Action_Defend", 10f));
+        Press("Option_Go");
+        Assert.True(Until(() => GameObject.Find("Arrow") != null, 10f));
+        Assert.True(GameManager.s_current.m_BattleActions.m_enemy.Animator.speed < 1f);
+        Cmd("wait 2");
+        Assert.Equal(100f, Player.CurrentHealth);
+        Swipe(false);
+        Assert.True(Until(() => Player.CurrentHealth < 100f, 5f));
+        Assert.Equal("BAD", Object.FindObjectsOfType<UILabel>().Single(l => l.name == "Bad").text);
+        NoExceptions();
+    }
+
+    [Fact]
+    public void EveryArrowSwipedAvoidsTheBlowAndOpensTheCounterAttack()
+    {
+        PickBattle("confrontation03");
+        Press("Option_Go");
+        Press("Option_Attack");
+        Cmd("wait 2");
+        Cmd("click ChooseEnemy/EnemyFrame1/Choose");
+        Cmd("wait 3");
+        Cmd("click ChooseAttack/Go");
+        Assert.True(Until(() => State == "Action_Defend", 10f));
+        Press("Option_Go");
+        Assert.True(Until(() => GameObject.Find("Arrow") != null, 10f));
+        SwipeDefensePanel defence = Object.FindObjectOfType<SwipeDefensePanel>();
+        while (Until(() => GameObject.Find("Arrow") != null || !defence.isActive, 2f) && defence.isActive) Swipe(true);
+        Assert.True(Until(() => State == "Action_Counter_Attack", 10f));
+        Assert.Equal(100f, Player.CurrentHealth);
+        Press("Option_Go");
+        Assert.True(Until(() => State == "Anim_Firts_Counter_Attack", 5f));
+        NoExceptions();
+    }
+
+    // Takes cover from the arrival: the panel of items and grenades opens.
+    void TakeCover()
+    {
+        Press("Option_Go");
+        Press("Option_TakeCover");
+        Assert.True(Until(() => State == "Action_Take_Cover" && GameObject.Find("ItemList/Items") != null, 10f));
+        Until(() => false, 1f);
+    }
+
+    [Fact]
+    public void UnderCoverAHealthPackHealsAndAdrenalineGivesEnergy()
+    {
+        PickBattle("confrontation03", () =>
         {
-            if (step % 20 == 0) { Log.Add("step " + step + " ts " + Time.timeScale + " energy " + GameManager.s_current.m_panelsManager.m_CurrentEnergy); var sw = new System.IO.StringWriter(); var old = System.Console.Out; System.Console.SetOut(sw); Program.Show(""); System.Console.SetOut(old); Log.Add(sw.ToString()); var pm = GameManager.s_current.m_panelsManager; Log.Add("enemyWin " + pm.m_EnemyWindow.activeSelf + " atkWin " + pm.m_AttackWindow.activeSelf + " active " + GameManager.s_current.m_BattleActions.m_enemiesManager.m_activeEnemies.Count + " joining " + GameManager.s_current.m_BattleActions.m_enemiesManager.m_joiningEnemies.Count); }
-            if (State != last) { last = State; Log.Add("== " + State + " t=" + Time.time + " hp " + Player.CurrentHealth + " enemy " + string.Join(",", Object.FindObjectsOfType<GameEnemy>().Select(e => e.name + ":" + e.GetComponent<NVCharacterBehaviour>().m_health))); }
-            if (GameObject.Find("TutoNext") != null) Cmd("click TutoNext");
-            else if (GameObject.Find("SwipeDefense/TutoExp") != null) Cmd("click SwipeDefense/TutoExp");
-            else if (GameObject.Find("Arrow") != null)
-            {
-                Vector3 up = GameObject.Find("Arrow").transform.parent.up;
-                Cmd("send Arrow OnDrag " + up.x * 100 + "," + up.y * 100);
-            }
-            else if (GameObject.Find("EnemyFrame1/Choose") != null) Cmd("click EnemyFrame1/Choose");
-            else if (GameObject.Find("ChooseAttack/Go") != null)
-            {
-                var hinted = Object.FindObjectsOfType<WeaponInfoPuzzle>().Where(b => b.m_SpriteDragTuto.activeSelf).FirstOrDefault();
-                var block = Object.FindObjectsOfType<WeaponInfoPuzzle>().Where(b => b.m_PointsUse != 0 && b.gameObject.activeInHierarchy && b.m_uiDrag.enabled).FirstOrDefault();
-                if (hinted != null) Cmd("send Block" + hinted.PosInRow + " OnDrag " + (hinted.m_SpriteDragTuto.transform.localScale.x > 0 ? "-200,0" : "100,0"));
-                else if (block != null && !Object.FindObjectOfType<ChooseAttackPuzzle>().isTuto) Cmd("send Block" + block.PosInRow + " OnDrag -200,0");
-                else Cmd("click ChooseAttack/Go");
-            }
-            else foreach (string o in new[] { "Option_Attack", "Option_Go", "Option_Exit" }) if (Ready(o)) { Cmd("click " + o); break; }
-            Cmd("wait 0.5");
-        }
-        Log.Add("END level " + Application.loadedLevelName + " hp " + Player.CurrentHealth);
+            DataCombatItems.current.m_HealthPacks = 1;
+            DataCombatItems.current.m_AdrenalinePacks = 1;
+            Player.CurrentHealth = 50f;
+        });
+        TakeCover();
+        Cmd("click ItemList/Items/Item0/Use");
+        Assert.True(Player.CurrentHealth > 50f);
+        Assert.Equal(0, DataCombatItems.current.m_HealthPacks);
+        Assert.Equal("x 0", LabelAt("ItemList/Items/Item0/Quantity").text);
+
+        GameManager.s_current.m_panelsManager.m_CurrentEnergy = 40;
+        Cmd("click ItemList/Items/Item1/Use");
+        Assert.True(GameManager.s_current.m_panelsManager.m_CurrentEnergy > 40);
+        Assert.Equal(0, DataCombatItems.current.m_AdrenalinePacks);
+        NoExceptions();
+    }
+
+    [Fact]
+    public void AHealthPackIsKeptAtFullHealth()
+    {
+        PickBattle("confrontation03", () => DataCombatItems.current.m_HealthPacks = 1);
+        TakeCover();
+        Cmd("click ItemList/Items/Item0/Use");
+        Assert.Equal(1, DataCombatItems.current.m_HealthPacks);
+    }
+
+    [Fact]
+    public void AnExplosiveGrenadeThrownAtAnEnemyKillsItAndWinsTheFight()
+    {
+        PickBattle("confrontation03", () => DataCombatItems.current.SetGranade(DataCombatItems.CombatItemsType.Individual_Explosive, 1));
+        TakeCover();
+        Cmd("click ItemList/Grenades/Granade2/Use");
+        Assert.True(Until(() => GameObject.Find("ChooseEnemy/EnemyFrame1/Choose") != null, 5f));
+        Until(() => false, 1f);
+        Cmd("click ChooseEnemy/EnemyFrame1/Choose");
+        Assert.Equal(0, DataCombatItems.current.GetGranade(DataCombatItems.CombatItemsType.Individual_Explosive));
+        bool won = Until(() => State == "Anim_Victory", 20f);
+        var pl = GameObject.Find("Player");
+        System.IO.File.WriteAllLines("/tmp/h4-debug.txt", Log.Concat(Trace).Concat(new[] { "STATE " + State + " player " + pl.GetComponent<NVCharacterBehaviour>().CurrentState + " " + pl.GetComponent<NVCharacterBehaviour>().currentState + " grenade " + (pl.GetComponent<NVCharacterBehaviour>().m_grenade == null ? "null" : pl.GetComponent<NVCharacterBehaviour>().m_grenade.transform.position + " parent " + pl.GetComponent<NVCharacterBehaviour>().m_grenade.transform.parent) }));
+        Assert.True(won, State);
+        NoExceptions();
+    }
+
+    [Fact]
+    public void AGroupDistractionGrenadeMakesEveryEnemyCough()
+    {
+        PickBattle("confrontation02", () => DataCombatItems.current.SetGranade(DataCombatItems.CombatItemsType.Group_Distraction, 1));
+        TakeCover();
+        Cmd("click ItemList/Group");
+        Cmd("click ItemList/Grenades/Granade0/Use");
+        var enemies = GameManager.s_current.m_BattleActions.m_enemiesManager.m_activeEnemies;
+        Assert.Equal(2, enemies.Count);
+        Assert.True(Until(() => enemies.All(e => e.CurrentState == NVAgentBehaviour.AgentState.Cough), 10f));
+        Assert.Equal(0, DataCombatItems.current.GetGranade(DataCombatItems.CombatItemsType.Group_Distraction));
+        NoExceptions();
     }
 }

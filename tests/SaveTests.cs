@@ -40,6 +40,7 @@ public class SaveTests : LairHostTest
         Engine.RunOnLoop(() =>
         {
             Player.AddItem(jacket);
+            Player.SetCurrentWeaponStoreIndex(-1);
             Player.EquipItem(jacket);
             Player.GiveSoftCurrency(250);
             Player.BuyConsumable(ConsumableBuyButton.ItemType.Health, DataCombatItems.CombatItemsType.Individual_Distraction, 0, 3);
