@@ -9,12 +9,12 @@ using UnityEngine;
 
 public static partial class Scenes
 {
-    public const string Environment = "scn_Env_Street";
+    public const string StreetScene = "scn_Env_Street";
 
     static partial void RegisterBattle()
     {
         Engine.RegisterScene("scn_LoadScene", BattleLoad);
-        Engine.RegisterScene(Environment, BattleEnvironment);
+        Engine.RegisterScene(StreetScene, BattleEnvironment);
         Engine.RegisterScene("scn_Managers", BattleManagers);
     }
 

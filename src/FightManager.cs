@@ -28,6 +28,12 @@ public class FightManager
 		}
 	}
 
+	// Every battle counts its own turns, hits and defeated enemies.
+	public static void NewFight()
+	{
+		_instance = new FightManager();
+	}
+
 	public byte UsedItems	                { get; set; }
 	public byte UsedPunches	                { get; set; }
 	public byte UsedKicks	                { get; set; }

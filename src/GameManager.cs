@@ -45,6 +45,7 @@ public class GameManager : MonoBehaviour
     {
 		
         s_current = this;
+		FightManager.NewFight();
 		m_BattleActions = gameObject.GetComponent<BattleActions>();
 		m_BattleActions.Init();
    

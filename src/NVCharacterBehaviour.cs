@@ -116,7 +116,6 @@ public class NVCharacterBehaviour : NVAgentBehaviour
 
             if (!IsPlayer)
             {
-                FightManager.Instance.EnemiesDefeated++;
                 GameManager.s_current.m_BattleActions.m_enemiesManager.m_activeEnemies.Remove(this);
                 this.SendMessage("FadeOut");
             }

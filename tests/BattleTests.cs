@@ -13,17 +13,9 @@ public class BattleTests : HostTest
     static float EnemyHealth { get { return GameManager.s_current.m_BattleActions.m_enemy.m_health; } }
 
     // Runs frames until the condition holds, for at most the given game time.
-    static System.Collections.Generic.List<string> Trace = new System.Collections.Generic.List<string>();
-    static string lastTrace;
     static bool Until(System.Func<bool> done, float seconds)
     {
-        for (float t = 0f; t < seconds && !done(); t += Engine.FrameTime)
-        {
-            Engine.Frame();
-            var p = GameObject.Find("Player");
-            string tr = State + " / " + (p == null ? "-" : p.GetComponent<NVCharacterBehaviour>() == null ? "?" : p.GetComponent<NVCharacterBehaviour>().CurrentState + ":" + p.GetComponent<NVCharacterBehaviour>().currentState);
-            if (tr != lastTrace) { lastTrace = tr; Trace.Add(Time.time + " " + tr); }
-        }
+        for (float t = 0f; t < seconds && !done(); t += Engine.FrameTime) Engine.Frame();
         return done();
     }
 
@@ -182,6 +174,7 @@ public class BattleTests : HostTest
     void TakeCover()
     {
         Press("Option_Go");
+        Assert.True(Until(() => Ready("Option_Attack"), 10f));
         Press("Option_TakeCover");
         Assert.True(Until(() => State == "Action_Take_Cover" && GameObject.Find("ItemList/Items") != null, 10f));
         Until(() => false, 1f);
@@ -228,10 +221,7 @@ public class BattleTests : HostTest
         Until(() => false, 1f);
         Cmd("click ChooseEnemy/EnemyFrame1/Choose");
         Assert.Equal(0, DataCombatItems.current.GetGranade(DataCombatItems.CombatItemsType.Individual_Explosive));
-        bool won = Until(() => State == "Anim_Victory", 20f);
-        var pl = GameObject.Find("Player");
-        System.IO.File.WriteAllLines("/tmp/h4-debug.txt", Log.Concat(Trace).Concat(new[] { "STATE " + State + " player " + pl.GetComponent<NVCharacterBehaviour>().CurrentState + " " + pl.GetComponent<NVCharacterBehaviour>().currentState + " grenade " + (pl.GetComponent<NVCharacterBehaviour>().m_grenade == null ? "null" : pl.GetComponent<NVCharacterBehaviour>().m_grenade.transform.position + " parent " + pl.GetComponent<NVCharacterBehaviour>().m_grenade.transform.parent) }));
-        Assert.True(won, State);
+        Assert.True(Until(() => State == "Anim_Victory", 20f), State);
         NoExceptions();
     }
 
@@ -246,6 +236,92 @@ public class BattleTests : HostTest
         Assert.Equal(2, enemies.Count);
         Assert.True(Until(() => enemies.All(e => e.CurrentState == NVAgentBehaviour.AgentState.Cough), 10f));
         Assert.Equal(0, DataCombatItems.current.GetGranade(DataCombatItems.CombatItemsType.Group_Distraction));
+        NoExceptions();
+    }
+
+    [Fact]
+    public void WhenTheFirstWaveFallsTheNextArrives()
+    {
+        PickBattle("confrontation02", () => DataCombatItems.current.SetGranade(DataCombatItems.CombatItemsType.Group_Explosive, 1));
+        EnemyBattleManager enemies = GameManager.s_current.m_BattleActions.m_enemiesManager;
+        TakeCover();
+        Cmd("click ItemList/Group");
+        Cmd("click ItemList/Grenades/Granade2/Use");
+        Assert.True(Until(() => enemies.CurrentHorde == 2, 20f));
+        Assert.True(Until(() => enemies.m_activeEnemies.Count == 1 && State == "Action_Take_Cover", 10f), State);
+        Assert.Equal("E_BS_Pipe", enemies.m_activeEnemies[0].GameEnemy.enemyDefinition.m_nWeaponID);
+        Assert.Equal(2, FightManager.Instance.EnemiesDefeated);
+        NoExceptions();
+    }
+
+    [Fact]
+    public void WinningTheFirstFightPaysItsRewardsAndMissionOneGoesOnToTheNext()
+    {
+        StartBattle();
+        int bills = PlayerPrefs.GetInt("softcurrency");
+        Assert.True(Fight(() => State == "Anim_Victory"));
+        Assert.True(Until(() => Ready("Option_Exit"), 10f));
+        Assert.True(PlayerPrefs.GetInt("exp") >= 60);
+        Assert.Equal(bills + 50, PlayerPrefs.GetInt("softcurrency"));
+        Assert.Equal(1, PlayerPrefs.GetInt("mission_1_0"));
+        Assert.Equal(100, PlayerPrefs.GetInt("mission_1_Porcentage_1"));
+        Assert.Equal("+ 50 bills", LabelAt("FinalInfoBox/Bills").text);
+        Assert.Equal("Victory!", LabelAt("FinalBigMessage/Message").text);
+
+        Cmd("click Option_Exit");
+        Assert.True(Until(() => LoadScene.m_Confrotation.m_strName == "confrontation02" && State == "Action_Arrive", 20f));
+        NoExceptions();
+    }
+
+    [Fact]
+    public void LosingAFightOfMissionOneReplaysIt()
+    {
+        PickBattle("confrontation03", () => Player.CurrentHealth = 10f);
+        int exp = PlayerPrefs.GetInt("exp");
+        Assert.True(Fight(() => State == "Anim_Defeat", false));
+        Assert.True(Until(() => Ready("Option_Exit"), 10f));
+        Assert.Equal("Defeated", LabelAt("FinalBigMessage/Message").text);
+        Assert.Equal(exp, PlayerPrefs.GetInt("exp"));
+        Assert.Equal(0, PlayerPrefs.GetInt("mission_1_2"));
+        Assert.Equal(Player.GetMaxHealth, Player.CurrentHealth);
+
+        Cmd("click Option_Exit");
+        Assert.True(Until(() => State == "Action_Arrive", 20f));
+        Assert.Equal("confrontation03", LoadScene.m_Confrotation.m_strName);
+        NoExceptions();
+    }
+
+    [Fact]
+    public void ThePickerAndTheDebugWinEndMissionOnesLastFightAndTheWayOutIsTheLair()
+    {
+        PickBattle("confrontation03", () => InitData.KillTheVatosButton = true);
+        Assert.Equal("confrontation03", LoadScene.m_Confrotation.m_strName);
+        Assert.Equal("E_BS_Pipe", GameManager.s_current.m_BattleActions.m_enemy.GameEnemy.enemyDefinition.m_nWeaponID);
+        Cmd("click KillTheFuckinVatosButton(Clone)");
+        Assert.True(Until(() => State == "Anim_Victory" && Ready("Option_Exit"), 10f));
+        Assert.Equal(1, PlayerPrefs.GetInt("mission_1_2"));
+        Cmd("click Option_Exit");
+        Assert.True(Until(() => Application.loadedLevelName == "scn_Lair", 10f));
+        NoExceptions();
+    }
+
+    [Fact]
+    public void TheFirstFightDealsTheTutorialBlocksAndTakesOnlyTheHintedOne()
+    {
+        StartBattle();
+        OpenPuzzle();
+        Assert.Equal(new[] { "Fist 1", "Weapon 3", "Kick 1", "Weapon 3", "Weapon 1", "Kick 2", "Fist 1" },
+            Enumerable.Range(0, 7).Select(i => LabelAt("Block" + i).text));
+        Cmd("click TutoNext");
+        Cmd("wait 1");
+        Cmd("click TutoNext");
+        Cmd("send Block0 OnDrag -200,0");
+        Assert.True(Object.FindObjectsOfType<WeaponInfoPuzzle>().All(b => !b.m_used));
+        Cmd("send Block6 OnDrag -200,0");
+        Cmd("wait 3");
+        Assert.Equal("Kick 3", LabelAt("Block0").text);
+        Assert.Equal("Press go to use the combo you prepared", LabelAt("ChooseAttack/TutoExp/Text").text);
+        Assert.True(GameSettingsManager.TutorialActive);
         NoExceptions();
     }
 }

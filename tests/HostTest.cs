@@ -45,6 +45,7 @@ public abstract class HostTest : IDisposable
             }
         }
         SocialTests.FreshServices();
+        UnityEngine.Random.seed = 1;
     }
 
     static object Copy(object v)
