@@ -4,7 +4,6 @@
 // and lengths that AnimationEventsInfo lists for each clip, and the exit of a one-shot clip.
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Text.Json;
 using UnityEngine;
 

@@ -41,7 +41,6 @@ public static partial class Scenes
 
     static void BattleLoad()
     {
-        if (System.Environment.GetEnvironmentVariable("H4_DEV") != null && GameSettingsManager.NumberOfTutorialBlock.Count < 5) AddTutorialBlocks(GameSettingsManager.TypeOfTutorialBlock, GameSettingsManager.NumberOfTutorialBlock);
         LoadScene load = Add<LoadScene>(Obj("LoadScene"));
         load.basePrefabPlayer = (GameObject)Resources.Load(Prefabs.PlayerPath);
         load.m_CamerasPlayer = new[] { (GameObject)Resources.Load(Prefabs.CamerasPath) };
@@ -285,12 +284,15 @@ public static partial class Scenes
         });
     }
 
-    static GameObject HitPrefab(string name)
+    // A floating message (a hit, a combo, energy won or spent); the ones the game leaves standing fade
+    // out with their animation.
+    static GameObject HitPrefab(string name, bool fades = false)
     {
         return Engine.BuildAsset(() =>
         {
             var go = new GameObject(name);
             Add<AnimationHit>(go).m_messageTextWhite = Label("Text", go);
+            if (fades) Add<MessageFade>(go);
             return go;
         });
     }
@@ -348,12 +350,12 @@ public static partial class Scenes
         puzzle.m_WeaponInfo = AttackBlock();
         puzzle.m_InitialPosition = 0f;
         puzzle.m_Separation = 80f;
-        puzzle.m_MessageCombo = HitPrefab("ComboMessage");
+        puzzle.m_MessageCombo = HitPrefab("ComboMessage", true);
         puzzle.m_Secuence1 = ComboRow("Combo1", go);
         puzzle.m_Secuence2 = ComboRow("Combo2", go);
         AttackEnergyMessages energyMessages = Add<AttackEnergyMessages>(Obj("EnergyMessages", go));
-        energyMessages.m_energyMessage = HitPrefab("EnergyMore");
-        energyMessages.m_energyMessageLess = HitPrefab("EnergyLess");
+        energyMessages.m_energyMessage = HitPrefab("EnergyMore", true);
+        energyMessages.m_energyMessageLess = HitPrefab("EnergyLess", true);
         energyMessages.m_UIPanelTrans = panel.transform;
         puzzle.m_EnergyMessages = energyMessages;
         puzzle.m_ChooseAttackText = Label("Title", go);
@@ -594,4 +596,11 @@ public class ArrowTouch : TouchAlias
         Vector3 up = Target.transform.up;
         label.text = current ? "swipe " + Mathf.RoundToInt(up.x * 100f) + "," + Mathf.RoundToInt(up.y * 100f) : "";
     }
+}
+
+// The fade-out animation of a floating message: at its end (1.5 s) the message is deactivated.
+public class MessageFade : MonoBehaviour
+{
+    void Start() { Invoke("End", 1.5f); }
+    void End() { SendMessage("Deactivate", SendMessageOptions.DontRequireReceiver); }
 }

@@ -158,8 +158,9 @@ public class NVAgentBehaviour : StateMachineBehaviourEx
 	}
 
 	/// <summary>
-	/// The character's state is the internal state of the INVState it runs, so a watcher sees
-	/// steps such as RunToAttackPosition or DoAttack.
+	/// During an attack the character's state is the internal state of the attack it runs, so a
+	/// watcher sees steps such as RunToAttackPosition or DoAttack; otherwise it is the character's
+	/// state itself (Attention, Defense, ...), so the watcher sees the attack end.
 	/// </summary>
 	public override object currentState
 	{
@@ -169,7 +170,9 @@ public class NVAgentBehaviour : StateMachineBehaviourEx
 		}
 		get
 		{
-			return _activeState != null ? _activeState.currentState : base.currentState;
+			if (_activeState == null)
+				return base.currentState;
+			return _activeState is IAttack ? _activeState.currentState : CurrentState;
 		}
 	}
 
