@@ -20,6 +20,8 @@ public static partial class Scenes
         InitData init = Add<InitData>(Obj("InitData"));
         init.TypeOfTutorialBlock = new List<TypeOfBlock>();
         init.NumberOfTutorialBlock = new List<NumberOfBlock>();
+        AddTutorialBlocks(init.TypeOfTutorialBlock, init.NumberOfTutorialBlock);
+        init.dragAllScreen = true;
 
         GameObject root = Obj("UI Root");
         Add<Camera>(Obj("Camera", root));

@@ -32,13 +32,20 @@ public class BattleTests : HostTest
         Cmd("click " + alias);
     }
 
-    // A guest game from the main menu into mission 1's first fight (its opening comic skipped), with
-    // the tutorial blocks the main menu's InitData holds.
-    void StartBattle(System.Action before = null)
+    // The main menu, with swipes over the whole screen (InitData's dragAllScreen, as the defence
+    // tutorial needs) and fixed random numbers.
+    void BootForBattle()
     {
         Boot();
         Random.seed = 9;
         InitData.DragAllScreen = true;
+    }
+
+    // A guest game from the main menu into mission 1's first fight (its opening comic skipped), with
+    // the tutorial blocks the main menu's InitData holds.
+    void StartBattle(System.Action before = null)
+    {
+        BootForBattle();
         var init = GameObject.Find("InitData").GetComponent<InitData>();
         if (init.NumberOfTutorialBlock.Count < 5) Scenes.AddTutorialBlocks(init.TypeOfTutorialBlock, init.NumberOfTutorialBlock);
         if (before != null) before();
@@ -51,9 +58,7 @@ public class BattleTests : HostTest
     // The debug picker of the main menu straight into a confrontation of mission 1.
     void PickBattle(string confrontation, System.Action before = null)
     {
-        Boot();
-        Random.seed = 9;
-        InitData.DragAllScreen = true;
+        BootForBattle();
         if (before != null) before();
         GameObject.Find("ConfrontationList").GetComponent<UIPopupList>().value = confrontation;
         Cmd("click LoadConfrontationPopup/Go");
@@ -126,19 +131,22 @@ public class BattleTests : HostTest
         NoExceptions();
     }
 
-    [Fact]
-    public void TheEnemysBlowWaitsForTheSwipesAndAMissedSwipeCostsHealth()
+    // A fight picked on the main menu, with no attack built (Go at once): the enemy attacks and the
+    // first arrow to swipe shows.
+    void DefendAgainst(string confrontation)
     {
-        PickBattle("confrontation03");
-        Press("Option_Go");
-        Press("Option_Attack");
-        Cmd("wait 2");
-        Cmd("click ChooseEnemy/EnemyFrame1/Choose");
-        Cmd("wait 3");
+        PickBattle(confrontation);
+        OpenPuzzle();
         Cmd("click ChooseAttack/Go");
         Assert.True(Until(() => State == "Action_Defend", 10f));
         Press("Option_Go");
         Assert.True(Until(() => GameObject.Find("Arrow") != null, 10f));
+    }
+
+    [Fact]
+    public void TheEnemysBlowWaitsForTheSwipesAndAMissedSwipeCostsHealth()
+    {
+        DefendAgainst("confrontation03");
         Assert.True(GameManager.s_current.m_BattleActions.m_enemy.Animator.speed < 1f);
         Cmd("wait 2");
         Assert.Equal(100f, Player.CurrentHealth);
@@ -151,16 +159,7 @@ public class BattleTests : HostTest
     [Fact]
     public void EveryArrowSwipedAvoidsTheBlowAndOpensTheCounterAttack()
     {
-        PickBattle("confrontation03");
-        Press("Option_Go");
-        Press("Option_Attack");
-        Cmd("wait 2");
-        Cmd("click ChooseEnemy/EnemyFrame1/Choose");
-        Cmd("wait 3");
-        Cmd("click ChooseAttack/Go");
-        Assert.True(Until(() => State == "Action_Defend", 10f));
-        Press("Option_Go");
-        Assert.True(Until(() => GameObject.Find("Arrow") != null, 10f));
+        DefendAgainst("confrontation03");
         SwipeDefensePanel defence = Object.FindObjectOfType<SwipeDefensePanel>();
         while (Until(() => GameObject.Find("Arrow") != null || !defence.isActive, 2f) && defence.isActive) Swipe(true);
         Assert.True(Until(() => State == "Action_Counter_Attack", 10f));
