@@ -73,9 +73,12 @@ public static class Program
                 string[] p = rest.Split(new[] { ' ' }, 2);
                 Input(p[0], go =>
                 {
+                    string text = p.Length > 1 ? p[1] : "";
                     UIInput input = go.GetComponent<UIInput>();
-                    if (input == null) Console.WriteLine("no input field at " + p[0]);
-                    else input.value = p.Length > 1 ? p[1] : "";
+                    UIPopupList list = go.GetComponent<UIPopupList>();
+                    if (input != null) input.value = text;
+                    else if (list != null) list.value = text;
+                    else Console.WriteLine("no input field or list at " + p[0]);
                 });
                 return;
             }
