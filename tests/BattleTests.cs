@@ -111,6 +111,35 @@ public class BattleTests : HostTest
         return done();
     }
 
+    // The characters' states run through StateMachineBehaviourEx's dispatch and NVAgentBehaviour walks
+    // them with their NavMeshAgent: Arriving brings the player to its mark, the attack runs it to its enemy.
+    [Fact]
+    public void TheStatesWalkThePlayerToItsMarkAndItsAttackRunsItUpToItsEnemy()
+    {
+        StartBattle();
+        NVCharacterBehaviour player = GameManager.s_current.m_BattleActions.m_player;
+        Assert.True(player.GetComponent<Arriving>().enabled && player.Agent.velocity.magnitude > 0f);
+        Assert.True(Until(() => !player.GetComponent<Arriving>().enabled, 10f));
+        Assert.True(Vector3.Distance(player.transform.position, GameObject.Find("_ARRIVE").transform.position) <= 1f);
+        OpenPuzzle();
+        Cmd("click TutoNext");
+        Cmd("wait 1");
+        Cmd("click TutoNext");
+        Cmd("send Block6 OnDrag -200,0");
+        Cmd("wait 3");
+        float before = Vector3.Distance(player.transform.position, player.EnemyTransform.position), closest = before;
+        bool ran = false;
+        Cmd("click ChooseAttack/Go");
+        for (float t = 0f; t < 6f; t += Engine.FrameTime)
+        {
+            Engine.Frame();
+            ran |= "RunToAttackPosition".Equals("" + player.GetComponent<Attack>().currentState) && player.Agent.velocity.magnitude > 0f;
+            closest = Mathf.Min(closest, Vector3.Distance(player.transform.position, player.EnemyTransform.position));
+        }
+        Assert.True(ran);
+        Assert.True(closest < before - 1f, before + " -> " + closest);
+    }
+
     [Fact]
     public void ChoosingTheEnemyOpensThePuzzleAndTheAttackLowersItsHealth()
     {
