@@ -29,10 +29,8 @@ namespace UnityEngine
         public Mesh sharedMesh;
         public Transform[] bones = new Transform[0];
         public void SetBlendShapeWeight(int index, float value) { weights[index] = value; }
-        public float GetBlendShapeWeight(int index) { float w; return weights.TryGetValue(index, out w) ? w : 0f; }
     }
     public class TrailRenderer : Renderer { public float time, startWidth, endWidth; }
-    public class LineRenderer : Renderer { public void SetPosition(int index, Vector3 p) { } public void SetVertexCount(int n) { } }
     public class MeshFilter : Component { public Mesh mesh, sharedMesh; }
     public class TextMesh : Component { public string text = ""; public Color color = Color.white; }
 
@@ -42,14 +40,11 @@ namespace UnityEngine
         public float playbackSpeed = 1f, startSize = 1f, startLifetime = 1f, time, duration = 1f, startSpeed;
         public bool loop, playOnAwake = true;
         public bool isPlaying { get { return playing; } }
-        public bool isStopped { get { return !playing; } }
         public void Play() { playing = true; }
         public void Play(bool withChildren) { playing = true; }
         public void Stop() { playing = false; }
         public void Stop(bool withChildren) { playing = false; }
         public void Pause() { playing = false; }
-        public void Clear() { }
-        public void Emit(int count) { }
         public void Simulate(float t) { time += t; }
         public void Simulate(float t, bool withChildren) { time += t; }
         public void Simulate(float t, bool withChildren, bool restart) { time = restart ? t : time + t; }
@@ -80,7 +75,6 @@ namespace UnityEngine
                 return any;
             }
         }
-        public static Camera[] allCameras { get { return Object.FindObjectsOfType<Camera>(); } }
         public int pixelWidth { get { return (int)(Screen.width * rect.width); } }
         public int pixelHeight { get { return (int)(Screen.height * rect.height); } }
         public Rect pixelRect { get { return new Rect(rect.x * Screen.width, rect.y * Screen.height, pixelWidth, pixelHeight); } set { } }
@@ -104,14 +98,11 @@ namespace UnityEngine
         }
         public Vector3 ScreenToWorldPoint(Vector3 p) { return ViewportToWorldPoint(new Vector3(p.x / Screen.width, p.y / Screen.height, p.z)); }
         public Vector3 WorldToScreenPoint(Vector3 p) { Vector3 v = WorldToViewportPoint(p); return new Vector3(v.x * Screen.width, v.y * Screen.height, v.z); }
-        public Vector3 ScreenToViewportPoint(Vector3 p) { return new Vector3(p.x / Screen.width, p.y / Screen.height, p.z); }
-        public Vector3 ViewportToScreenPoint(Vector3 p) { return new Vector3(p.x * Screen.width, p.y * Screen.height, p.z); }
         public Ray ScreenPointToRay(Vector3 p)
         {
             Vector3 origin = ScreenToWorldPoint(new Vector3(p.x, p.y, nearClipPlane));
             return new Ray(origin, (ScreenToWorldPoint(new Vector3(p.x, p.y, farClipPlane)) - origin).normalized);
         }
-        public Ray ViewportPointToRay(Vector3 p) { return ScreenPointToRay(ViewportToScreenPoint(p)); }
     }
 
     public class Collider : Component
@@ -123,17 +114,13 @@ namespace UnityEngine
     public class BoxCollider : Collider { public Vector3 center = Vector3.zero, size = Vector3.one; }
     public class SphereCollider : Collider { public Vector3 center = Vector3.zero; public float radius = 0.5f; }
     public class CapsuleCollider : Collider { public Vector3 center = Vector3.zero; public float radius = 0.5f, height = 2f; public int direction = 1; }
-    public class MeshCollider : Collider { public Mesh sharedMesh; }
 
     public class Rigidbody : Component
     {
         public bool useGravity = true, isKinematic;
         public Vector3 velocity = Vector3.zero, angularVelocity = Vector3.zero;
         public float mass = 1f, drag, angularDrag;
-        public void AddForce(Vector3 force) { }
         public void AddTorque(Vector3 torque) { }
-        public void Sleep() { }
-        public void WakeUp() { }
     }
 
     public class AudioSource : Behaviour
@@ -151,8 +138,6 @@ namespace UnityEngine
         public void Play() { playing = true; startedAt = Time.time; }
         public void Play(ulong delay) { Play(); }
         public void PlayDelayed(float delay) { playing = true; startedAt = Time.time + delay; }
-        public void PlayOneShot(AudioClip c) { }
-        public void PlayOneShot(AudioClip c, float volumeScale) { }
         public void Stop() { playing = false; }
         public void Pause() { playing = false; }
     }
@@ -169,12 +154,10 @@ namespace UnityEngine
         public int nameHash { get; internal set; }
         public float normalizedTime { get; internal set; }
         public float length { get; internal set; }
-        public bool loop { get { return false; } }
         public bool IsName(string name)
         {
             return state != null && (state == name || state.EndsWith("." + name) || name.EndsWith("." + state) || Animator.FullName(state) == name);
         }
-        public bool IsTag(string tag) { return false; }
     }
 
     // The animator controller is missing: a bool set to true, Play or CrossFade enters the state of that
@@ -191,8 +174,6 @@ namespace UnityEngine
         float elapsed;
         public float speed = 1f;
         public bool applyRootMotion;
-        public Avatar avatar;
-        public RuntimeAnimatorController runtimeAnimatorController;
 
         internal static string FullName(string state) { return state.Contains(".") ? state : "Base." + state; }
         public static int StringToHash(string name)
@@ -269,14 +250,8 @@ namespace UnityEngine
         public void SetFloat(int id, float value) { string n; if (names.TryGetValue(id, out n)) parameters[n] = value; }
         public float GetFloat(string name) { object v; return parameters.TryGetValue(name, out v) && v is float ? (float)v : 0f; }
         public float GetFloat(int id) { string n; return names.TryGetValue(id, out n) ? GetFloat(n) : 0f; }
-        public void SetInteger(string name, int value) { parameters[name] = value; }
-        public int GetInteger(string name) { object v; return parameters.TryGetValue(name, out v) && v is int ? (int)v : 0; }
-        public void SetTrigger(string name) { Enter(name, 0f); }
-        public void SetLayerWeight(int layer, float weight) { }
     }
 
-    public class Avatar : Object { }
-    public class RuntimeAnimatorController : Object { }
 
     public class NavMeshPath
     {
@@ -294,9 +269,6 @@ namespace UnityEngine
         public Vector3 velocity { get; set; }
         public Vector3 destination { get { return hasTarget ? target : transform.position; } set { SetDestination(value); } }
         public bool hasPath { get { return hasTarget; } }
-        public bool pathPending { get { return false; } }
-        public bool isOnNavMesh { get { return true; } }
-        public Vector3 nextPosition { get { return transform.position; } set { } }
         public float remainingDistance { get { return hasTarget ? Vector3.Distance(Flat(transform.position), Flat(target)) : 0f; } }
 
         static Vector3 Flat(Vector3 v) { return new Vector3(v.x, 0f, v.z); }
@@ -304,11 +276,7 @@ namespace UnityEngine
         public bool SetDestination(Vector3 p) { target = p; hasTarget = true; stopped = false; return true; }
         public void Stop() { stopped = true; velocity = Vector3.zero; }
         public void Stop(bool stopUpdates) { Stop(); }
-        public void Resume() { stopped = false; }
-        public void ResetPath() { hasTarget = false; velocity = Vector3.zero; }
         public bool CalculatePath(Vector3 p, NavMeshPath path) { path.corners = new[] { transform.position, p }; return true; }
-        public void Warp(Vector3 p) { transform.position = p; }
-        public void Move(Vector3 offset) { transform.position = transform.position + offset; }
 
         internal void Tick(float dt)
         {

@@ -162,7 +162,6 @@ namespace UnityEngine
         public Camera camera { get { return GetComponent<Camera>(); } }
         public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
         public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
-        public Animator animator { get { return GetComponent<Animator>(); } }
 
         public void SendMessage(string methodName) { Messages.Send(this, methodName, null, false, SendMessageOptions.RequireReceiver); }
         public void SendMessage(string methodName, object value) { Messages.Send(this, methodName, value, true, SendMessageOptions.RequireReceiver); }
@@ -174,13 +173,6 @@ namespace UnityEngine
             for (Transform t = tr; t != null; t = t.parentT)
                 Messages.Send(t.go, methodName, value, value != null, SendMessageOptions.DontRequireReceiver);
         }
-        public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            foreach (GameObject go in GetComponentsInChildren(typeof(Transform), false).Select(t => ((Transform)t).go))
-                Messages.Send(go, methodName, value, value != null, SendMessageOptions.DontRequireReceiver);
-        }
-
-        public bool CompareTag(string t) { return tag == t; }
 
         public static GameObject Find(string name)
         {
@@ -204,8 +196,6 @@ namespace UnityEngine
         {
             return Engine.objects.Where(g => !g.destroyed && g.activeInHierarchy && g.tag == tag).ToArray();
         }
-        public static GameObject FindWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
-        public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
     }
 
     public class Component : Object
@@ -216,7 +206,6 @@ namespace UnityEngine
         public Transform transform { get { return go == null ? null : go.transform; } }
         public override string name { get { return go == null ? base.name : go.name; } set { if (go != null) go.name = value; } }
         public string tag { get { return go.tag; } set { go.tag = value; } }
-        public bool CompareTag(string t) { return go.tag == t; }
 
         public Component GetComponent(Type type) { return go.GetComponent(type); }
         public T GetComponent<T>() { return go.GetComponent<T>(); }
@@ -235,7 +224,6 @@ namespace UnityEngine
         public Camera camera { get { return go.camera; } }
         public Rigidbody rigidbody { get { return go.rigidbody; } }
         public ParticleSystem particleSystem { get { return go.particleSystem; } }
-        public Animator animator { get { return go.animator; } }
 
         public void SendMessage(string methodName) { go.SendMessage(methodName); }
         public void SendMessage(string methodName, object value) { go.SendMessage(methodName, value); }
@@ -243,7 +231,6 @@ namespace UnityEngine
         public void SendMessage(string methodName, object value, SendMessageOptions options) { go.SendMessage(methodName, value, options); }
         public void SendMessageUpwards(string methodName, SendMessageOptions options) { go.SendMessageUpwards(methodName, options); }
         public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { go.SendMessageUpwards(methodName, value, options); }
-        public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { go.BroadcastMessage(methodName, value, options); }
     }
 
     public class Behaviour : Component
@@ -292,13 +279,6 @@ namespace UnityEngine
             if (m == null) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started!"); return null; }
             return StartCoroutine((IEnumerator)m.Invoke(this, m.GetParameters().Length == 1 ? new[] { value } : new object[0]));
         }
-        public Coroutine StartCoroutine_Auto(IEnumerator routine) { return StartCoroutine(routine); }
-        public void StopCoroutine(string methodName)
-        {
-            foreach (Coroutine c in coroutines.ToArray()) if (c.method == methodName) c.done = true;
-        }
-        public void StopCoroutine(IEnumerator routine) { foreach (Coroutine c in coroutines.ToArray()) if (c.root == routine) c.done = true; }
-        public void StopAllCoroutines() { foreach (Coroutine c in coroutines.ToArray()) c.done = true; coroutines.Clear(); }
 
         public void Invoke(string methodName, float time) { Engine.invokes.Add(new Invocation { target = this, method = methodName, due = Time.time + time, rate = -1 }); }
         public void InvokeRepeating(string methodName, float time, float repeatRate)
@@ -307,8 +287,6 @@ namespace UnityEngine
         }
         public void CancelInvoke() { Engine.invokes.RemoveAll(i => i.target == (object)this); }
         public void CancelInvoke(string methodName) { Engine.invokes.RemoveAll(i => i.target == (object)this && i.method == methodName); }
-        public bool IsInvoking(string methodName) { return Engine.invokes.Any(i => i.target == (object)this && i.method == methodName); }
-        public bool IsInvoking() { return Engine.invokes.Any(i => i.target == (object)this); }
 
         public static void print(object message) { Debug.Log(message); }
     }
@@ -332,8 +310,6 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal readonly MonoBehaviour owner;
-        internal readonly IEnumerator root;
-        internal readonly string method;
         readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal bool done;
         internal object wait;
@@ -343,8 +319,6 @@ namespace UnityEngine
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
             this.owner = owner;
-            root = routine;
-            method = routine.GetType().Name.Split('>')[0].TrimStart('<');
             stack.Push(routine);
         }
 

@@ -314,10 +314,8 @@ namespace UnityEngine
         public static float time { get; internal set; }
         public static float deltaTime { get; internal set; }
         public static float smoothDeltaTime { get { return deltaTime; } }
-        public static float unscaledDeltaTime { get { return Engine.FrameTime; } }
         public static float fixedDeltaTime { get { return Engine.FrameTime; } set { } }
         public static float realtimeSinceStartup { get; internal set; }
-        public static float timeSinceLevelLoad { get { return time; } }
         public static int frameCount { get; internal set; }
         public static float timeScale = 1f;
     }
@@ -332,7 +330,6 @@ namespace UnityEngine
         }
         public static string dataPath { get { return Path.Combine(persistentDataPath, "Data"); } }
         public static string streamingAssetsPath { get { return Path.Combine(dataPath, "StreamingAssets"); } }
-        public static string temporaryCachePath { get { return Path.Combine(persistentDataPath, "Cache"); } }
         public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
         public static bool isEditor { get { return false; } }
         public static bool isPlaying { get { return true; } }
@@ -347,13 +344,10 @@ namespace UnityEngine
             }
         }
         public static string loadedLevelName { get { return Engine.loadedLevel; } }
-        public static int targetFrameRate { get; set; }
-        public static bool runInBackground { get; set; }
 
         public static void LoadLevel(string name) { Engine.RequestLevel(name, null); }
         public static AsyncOperation LoadLevelAsync(string name) { var op = new AsyncOperation(); Engine.RequestLevel(name, op); return op; }
         public static void LoadLevelAdditive(string name) { Engine.RequestLevel("+" + name, null); }
-        public static AsyncOperation LoadLevelAdditiveAsync(string name) { var op = new AsyncOperation(); Engine.RequestLevel("+" + name, op); return op; }
         public static void OpenURL(string url) { Engine.OpenedUrls.Add(url); Engine.Output("OpenURL: " + url); }
         public static void Quit() { Engine.Output("Application.Quit"); }
     }
@@ -507,7 +501,6 @@ namespace UnityEngine
 
     public static class Debug
     {
-        public static bool isDebugBuild { get { return true; } }
         public static void Log(object message) { Engine.Output(message == null ? "Null" : message.ToString()); }
         public static void Log(object message, Object context) { Log(message); }
         public static void LogWarning(object message) { Log(message); }
@@ -518,8 +511,5 @@ namespace UnityEngine
         public static void DrawLine(Vector3 start, Vector3 end) { }
         public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
         public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
-        public static void DrawRay(Vector3 start, Vector3 dir) { }
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
-        public static void Break() { }
     }
 }
