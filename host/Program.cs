@@ -119,6 +119,10 @@ public static class Program
         UILabel[] labels = root != null ? root.GetComponentsInChildren<UILabel>() : UnityEngine.Object.FindObjectsOfType<UILabel>();
         foreach (UILabel label in labels.Where(l => l.enabled && !string.IsNullOrEmpty(l.text)))
             Console.WriteLine(PathOf(label.transform) + ": " + label.text);
+        // The input fields with text in them, as the screen shows what was typed.
+        UIInput[] inputs = root != null ? root.GetComponentsInChildren<UIInput>() : UnityEngine.Object.FindObjectsOfType<UIInput>();
+        foreach (UIInput input in inputs.Where(i => i.value.Length > 0))
+            Console.WriteLine(PathOf(input.transform) + ": [" + input.value + "]");
     }
 
     public static string PathOf(Transform t)

@@ -90,15 +90,4 @@ public static class Unibiller
 
     public static void restoreTransactions() { }
     public static void clearTransactions() { }
-
-    // For tests only (no game or host code may call it): completes a purchase of id, credits
-    // amount of currency when given, and raises onPurchaseCompleteEvent.
-    public static void CompletePurchaseForTest(string id, string currency = null, int amount = 0)
-    {
-        if (currency != null)
-        {
-            CreditBalance(currency, amount);
-        }
-        onPurchaseCompleteEvent?.Invoke(new PurchaseEvent(GetPurchasableItemById(id) ?? new PurchasableItem(id, null)));
-    }
 }

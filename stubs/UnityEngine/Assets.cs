@@ -156,11 +156,9 @@ namespace UnityEngine
         public void SetColor(string propertyName, Color value) { colors[propertyName] = value; }
         public Color GetColor(string propertyName) { Color c; return colors.TryGetValue(propertyName, out c) ? c : Color.white; }
         public void SetVector(string propertyName, Vector4 value) { vectors[propertyName] = value; }
-        public Vector4 GetVector(string propertyName) { Vector4 v; return vectors.TryGetValue(propertyName, out v) ? v : new Vector4(); }
         public void SetTexture(string propertyName, Texture value) { textures[propertyName] = value; }
         public Texture GetTexture(string propertyName) { Texture t; return textures.TryGetValue(propertyName, out t) ? t : null; }
         public void SetTextureScale(string propertyName, Vector2 value) { scales[propertyName] = value; }
-        public Vector2 GetTextureScale(string propertyName) { Vector2 v; return scales.TryGetValue(propertyName, out v) ? v : Vector2.one; }
 
         // The blank shader has the main colour and texture, and whatever was set on the material.
         public bool HasProperty(string propertyName)

@@ -13,8 +13,6 @@ namespace UnityEngine
         public bool enabled = true;
         public Material sharedMaterial;
         public Material[] sharedMaterials = new Material[0];
-        public bool castShadows, receiveShadows;
-        public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
         public Material material
         {
             get { return material_ ?? (material_ = sharedMaterial != null ? new Material(sharedMaterial) : new Material(Shader.Find("Diffuse"))); }
@@ -30,7 +28,7 @@ namespace UnityEngine
         public Transform[] bones = new Transform[0];
         public void SetBlendShapeWeight(int index, float value) { weights[index] = value; }
     }
-    public class TrailRenderer : Renderer { public float time, startWidth, endWidth; }
+    public class TrailRenderer : Renderer { public float time; }
     public class MeshFilter : Component { public Mesh mesh, sharedMesh; }
     public class TextMesh : Component { public string text = ""; public Color color = Color.white; }
 
@@ -119,7 +117,6 @@ namespace UnityEngine
     {
         public bool useGravity = true, isKinematic;
         public Vector3 velocity = Vector3.zero, angularVelocity = Vector3.zero;
-        public float mass = 1f, drag, angularDrag;
         public void AddTorque(Vector3 torque) { }
     }
 
@@ -173,7 +170,6 @@ namespace UnityEngine
         string state;
         float elapsed;
         public float speed = 1f;
-        public bool applyRootMotion;
 
         internal static string FullName(string state) { return state.Contains(".") ? state : "Base." + state; }
         public static int StringToHash(string name)
@@ -265,10 +261,8 @@ namespace UnityEngine
         bool hasTarget, stopped;
         public float speed = 3.5f, angularSpeed = 120f, acceleration = 8f, stoppingDistance, radius = 0.5f, height = 2f, baseOffset;
         public bool updateRotation = true, updatePosition = true, autoBraking = true;
-        public int avoidancePriority = 50;
         public Vector3 velocity { get; set; }
         public Vector3 destination { get { return hasTarget ? target : transform.position; } set { SetDestination(value); } }
-        public bool hasPath { get { return hasTarget; } }
         public float remainingDistance { get { return hasTarget ? Vector3.Distance(Flat(transform.position), Flat(target)) : 0f; } }
 
         static Vector3 Flat(Vector3 v) { return new Vector3(v.x, 0f, v.z); }

@@ -42,7 +42,6 @@ namespace UnityEngine
         // The scenes and assets (prefabs, ScriptableObjects) that the missing .unity and .prefab files would hold.
         public static void RegisterScene(string name, Action build) { if (!scenes.ContainsKey(name)) sceneNames.Add(name); scenes[name] = build; }
         public static void RegisterAsset(string path, Func<Object> build) { assetBuilders[path] = build; }
-        public static bool HasScene(string name) { return scenes.ContainsKey(name); }
 
         // A fresh player: no objects, game time 0, PlayerPrefs read from the given folder.
         public static void Reset(string persistentDataPath)
@@ -356,7 +355,6 @@ namespace UnityEngine
     {
         public bool isDone { get; internal set; }
         public float progress { get { return isDone ? 1f : 0f; } }
-        public bool allowSceneActivation { get; set; }
     }
 
     // Offline: every download fails at once, as with no network.
@@ -393,7 +391,6 @@ namespace UnityEngine
         public static string GetString(string key) { return GetString(key, ""); }
         public static string GetString(string key, string defaultValue) { object v; return values.TryGetValue(key, out v) && v is string ? (string)v : defaultValue; }
         public static bool HasKey(string key) { return values.ContainsKey(key); }
-        public static void DeleteKey(string key) { changed |= values.Remove(key); }
         public static void DeleteAll() { values.Clear(); changed = true; }
         public static void Save() { changed = true; SaveIfChanged(); }
 
