@@ -54,7 +54,7 @@ public static class Program
                 Input(rest, go =>
                 {
                     // The touch screen reaches a button through its collider: a switched-off one takes no touch.
-                    if (go.GetComponent<Collider>() != null && !go.GetComponent<Collider>().enabled) { Console.WriteLine(rest + " takes no touch"); return; }
+                    if ((go.GetComponent<Collider>() != null && !go.GetComponent<Collider>().enabled) || !OnScreen(go.transform)) { Console.WriteLine(rest + " takes no touch"); return; }
                     UICamera.Notify(go, "OnPress", true);
                     UICamera.Notify(go, "OnPress", false);
                     UICamera.Notify(go, "OnClick", null);
@@ -117,12 +117,19 @@ public static class Program
         GameObject root = path.Length > 0 ? GameObject.Find(path) : null;
         if (path.Length > 0 && root == null) { Console.WriteLine("no active object at " + path); return; }
         UILabel[] labels = root != null ? root.GetComponentsInChildren<UILabel>() : UnityEngine.Object.FindObjectsOfType<UILabel>();
-        foreach (UILabel label in labels.Where(l => l.enabled && !string.IsNullOrEmpty(l.text)))
+        foreach (UILabel label in labels.Where(l => l.enabled && !string.IsNullOrEmpty(l.text) && OnScreen(l.transform)))
             Console.WriteLine(PathOf(label.transform) + ": " + label.text);
         // The input fields with text in them, as the screen shows what was typed.
         UIInput[] inputs = root != null ? root.GetComponentsInChildren<UIInput>() : UnityEngine.Object.FindObjectsOfType<UIInput>();
         foreach (UIInput input in inputs.Where(i => i.value.Length > 0))
             Console.WriteLine(PathOf(input.transform) + ": [" + input.value + "]");
+    }
+
+    // A panel shrunk to nothing (as the game hides some) is not on the screen.
+    static bool OnScreen(Transform t)
+    {
+        Vector3 s = t.lossyScale;
+        return s.x != 0f && s.y != 0f;
     }
 
     public static string PathOf(Transform t)

@@ -58,6 +58,8 @@ public static partial class Scenes
         lorlabex.AFTER_VIDEO_VUNGLE_POPUP = Obj("AfterVideoPopup", plugins);
         Add<LabelLanguageSetter>(Label("Label", Obj("Box", lorlabex.AFTER_VIDEO_VUNGLE_POPUP)).gameObject);
         lorlabex.AFTER_VIDEO_VUNGLE_POPUP.SetActive(false);
+        // The analytics user id is sent once a user name is known; the kept plug-ins object carries it.
+        Add<GAUpdater>(plugins);
         GameObject splash = Obj("Splash");
         PlayVideo video = Add<PlayVideo>(splash);
         video.SplashTexture = Add<UITexture>(Obj("SplashTexture", splash));

@@ -201,4 +201,53 @@ public class CityTests : HostTest
         Assert.True(Reaches("scn_Credits", 1f));
         NoExceptions();
     }
+
+    // Leaves the city for the lair and comes back.
+    void ThroughTheLair()
+    {
+        Cmd("click LairButton");
+        Assert.True(Reaches("scn_Lair", 1f));
+        Cmd("click CityviewButton");
+        Assert.True(Reaches("scn_Cityview", 1f));
+        Cmd("wait 0.5");
+    }
+
+    [Fact]
+    public void TheLairOfferUnlocksTheLairAndTheRadioCallUnlocksTheRadioOnALaterVisit()
+    {
+        // Conversation 0 was read; conversation 1, the lair offer, is pending and nothing is unlocked yet.
+        ReachCity(() =>
+        {
+            PlayerPrefs.SetInt("UNLOCKLAIR", 0);
+            PlayerPrefs.SetInt("UNLOCKRADIO", 0);
+            PlayerPrefs.SetInt("cellphone_Readed_0", 1);
+            PlayerPrefs.SetInt("cellphone_1", 100);
+            PlayerPrefs.SetInt("cellphone_lastNoRead_", 1);
+        });
+        Assert.False(GameObject.Find("LairButton").GetComponent<Collider>().enabled);
+        Assert.False(GameObject.Find("RadioButton").GetComponent<Collider>().enabled);
+        Cmd("click CellphoneRing");
+        Cmd("wait 2.5");
+        Assert.Equal(1, PlayerPrefs.GetInt("UNLOCKLAIR"));
+        Assert.Equal(4, PlayerPrefs.GetInt("tutorialpart"));
+        Cmd("click GoToLair");
+        Assert.True(Reaches("scn_Lair", 1f));
+
+        // The radio call (3) is picked on the next visit; it marks the radio active only once a
+        // later visit begins with it pending, and the visit after it is read unlocks and opens the radio.
+        Cmd("click CityviewButton");
+        Assert.True(Reaches("scn_Cityview", 1f));
+        Cmd("wait 0.5");
+        Assert.Equal(3, PlayerPrefs.GetInt("cellphone_lastNoRead_"));
+        ThroughTheLair();
+        Assert.Equal(1, PlayerPrefs.GetInt("ACTIVE_RADIO"));
+        Assert.False(GameObject.Find("RadioButton").GetComponent<Collider>().enabled);
+        Cmd("click CellphoneRing");
+        Cmd("wait 2.5");
+        Cmd("click HangUpButton");
+        ThroughTheLair();
+        Assert.Equal(1, PlayerPrefs.GetInt("UNLOCKRADIO"));
+        Assert.Equal("Action_ViewRadio", CityviewManager.s_current.GetCurrentState);
+        NoExceptions();
+    }
 }

@@ -162,6 +162,7 @@ public static class FB
             Data = data
         };
         SentRequests.Add(record);
+        UnityEngine.Debug.Log("Facebook: app request \"" + message + "\" to [" + string.Join(",", record.To) + "]");
         Answer(callback, new Dictionary<string, object>
         {
             { "request", record.Id },

@@ -225,6 +225,7 @@ namespace Parse
                 return ParseStore.Fail("no user found with email " + email);
             }
             ParseStore.PasswordResetRequests.Add(email);
+            UnityEngine.Debug.Log("Parse: password-reset mail sent to " + email);
             return Task.CompletedTask;
         }
 
