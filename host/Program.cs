@@ -90,10 +90,20 @@ public static class Program
 
     static void Input(string path, Action<GameObject> deliver)
     {
-        GameObject go = GameObject.Find(path);
+        GameObject go = Find(path);
         if (go == null) { Console.WriteLine("no active object at " + path); return; }
         Engine.RunOnLoop(() => deliver(go));
         Engine.Frame();
+    }
+
+    // PATH as GameObject.Find takes it, or PATH#N: the N-th active object at PATH, where a list holds
+    // several of one name (in the order `show` lists them).
+    static GameObject Find(string path)
+    {
+        int hash = path.LastIndexOf('#'), n;
+        if (hash < 0 || !int.TryParse(path.Substring(hash + 1), out n)) return GameObject.Find(path);
+        string tail = "/" + path.Substring(0, hash).TrimStart('/');
+        return UnityEngine.Object.FindObjectsOfType<GameObject>().Where(g => ("/" + PathOf(g.transform)).EndsWith(tail)).ElementAtOrDefault(n - 1);
     }
 
     // A number, true/false, x,y (a drag's Vector2), or else the text itself.

@@ -1149,6 +1149,8 @@ public class GameSettingsManager : MonoBehaviour {
         // The prefix plus the suffix give "cellphone_Conversations_", the same key
         // ActiveConversation reads and writes.
         PlayerPrefs.SetString(CELLPHO_PREFIX + "Conversations_", cellphoneConversationsToOverride);
+        // The upload reads activeConversations, so the restored list goes back up with the next save.
+        activeConversations = cellphoneConversationsToOverride;
 
 
 

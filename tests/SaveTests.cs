@@ -140,4 +140,17 @@ public class SaveTests : LairHostTest
         Assert.NotEqual(packs, DataCombatItems.current.m_StaminaPacks);
         NoExceptions();
     }
+
+    [Fact]
+    public void ARestoredConversationListGoesBackUpWithTheNextUpload()
+    {
+        // Without it a second log out, reset all and log in loses the cellphone's conversations.
+        Boot();
+        Cmd("click FacebookLogin_Button");
+        GameSettingsManager.parseInfoToOverride["cellPhoneConversations"] = "0,1,";
+        Engine.RunOnLoop(() => GameSettingsManager.OverrideInfoFromParse());
+        Assert.Equal("0,1,", PlayerPrefs.GetString("cellphone_Conversations_"));
+        Assert.Equal("0,1,", CloudRow().Get<string>("cellPhoneConversations"));
+        NoExceptions();
+    }
 }
