@@ -2026,6 +2026,22 @@ public static partial class Scenes
             tutorial.CatalogToGet = catalog;
             tutorial.TutoEquipCol = equip.GetComponent<Collider>();
             selectedItem.TutoManagerW = tutorial;
+
+            // A slot and the picker's Back move the tutorial's slot steps on (ShowWeapons); the
+            // tutorial opens and shuts their colliders.
+            GameObject slotBack = StoreButton("Back", slots, "menu_back", "BACK");
+            Add<ShowWeapons>(slotBack).MyTutorial = tutorial;
+            tutorial.TutoSlotCol = new Collider[4];
+            for (int i = 0; i < 4; i++)
+            {
+                GameObject slot = slots.transform.Find("Slot" + (i + 1)).gameObject;
+                Add<ShowWeapons>(slot).MyTutorial = tutorial;
+                tutorial.TutoSlotCol[i] = slot.GetComponent<Collider>();
+            }
+            tutorial.TutoSlot1Col = tutorial.TutoSlotCol[0];
+            tutorial.TutoSlotBackCol = slotBack.GetComponent<Collider>();
+            tutorial.TutoSlotBackSprite = slotBack.GetComponent<UISprite>();
+            tutorial.TutoSlotBackLabel = slotBack.transform.Find("Label").GetComponent<UILabel>();
         }
         else
         {

@@ -35,7 +35,7 @@ public class MainMenuTests : HostTest
         Boot();
         Assert.Equal("English", LanguageManager.CurrentLanguage);
         Assert.Equal(1, Mission.LoadMissions()[0].m_nMissionNumber);
-        Assert.NotNull(CustomItem.GetItemFromId("B_Torso_Jacket"));
+        Assert.NotNull(CustomItem.GetItemFromId("TX_NV_Hero_Grunge_Torso"));
         Assert.True(GameSettingsManager.comicInfo.Count > 0);
         Assert.Equal("NEW GAME", LabelAt("NEW_GAME/Label").text);
         Assert.Equal("Options", LabelAt("OptionsPanel/Label").text);

@@ -36,7 +36,7 @@ public class SaveTests : LairHostTest
     public void QuitInTheMainMenuSavesAndTheNextRunLoadsItBack()
     {
         Boot();
-        CustomItem jacket = CustomItem.GetItemFromId("B_Torso_Jacket");
+        CustomItem jacket = CustomItem.GetItemFromId("TX_NV_Hero_Grunge_Torso");
         Engine.RunOnLoop(() =>
         {
             Player.AddItem(jacket);
@@ -47,14 +47,14 @@ public class SaveTests : LairHostTest
         });
         int packs = DataCombatItems.current.m_HealthPacks;
         Engine.Quit();
-        Assert.Equal("B_Torso_Jacket", SavedFile("PlayerItems.txt"));
+        Assert.Equal("TX_NV_Hero_Grunge_Torso", SavedFile("PlayerItems.txt"));
 
         // The second run loads the files and the counters, and its own quit saves them again unchanged.
         string run = RunHost("wait 6", "show", "quit");
         Assert.Contains("[scn_MainMenu]", run);
         Assert.DoesNotContain("Exception", run);
-        Assert.Equal("B_Torso_Jacket", SavedFile("PlayerItems.txt"));
-        Assert.Equal("B_Torso_Jacket", SavedFile("PlayerOwnedStuff.txt"));
+        Assert.Equal("TX_NV_Hero_Grunge_Torso", SavedFile("PlayerItems.txt"));
+        Assert.Equal("TX_NV_Hero_Grunge_Torso", SavedFile("PlayerOwnedStuff.txt"));
         Engine.Reset(SaveDir);
         Assert.Equal(packs, PlayerPrefs.GetInt("healthpacks"));
         Assert.Equal(250, PlayerPrefs.GetInt("unibill_balance_Bills"));

@@ -71,12 +71,12 @@ public class StoreTests : LairHostTest
         Cmd("click SelectedPanel/UI_EquipButton");
         Cmd("click BackButton");
         Engine.Run(1f);
-        Assert.Contains("B_Torso_Jacket", File.ReadAllText(Path.Combine(SaveDir, "PlayerItems.txt")));
+        Assert.Contains("TX_NV_Hero_Grunge_Torso", File.ReadAllText(Path.Combine(SaveDir, "PlayerItems.txt")));
         Engine.Quit();
         FreshGame();
         Program.Start(SaveDir);
         Engine.Run(6f);
-        Assert.Equal(Player.E_ITEM_OWNED.ITEM_EQUIPPED, Player.Owns(CustomItem.GetItemFromId("B_Torso_Jacket")));
+        Assert.Equal(Player.E_ITEM_OWNED.ITEM_EQUIPPED, Player.Owns(CustomItem.GetItemFromId("TX_NV_Hero_Grunge_Torso")));
         NoExceptions();
     }
 
@@ -89,7 +89,7 @@ public class StoreTests : LairHostTest
         Cmd("click SelectedPanel/UI_EquipButton");
         Assert.True(Shown("UI Root/MoneyNotification"));
         Assert.Equal(5, Pref("unibill_balance_Diamonds"));
-        Assert.Equal(Player.E_ITEM_OWNED.ITEM_NOT_OWNED, Player.Owns(CustomItem.GetItemFromId("H_Helmet_Cap")));
+        Assert.Equal(Player.E_ITEM_OWNED.ITEM_NOT_OWNED, Player.Owns(CustomItem.GetItemFromId("HE_Cap")));
         NoExceptions();
     }
 
@@ -111,6 +111,29 @@ public class StoreTests : LairHostTest
         Engine.Run(1f);
         Assert.Equal("", File.ReadAllText(Path.Combine(SaveDir, "PlayerWeapons.txt")));
         Assert.Contains("W_BS_Club", File.ReadAllText(Path.Combine(SaveDir, "PlayerOwnedStuff.txt")));
+        NoExceptions();
+    }
+
+    [Fact]
+    public void TheWeaponTutorialPutsThePocketKnifeInTheFirstSlotAndHandsOnToTheItems()
+    {
+        GameSettingsManager.TutorialStoreEquipment = GameSettingsManager.TutorialStoreWeapon = true;
+        ToLair("tutorialpart", 4, "unibill_balance_Bills", 75);
+        Cmd("click MyGearButton");
+        Cmd("click MyGearGroup/WeaponsTab");
+        Engine.Run(1f);
+        for (int i = 0; i < 3; i++) Cmd("click TextBox/Go");
+        Cmd("click CatalogPanel/Items/CatalogWeapon(Clone)/ItemIcon#2");
+        Cmd("click TextBox/Go");
+        Cmd("click TextBox/Go");
+        Cmd("click SelectedPanel/UI_EquipButton");
+        Cmd("click SelectSlot/Slot1");
+        Assert.Equal("W_SS_PocketKnife", Player.GetCurrentWeapon(0).name);
+        Assert.Equal(25, Pref("unibill_balance_Bills"));
+        Cmd("click SlotTextBox/Go");
+        Cmd("click SelectSlot/Back");
+        Assert.Equal("Go Back to lair", LabelAt("UI Root/TutorialWeapon/TextBox/Label").text);
+        Assert.True(GameSettingsManager.TutorialStoreItem);
         NoExceptions();
     }
 
