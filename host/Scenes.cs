@@ -176,6 +176,9 @@ public static partial class Scenes
         panels.m_pageCamera = Add<Camera>(pageCamera);
         panels.m_pageCamera.depth = -1;
         panels.m_CubePage = Obj("CubePage", pageCamera, typeof(MeshRenderer), typeof(TweenPosition));
+        // When the page has turned, the page camera goes back behind (disableCamera has no caller in code).
+        panels.m_CubePage.GetComponent<TweenPosition>().eventReceiver = managerObj;
+        panels.m_CubePage.GetComponent<TweenPosition>().callWhenFinished = "disableCamera";
         panels.m_completePage = Obj("CompletePage", hud);
 
         // The frames the states' camera views are drawn in.
