@@ -1,6 +1,5 @@
 // Stand-in for the Unibill in-app purchase plug-in: a virtual-currency ledger in PlayerPrefs; real-money purchases stay unpaid.
 using System;
-using System.Collections.Generic;
 using UnityEngine;
 
 // The game imports this namespace; a namespace only reaches another assembly through a type in it.
@@ -35,16 +34,6 @@ public class PurchaseEvent
 
 public static class Unibiller
 {
-    private static readonly Dictionary<string, string> Prices = new Dictionary<string, string>
-    {
-        { "NVK_FEW_DIAMONDS_REAL", "$0.99" }, { "NVK_BUNCH_DIAMONDS_REAL", "$4.99" },
-        { "NVK_CONTAINER_DIAMONDS_REAL", "$9.99" }, { "NVK_BAG_DIAMONDS_REAL", "$19.99" },
-        { "NVK_BRIEFCASE_DIAMONDS_REAL", "$49.99" }, { "NVK_SAFEBOX_DIAMONDS_REAL", "$99.99" },
-        { "NVK_FEW_BILLS_REAL", "$0.99" }, { "NVK_WALLET_BILLS_REAL", "$4.99" },
-        { "NVK_BUNCH_BILLS_REAL", "$9.99" }, { "NVK_BAG_BILLS_REAL", "$19.99" },
-        { "NVK_BRIEFCASE_BILLS_REAL", "$49.99" }, { "NVK_SAFEBOX_OF_BILLS", "$99.99" }
-    };
-
     public static event Action<UnibillState> onBillerReady;
     public static event Action<PurchaseEvent> onPurchaseCompleteEvent;
 
@@ -76,11 +65,8 @@ public static class Unibiller
         return true;
     }
 
-    public static PurchasableItem GetPurchasableItemById(string id)
-    {
-        string price;
-        return Prices.TryGetValue(id, out price) ? new PurchasableItem(id, price) : null;
-    }
+    // No store answers here, so an item's localised price stays unknown.
+    public static PurchasableItem GetPurchasableItemById(string id) => new PurchasableItem(id, null);
 
     // No payment can be taken here: the purchase stays unpaid and nothing is credited.
     public static void initiatePurchase(string id, string developerPayload = "")
