@@ -24,12 +24,7 @@ public static partial class Prefabs
         });
         RegisterBattle();
         RegisterStores();
-        RegisterCity();
     }
-
-    static partial void RegisterBattle();
-    static partial void RegisterStores();
-    static partial void RegisterCity();
 }
 
 // The battle's prefabs and assets: the player and the enemy with their bone chains, meshes, animator and
@@ -44,7 +39,7 @@ public static partial class Prefabs
     static readonly string[] PlayerStates = { "Arriving", "Attention", "Attack", "Defense", "Counter", "Stealth", "Hidden", "ThrowingGrenade", "Revealing", "Run", "Victory", "Defeat", "Dead" };
     static readonly string[] EnemyStates = { "Pose", "Attention", "Watch", "Defense", "Attack", "Distraction", "Cough", "ExplosionDamage", "ExplosionToxic", "Joining", "Dead" };
 
-    static partial void RegisterBattle()
+    static void RegisterBattle()
     {
         RegisterClips();
         Engine.RegisterAsset(PlayerPath, () => Character("Player", true));
@@ -254,7 +249,7 @@ public class GrenadeFlight : MonoBehaviour
 // weapons) with the children CatalogItem looks up beside its icon.
 public static partial class Prefabs
 {
-    static partial void RegisterStores()
+    static void RegisterStores()
     {
         Engine.RegisterAsset("Prefabs/Store/CatalogItem", () => CatalogTile("CatalogItem"));
         Engine.RegisterAsset("Prefabs/Store/CatalogWeapon", () => CatalogTile("CatalogWeapon"));

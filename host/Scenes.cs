@@ -24,13 +24,6 @@ public static partial class Scenes
         RegisterStores();
     }
 
-    static partial void RegisterMainMenu();
-    static partial void RegisterLair();
-    static partial void RegisterCity();
-    static partial void RegisterComics();
-    static partial void RegisterBattle();
-    static partial void RegisterStores();
-
     // A new object under parent (or at the root), with the given components added.
     public static GameObject Obj(string name, GameObject parent = null, params Type[] components)
     {
@@ -89,7 +82,7 @@ public static partial class Scenes
 {
     public const string StreetScene = "scn_Env_Street";
 
-    static partial void RegisterBattle()
+    static void RegisterBattle()
     {
         Engine.RegisterScene("scn_LoadScene", BattleLoad);
         Engine.RegisterScene(StreetScene, BattleEnvironment);
@@ -690,9 +683,9 @@ public class MessageFade : MonoBehaviour
 // comic pages `<comic>.1`, `<comic>.2`, the comic gallery scn_ComicViewer and the credits scn_Credits.
 public static partial class Scenes
 {
-    static partial void RegisterCity() { Engine.RegisterScene("scn_Cityview", Cityview); }
+    static void RegisterCity() { Engine.RegisterScene("scn_Cityview", Cityview); }
 
-    static partial void RegisterComics()
+    static void RegisterComics()
     {
         foreach (string comic in ComicNames())
         {
@@ -1192,10 +1185,10 @@ public static partial class Scenes
 
 // scn_Lair: the hub and its tutorial (TutorialManager, the ringing phone, the gear tabs), the scene
 // buttons, skills, records, health and stamina with their timers and pack pop-up, the bank, and the
-// social corner (Scenes.Social.cs).
+// social corner (AddSocial, below).
 public static partial class Scenes
 {
-    static partial void RegisterLair() { Engine.RegisterScene("scn_Lair", LairScene); }
+    static void RegisterLair() { Engine.RegisterScene("scn_Lair", LairScene); }
 
     static void LairScene()
     {
@@ -1422,7 +1415,7 @@ public static partial class Scenes
 // and password-recovery forms, log out, reset all, the options sliders and the debug confrontation picker.
 public static partial class Scenes
 {
-    static partial void RegisterMainMenu() { Engine.RegisterScene("scn_MainMenu", MainMenu); }
+    static void RegisterMainMenu() { Engine.RegisterScene("scn_MainMenu", MainMenu); }
 
     // A label child "Label" whose text LabelLanguageSetter fills from the language file.
     static UILabel TextLabel(GameObject parent, string labelId, string text)
@@ -1634,7 +1627,7 @@ public static partial class Scenes
 // share with the lair, and scn_WeaponStore, the legacy XML weapon store that no code loads.
 public static partial class Scenes
 {
-    static partial void RegisterStores()
+    static void RegisterStores()
     {
         Engine.RegisterScene("scn_MyGearStore", MyGearStore);
         Engine.RegisterScene("scn_Equipment", () => EquipmentStore(false));

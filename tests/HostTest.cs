@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using Parse;
 using UnityEngine;
 using Xunit;
 
@@ -44,7 +45,12 @@ public abstract class HostTest : IDisposable
                 catch (TypeInitializationException) { }
             }
         }
-        SocialTests.FreshServices();
+        // The stand-in services start empty: no Facebook session, nothing on the server.
+        FB.Logout();
+        FB.SentRequests.Clear();
+        FB.TestLikedPages.Clear();
+        FB.TestRequests.Clear();
+        ParseStore.Reset();
         UnityEngine.Random.seed = 1;
     }
 
@@ -74,6 +80,7 @@ public abstract class HostTest : IDisposable
     protected void Restart()
     {
         Engine.Quit();
+        FreshProcess();
         Program.Start(SaveDir);
         Engine.Run(6f);
     }

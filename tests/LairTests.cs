@@ -1,8 +1,6 @@
 // The lair (issue 6): hub and tutorial, skills and the paid respec, records, health and stamina, level-up.
 using System;
-using System.Collections;
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -11,20 +9,11 @@ public abstract class LairHostTest : HostTest
 {
     protected LairHostTest() { FreshGame(); }
 
-    // The game's static state as a new process of the host has it: the player's items and stats, the
-    // skill points being spent, the store tutorial flags and the legacy store's event handlers.
+    // Beyond a new process's statics (HostTest): a player who wears and carries nothing yet.
     internal static void FreshGame()
     {
-        SocialTests.FreshServices();
-        Stats.ResetStats();
-        typeof(Player).GetField("OwnedItems", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, new Hashtable());
-        typeof(DataCombatItems).GetField("combatItems", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         Player.SetCurrentItems(new List<CustomItem>());
         Player.SetCurrentWeapons(new CustomItem[4]);
-        SkillAddButton.AvailableSkillPoints = 0;
-        GameSettingsManager.TutorialStoreActive = GameSettingsManager.TutorialStoreEquipment = GameSettingsManager.TutorialStoreWeapon = false;
-        GameSettingsManager.TutorialStoreItem = GameSettingsManager.TutorialStoreSocial = false;
-        foreach (FieldInfo handler in typeof(PanelEvent).GetFields(BindingFlags.Public | BindingFlags.Static)) handler.SetValue(null, null);
     }
 
     // A guest whose saved game has mission 1 won (its confrontations' finish counts, as battles record

@@ -8,12 +8,6 @@ using Xunit;
 
 public class MainMenuTests : HostTest
 {
-    public MainMenuTests()
-    {
-        SocialTests.FreshServices();
-        GameSettingsManager.parseInfoToOverride = null;
-    }
-
     static ParseObject CloudRow(string userId)
     {
         var find = ParseObject.GetQuery("NVUserInfo").WhereEqualTo("userId", userId).FirstAsync();

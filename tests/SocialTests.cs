@@ -8,25 +8,6 @@ using Xunit;
 
 public class SocialTests : LairHostTest
 {
-    // The services and statics a fresh process starts with: no Facebook session, nothing on the server.
-    internal static void FreshServices()
-    {
-        FB.Logout();
-        FB.SentRequests.Clear();
-        FB.TestLikedPages.Clear();
-        FB.TestRequests.Clear();
-        ParseStore.Reset();
-        GameSettingsManager.isFacebookLogged = false;
-        GameSettingsManager.isFacebookLinked = false;
-        FacebookLoginButton.successFunction = null;
-        FacebookLoginButton.failureFunction = null;
-        FacebookLoginButton.getInfoSucces = null;
-        FacebookLoginButton.successFunctionNoParseData = null;
-        UserControl.waitingSuccessCallback = null;
-        UserControl.waitingFailureCallback = null;
-        GameSettingsManager.parseInfoToOverride = null;
-    }
-
     static Dictionary<string, object> Request(string id, string fromId, string textKey)
     {
         return new Dictionary<string, object>

@@ -78,7 +78,6 @@ namespace UnityEngine
     {
         internal readonly List<Component> components = new List<Component>();
         internal bool selfActive = true, keep, asset;
-        internal int scene;
         Transform tr;
 
         public string tag = "Untagged";

@@ -32,12 +32,9 @@ namespace UnityEngine
         static readonly Dictionary<string, Func<Object>> assetBuilders = new Dictionary<string, Func<Object>>();
         internal static readonly Dictionary<string, Object> assets = new Dictionary<string, Object>();
         static readonly List<KeyValuePair<string, AsyncOperation>> levelRequests = new List<KeyValuePair<string, AsyncOperation>>();
-        internal static int loading, buildingAsset, frameCount, sceneCount;
+        internal static int loading, buildingAsset, frameCount;
         internal static string loadedLevel = "";
         static readonly FrameScheduler scheduler = new FrameScheduler();
-
-        public static string LoadedLevel { get { return loadedLevel; } }
-        public static int Frames { get { return frameCount; } }
 
         // The scenes and assets (prefabs, ScriptableObjects) that the missing .unity and .prefab files would hold.
         public static void RegisterScene(string name, Action build) { if (!scenes.ContainsKey(name)) sceneNames.Add(name); scenes[name] = build; }

@@ -10,7 +10,6 @@ namespace UnityEngine
     {
         internal Transform parentT;
         internal readonly List<Transform> children = new List<Transform>();
-        internal GameObject goRef { get { return go; } }
 
         public Vector3 localPosition = Vector3.zero;
         public Quaternion localRotation = Quaternion.identity;
