@@ -708,6 +708,17 @@ public static partial class Scenes
         return button;
     }
 
+    // A panel that the game opens and closes by playing its TweenScale forward and back: shrunk until opened.
+    static GameObject CityPanel(string name, GameObject parent)
+    {
+        GameObject go = Obj(name, parent);
+        TweenScale tween = Add<TweenScale>(go);
+        tween.from = Vector3.zero;
+        tween.enabled = false;
+        go.transform.localScale = Vector3.zero;
+        return go;
+    }
+
     static void Cityview()
     {
         GameObject camera = Obj("CityCamera");
@@ -752,7 +763,7 @@ public static partial class Scenes
         manager.m_LoadMissionManager = loader;
 
         // The information of the chosen confrontation, with Go and its three refusal notices.
-        GameObject infoObj = Obj("InfoConfro", root);
+        GameObject infoObj = CityPanel("InfoConfro", root);
         InfoConfro info = Add<InfoConfro>(infoObj);
         icons.m_InfoConfro = info;
         manager.m_InfoConfroSelectedObj = infoObj;
@@ -772,7 +783,7 @@ public static partial class Scenes
         info.m_ItemNotificationObj = CityItemNotice(infoObj);
 
         // The radio and its button (whose parent the lair lock hides).
-        GameObject radioObj = Obj("Radio", root);
+        GameObject radioObj = CityPanel("Radio", root);
         Radio radio = Add<Radio>(radioObj);
         manager.m_RadioObj = radioObj;
         radio.m_RadioObject = radioObj;
@@ -819,7 +830,7 @@ public static partial class Scenes
         CityCellphone(manager, cellphone, quests, lairObj);
 
         // Level-up screen.
-        GameObject levelObj = Obj("LevelUp", root, typeof(TweenScale));
+        GameObject levelObj = CityPanel("LevelUp", root);
         LevelUp levelUp = Add<LevelUp>(levelObj);
         manager.m_LevelUPObj = levelObj;
         levelUp.m_NewLevelID = "levelup_new_level";
@@ -832,7 +843,7 @@ public static partial class Scenes
         CityButton("CloseLevelUp", levelObj, levelObj, "close");
 
         // The balloon legend (ChallengeInfo), opened by its button and by the tutorial challenge.
-        GameObject challengeObj = Obj("ChallengeInfo", root);
+        GameObject challengeObj = CityPanel("ChallengeInfo", root);
         ChallengeInfo challenge = Add<ChallengeInfo>(challengeObj);
         manager.m_ChallengeObj = challengeObj;
         challenge.m_ChallengeObj = challengeObj;
@@ -1184,7 +1195,7 @@ public static partial class Scenes
 }
 
 // scn_Lair: the hub and its tutorial (TutorialManager, the ringing phone, the gear tabs), the scene
-// buttons, skills, records, health and stamina with their timers and pack pop-up, the bank, and the
+// buttons, skills, records, health and stamina with their timers and pack pop-ups, the bank, and the
 // social corner (AddSocial, below).
 public static partial class Scenes
 {
@@ -1233,6 +1244,8 @@ public static partial class Scenes
         Add<LabelLanguageSetter>(Label("Label", tutorial.LairTutorialInfoPanel, "Your gear is ready: visit the stores.").gameObject).LabelID = "lair_tutorial_stores";
 
         FBRequest social = AddSocial(root);
+        // Checks the page like on load and clears the comic gallery's mark (cameFromViewer).
+        Obj("FacebookLikeChecker", null, typeof(FacebookLikeChecker));
 
         // My gear: the store tabs that the store tutorial raises one by one (equipment, weapons, items, social).
         GameObject gear = Obj("MyGearGroup", root);
@@ -1342,13 +1355,12 @@ public static partial class Scenes
     }
 
     // Health, stamina, level and experience; the timers count a point back each minute and their click
-    // offers a pack (or the gear store when there is none) in the shared pop-up.
+    // offers a pack (or the gear store when there is none) in the timer's own pop-up.
     static void LairStatus(GameObject root, FBRequest social)
     {
         GameObject status = Obj("Status", root);
-        GameObject popup = Obj("PacksPopup", root);
-        TimerMore health = LairTimer("HealthTimer", status, popup, false);
-        TimerMore stamina = LairTimer("StaminaTimer", status, popup, true);
+        TimerMore health = LairTimer("HealthTimer", status, false);
+        TimerMore stamina = LairTimer("StaminaTimer", status, true);
         LairBar("Health", status, CharacterBarStat.E_StatType.Health, health);
         LairBar("Stamina", status, CharacterBarStat.E_StatType.Stamina, stamina);
         LairBar("Level", status, CharacterBarStat.E_StatType.Level, null);
@@ -1359,24 +1371,27 @@ public static partial class Scenes
         check.myTimerHealth = health;
         check.myTimerStamina = stamina;
 
-        LabelLanguageSetter text = Add<LabelLanguageSetter>(Label("Text", popup).gameObject);
-        UILabel packs = Label("PacksQuantity", popup);
-        GameObject healthIcon = Obj("HealthIcon", popup, typeof(UISprite));
-        GameObject staminaIcon = Obj("StaminaIcon", popup, typeof(UISprite));
-        GameObject accept = Obj("Accept", popup, typeof(BoxCollider), typeof(UISprite));
-        UIButtonMessage acceptMessage = Add<UIButtonMessage>(accept);
-        UILabel acceptLabel = Label("Label", accept);
-        GameObject askObj = StoreButton("AskFriends", popup, "Facebook_AskHealth", "ASK FRIENDS");
-        AskFriendsButtonController ask = Add<AskFriendsButtonController>(askObj);
-        ask.social = social.gameObject;
-        ask.timerMore = health.gameObject;
-        UIButtonMessage askMessage = Add<UIButtonMessage>(askObj);
-        askMessage.functionName = "Clicked";
-        UIButtonMessage close = Add<UIButtonMessage>(StoreButton("Close", popup, "menu_back", "BACK"));
-        close.target = health.gameObject;
-        close.functionName = "PopUpClose";
+        // Each timer has its own pop-up, whose Back and AskFriends answer to it (the other timer is
+        // off while its stat is full).
         foreach (TimerMore timer in new[] { health, stamina })
         {
+            GameObject popup = Obj("PacksPopup", root);
+            LabelLanguageSetter text = Add<LabelLanguageSetter>(Label("Text", popup).gameObject);
+            UILabel packs = Label("PacksQuantity", popup);
+            GameObject healthIcon = Obj("HealthIcon", popup, typeof(UISprite));
+            GameObject staminaIcon = Obj("StaminaIcon", popup, typeof(UISprite));
+            GameObject accept = Obj("Accept", popup, typeof(BoxCollider), typeof(UISprite));
+            UIButtonMessage acceptMessage = Add<UIButtonMessage>(accept);
+            UILabel acceptLabel = Label("Label", accept);
+            GameObject askObj = StoreButton("AskFriends", popup, timer.isStamina ? "Facebook_AskPill" : "Facebook_AskHealth", "ASK FRIENDS");
+            AskFriendsButtonController ask = Add<AskFriendsButtonController>(askObj);
+            ask.social = social.gameObject;
+            ask.timerMore = timer.gameObject;
+            UIButtonMessage askMessage = Add<UIButtonMessage>(askObj);
+            askMessage.functionName = "Clicked";
+            UIButtonMessage close = Add<UIButtonMessage>(StoreButton("Close", popup, "menu_back", "BACK"));
+            close.target = timer.gameObject;
+            close.functionName = "PopUpClose";
             timer.PopUpSpendingPack = popup;
             timer.PopUpSpendingPackLabel = text;
             timer.IDLabelHealth = "city_notification_nohealth01";
@@ -1387,11 +1402,11 @@ public static partial class Scenes
             timer.popUpAcceptButon = acceptMessage;
             timer.acceptButonLabel = acceptLabel;
             timer.AskFriendsButtControl = ask;
+            popup.SetActive(false);
         }
-        popup.SetActive(false);
     }
 
-    static TimerMore LairTimer(string name, GameObject parent, GameObject popup, bool isStamina)
+    static TimerMore LairTimer(string name, GameObject parent, bool isStamina)
     {
         GameObject go = Obj(name, parent, typeof(BoxCollider));
         TimerMore timer = Add<TimerMore>(go);
@@ -1412,7 +1427,8 @@ public static partial class Scenes
 }
 
 // scn_MainMenu: the start-up data (InitData), new game / continue, guest play, the sign-up, Facebook
-// and password-recovery forms, log out, reset all, the options sliders and the debug confrontation picker.
+// and password-recovery forms, log out, reset all, the options sliders, the debug confrontation picker
+// and the battle's debug instant win (InitData's killTheVatosButton).
 public static partial class Scenes
 {
     static void RegisterMainMenu() { Engine.RegisterScene("scn_MainMenu", MainMenu); }
@@ -1432,6 +1448,7 @@ public static partial class Scenes
         init.NumberOfTutorialBlock = new List<NumberOfBlock>();
         AddTutorialBlocks(init.TypeOfTutorialBlock, init.NumberOfTutorialBlock);
         init.dragAllScreen = true;
+        init.killTheVatosButton = true;
 
         GameObject root = Obj("UI Root");
         Add<Camera>(Obj("Camera", root));
@@ -1980,6 +1997,9 @@ public static partial class Scenes
         button.StoreCharacterObj = vigilanteObj;
         button.ButtonsContainerObj = selected;
         button.PriceStuff.Add(priceBack);
+        // Off until an item is chosen (StoreSelectedItem turns it on); the weapon store keeps it on for
+        // its slots' ActivateStoreButton, which finds it at start.
+        if (!weapons) equip.SetActive(false);
         GameObject money = Obj("MoneyNotification", root);
         Label("Label", money, "You need more money");
         StoreSwitch(StoreButton("Bank", money, "city_btn_store", "BANK"), money, false);
@@ -1996,6 +2016,7 @@ public static partial class Scenes
         if (weapons)
         {
             GameObject moving = Obj("MovableSprite", root, typeof(UISprite));
+            root.transform.Find("OutfitTab").GetComponent<ActivateStoreButton>().MovableSprite = moving;
             for (int i = 0; i < 4; i++)
             {
                 ActivateStoreButton slot = Add<ActivateStoreButton>(StoreButton("Slot" + (i + 1), slots, "", "SLOT " + (i + 1)));

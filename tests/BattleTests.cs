@@ -322,7 +322,7 @@ public class BattleTests : HostTest
     [Fact]
     public void ThePickerAndTheDebugWinEndMissionOnesLastFightAndTheWayOutIsTheLair()
     {
-        PickBattle("confrontation03", () => InitData.KillTheVatosButton = true);
+        PickBattle("confrontation03");
         Assert.Equal("confrontation03", LoadScene.m_Confrotation.m_strName);
         Assert.Equal("E_BS_Pipe", GameManager.s_current.m_BattleActions.m_enemy.GameEnemy.enemyDefinition.m_nWeaponID);
         Cmd("click KillTheFuckinVatosButton(Clone)");

@@ -202,6 +202,53 @@ public class CityTests : HostTest
         NoExceptions();
     }
 
+    // The lair's FacebookLikeChecker clears the gallery's mark (cameFromViewer): after a comic seen in the
+    // gallery, the phone's comic still ends in the credits.
+    [Fact]
+    public void AfterAVisitToTheGalleryThePhonesComicStillEndsInTheCredits()
+    {
+        ReachCity(() =>
+        {
+            PlayerPrefs.SetInt("tutorialpart", 10);
+            PlayerPrefs.SetInt("unlockedComics1", 1);
+            PlayerPrefs.SetInt("mission_1_FINISHED ", 1);
+            PlayerPrefs.SetInt("cellphone_lastNoRead_", -1);
+            PlayerPrefs.SetInt("cellphone_Readed_0", 1);
+            PlayerPrefs.SetString("cellphone_Conversations_", "0,");
+            PlayerPrefs.SetInt("cellphone_2", 100);
+        });
+        Cmd("click LairButton");
+        Assert.True(Reaches("scn_Lair", 1f));
+        Cmd("click ComicsButton");
+        Assert.True(Reaches("scn_ComicViewer", 1f));
+        Cmd("wait 0.5");
+        Cmd("click comic1/Button");
+        Assert.True(Reaches("ch1_comic1.1", 1f));
+        foreach (string page in new[] { "ch1_comic1.2", "scn_ComicViewer" })
+        {
+            Cmd("wait 0.1");
+            Cmd("click SkipComic");
+            Assert.True(Reaches(page, 1f));
+        }
+        Cmd("click BackButton");
+        Assert.True(Reaches("scn_Lair", 1f));
+        Cmd("click CityviewButton");
+        Assert.True(Reaches("scn_Cityview", 1f));
+
+        Cmd("wait 0.5");
+        Cmd("click CellphoneRing");
+        Cmd("wait 1.5");
+        Cmd("click SendButton");
+        Assert.True(Reaches("ch1_comic1.1", 2f));
+        foreach (string page in new[] { "ch1_comic1.2", "scn_Credits" })
+        {
+            Cmd("wait 0.1");
+            Cmd("click SkipComic");
+            Assert.True(Reaches(page, 1f));
+        }
+        NoExceptions();
+    }
+
     // Leaves the city for the lair and comes back.
     void ThroughTheLair()
     {
