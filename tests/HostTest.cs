@@ -14,11 +14,14 @@ using Xunit;
 
 public abstract class HostTest : IDisposable
 {
-    protected readonly string SaveDir = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+    // The test's folder: the save folder in it, and beside that the Parse server's folder.
+    protected readonly string Root = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+    protected string SaveDir;
     protected readonly System.Collections.Generic.List<string> Log = new System.Collections.Generic.List<string>();
 
     protected HostTest()
     {
+        SaveDir = Path.Combine(Root, "save");
         Engine.Output = Log.Add;
         FreshProcess();
     }
@@ -45,7 +48,7 @@ public abstract class HostTest : IDisposable
                 catch (TypeInitializationException) { }
             }
         }
-        // The stand-in services start empty: no Facebook session, nothing on the server.
+        // The stand-in services start as a new process has them: no Facebook session, the server read anew.
         FB.Logout();
         FB.SentRequests.Clear();
         FB.TestLikedPages.Clear();
@@ -94,6 +97,6 @@ public abstract class HostTest : IDisposable
     public void Dispose()
     {
         Engine.Output = Console.WriteLine;
-        try { Directory.Delete(SaveDir, true); } catch (IOException) { }
+        try { Directory.Delete(Root, true); } catch (IOException) { }
     }
 }

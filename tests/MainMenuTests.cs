@@ -83,7 +83,7 @@ public class MainMenuTests : HostTest
     }
 
     [Fact]
-    public void SignUpRefusesEmptyFieldsAndATakenNameAndGreysABadAddress()
+    public void SignUpRefusesEmptyFieldsATakenNameAndAMalformedAddressAndGreysABadAddress()
     {
         Boot();
         Cmd("click Signup_Button");
@@ -99,6 +99,8 @@ public class MainMenuTests : HostTest
         ParseUser.LogOut();
         SignUp("bob", "pw", "bob2@example.com");
         Assert.Null(ParseUser.CurrentUser);
+        SignUp("nadia_k", "pw", "nadia-at-nowhere");
+        Assert.Null(ParseUser.CurrentUser);
         Assert.Equal("", GameObject.Find("UserInput").GetComponent<UIInput>().value);
         Assert.Equal("NEW GAME", LabelAt("NEW_GAME/Label").text);
     }
@@ -108,17 +110,15 @@ public class MainMenuTests : HostTest
     {
         Boot();
         Cmd("click FacebookLogin_Button");
-        ParseObject row = CloudRow(FB.LocalUserId);
+        Assert.NotNull(CloudRow(FB.LocalUserId));
         Assert.Equal(FB.LocalUserId, ParseUser.CurrentUser.Username);
 
-        // The same player on a new device, the row as that login left it but at level 3.
+        // The same player on a new device (a fresh save folder, the same server), the row as that login left it but at level 3.
+        SaveDir = Path.Combine(Root, "device2");
+        Restart();
+        ParseObject row = CloudRow(FB.LocalUserId);
         row["currentLevel"] = 3;
         row.SaveAsync();
-        Directory.Delete(SaveDir, true);
-        FB.Logout();
-        ParseUser.LogOut();
-        GameSettingsManager.isFacebookLogged = false;
-        Boot();
         Cmd("click FacebookLogin_Button");
         Cmd("wait 0.1");
         Assert.Equal(3, PlayerPrefs.GetInt("playerlevel"));
@@ -128,9 +128,9 @@ public class MainMenuTests : HostTest
     [Fact]
     public void RecoveryRequestsAResetForAKnownAddressOnly()
     {
+        Boot();
         new ParseUser { Username = "carol", Password = "pw", Email = "carol@example.com" }.SignUpAsync();
         ParseUser.LogOut();
-        Boot();
         UIInput mail = GameObject.Find("RecoverMail").GetComponent<UIInput>();
 
         Cmd("type RecoverMail carol@");
@@ -148,10 +148,11 @@ public class MainMenuTests : HostTest
     }
 
     [Fact]
-    public void LogOutUploadsTheProgressThenSignsOut()
+    public void LogOutInALaterRunUploadsTheProgressThenSignsOut()
     {
         Boot();
         SignUp("erin", "pw", "erin@example.com");
+        Restart();
         ParseObject row = CloudRow("erin");
         row["currentLevel"] = 0;
         row.SaveAsync();

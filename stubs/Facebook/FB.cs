@@ -1,11 +1,15 @@
-// Stand-in for the Facebook sign-in SDK: one local user with a plain profile, no friends or likes, recorded app requests.
+// Stand-in for the Facebook sign-in SDK: one local user with a plain profile and no friends, its liked pages and incoming
+// requests read at start from the file that GAME_FACEBOOK_FILE names (none without one), recorded app requests.
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 using System.Text.Encodings.Web;
 using System.Text.Json;
 using System.Threading;
 using System.Threading.Tasks;
 using Facebook;
+using Facebook.MiniJSON;
 
 namespace Facebook
 {
@@ -51,11 +55,16 @@ public static class FB
 
     // Every AppRequest the game sent, in order.
     public static readonly List<AppRequestRecord> SentRequests = new List<AppRequestRecord>();
-    // For tests only: page ids the local user likes (answered on "/me/likes/ID"); empty otherwise.
-    public static readonly List<string> TestLikedPages = new List<string>();
-    // For tests only: requests the local user received (answered on "/me/apprequests"), each an
-    // object with "id", "message", "from" {"id","name"}, "to", "application"; empty otherwise.
-    public static readonly List<Dictionary<string, object>> TestRequests = new List<Dictionary<string, object>>();
+    // The local account as the file holds it: {"likes": [page ids], "apprequests": [requests]} (see README).
+    static readonly Dictionary<string, object> Account = File.Exists(Environment.GetEnvironmentVariable("GAME_FACEBOOK_FILE") ?? "")
+        ? (Dictionary<string, object>)Json.Deserialize(File.ReadAllText(Environment.GetEnvironmentVariable("GAME_FACEBOOK_FILE"))) : new Dictionary<string, object>();
+    // Page ids the local user likes (answered on "/me/likes/ID"): the file's "likes", and those a test adds.
+    public static readonly List<string> TestLikedPages = Listed<string>("likes");
+    // Requests the local user received (answered on "/me/apprequests"), each an object with "id", "message",
+    // "from" {"id","name"}, "to", "application": the file's "apprequests", and those a test adds.
+    public static readonly List<Dictionary<string, object>> TestRequests = Listed<Dictionary<string, object>>("apprequests");
+
+    static List<T> Listed<T>(string key) { object list; return Account.TryGetValue(key, out list) ? ((List<object>)list).Cast<T>().ToList() : new List<T>(); }
 
     private static readonly JsonSerializerOptions WriteOptions = new JsonSerializerOptions
     {

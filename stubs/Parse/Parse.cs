@@ -1,7 +1,11 @@
-// Stand-in for the Parse cloud-data SDK: an in-memory store of users and objects, kept only for the life of the process.
+// Stand-in for the Parse cloud-data SDK: its server's users and objects kept in a file in a folder that GAME_SERVER_PATH
+// names (by default "server" beside the save folder), the signed-in user in the save folder, as the SDK keeps it on the device.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
+using System.Text.Json;
+using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 
 namespace Parse
@@ -16,21 +20,81 @@ namespace Parse
             public Dictionary<string, object> Data;
         }
 
-        internal static readonly List<Row> Rows = new List<Row>();
-        internal static readonly List<ParseUser> Users = new List<ParseUser>();
-        internal static ParseUser Current;
+        // The server's file: the last id given, each user as [id, name, password, address, Facebook id], the objects.
+        class Saved
+        {
+            public int LastId;
+            public List<string[]> Users;
+            public List<Row> Rows;
+        }
+
+        private static readonly List<Row> rows = new List<Row>();
+        private static readonly List<ParseUser> users = new List<ParseUser>();
+        private static ParseUser current;
         private static int lastId;
+        private static bool loaded;
+        internal static List<Row> Rows { get { Load(); return rows; } }
+        internal static List<ParseUser> Users { get { Load(); return users; } }
+        internal static ParseUser Current { get { Load(); return current; } set { Load(); current = value; Save(); } }
+
+        // The server's folder: GAME_SERVER_PATH, or "server" beside the save folder, so that a fresh save folder is a new install.
+        static string ServerFolder => Environment.GetEnvironmentVariable("GAME_SERVER_PATH")
+            ?? Path.Combine(Path.GetDirectoryName(Path.TrimEndingDirectorySeparator(Path.GetFullPath(UnityEngine.Application.persistentDataPath))), "server");
+        static string ServerFile => Path.Combine(ServerFolder, "parse.json");
+        static string CurrentUserFile => Path.Combine(UnityEngine.Application.persistentDataPath, "ParseCurrentUser.txt");
 
         // Addresses for which a password reset was requested, in order.
         public static readonly List<string> PasswordResetRequests = new List<string>();
 
         public static void Reset()
         {
-            Rows.Clear(); Users.Clear(); PasswordResetRequests.Clear(); Current = null; lastId = 0;
+            rows.Clear(); users.Clear(); PasswordResetRequests.Clear(); current = null; lastId = 0; loaded = false;
         }
+
+        // Read once a process, when the game first asks: the server's file, then the device's signed-in user.
+        static void Load()
+        {
+            if (loaded) return;
+            loaded = true;
+            if (File.Exists(ServerFile))
+            {
+                Saved saved = JsonSerializer.Deserialize<Saved>(File.ReadAllText(ServerFile), Options);
+                lastId = saved.LastId;
+                users.AddRange(saved.Users.ConvertAll(u => new ParseUser { ObjectId = u[0], Username = u[1], Password = u[2], Email = u[3], FacebookId = u[4], IsDirty = false }));
+                foreach (Row row in saved.Rows)
+                {
+                    foreach (string key in new List<string>(row.Data.Keys))
+                    {
+                        row.Data[key] = Value(row.Data[key]);
+                    }
+                    rows.Add(row);
+                }
+            }
+            if (File.Exists(CurrentUserFile)) current = users.Find(u => u.ObjectId == File.ReadAllText(CurrentUserFile));
+        }
+
+        // Written after every change: the server's file, and the signed-in user's id in the save folder.
+        internal static void Save()
+        {
+            Directory.CreateDirectory(ServerFolder);
+            File.WriteAllText(ServerFile, JsonSerializer.Serialize(new Saved { LastId = lastId, Users = users.ConvertAll(u => new[] { u.ObjectId, u.Username, u.Password, u.Email, u.FacebookId }), Rows = rows }, Options));
+            if (current == null) File.Delete(CurrentUserFile); else File.WriteAllText(CurrentUserFile, current.ObjectId);
+        }
+
+        // Values come back as the SDK decodes them: numbers as long or double (a null stays null).
+        static object Value(object value) => !(value is JsonElement json) ? value : json.ValueKind switch
+        {
+            JsonValueKind.String => json.GetString(),
+            JsonValueKind.Number => json.TryGetInt64(out long whole) ? whole : (object)json.GetDouble(),
+            JsonValueKind.True or JsonValueKind.False => json.GetBoolean(),
+            _ => null
+        };
+
+        static readonly JsonSerializerOptions Options = new JsonSerializerOptions { IncludeFields = true };
 
         internal static string NewId()
         {
+            Load();
             lastId++;
             return "o" + lastId.ToString("D9", CultureInfo.InvariantCulture);
         }
@@ -44,6 +108,7 @@ namespace Parse
             user.ObjectId = NewId();
             user.IsDirty = false;
             Users.Add(user);
+            Save();
         }
     }
 
@@ -101,6 +166,7 @@ namespace Parse
             }
             row.Data = new Dictionary<string, object>(data);
             IsDirty = false;
+            ParseStore.Save();
             return Task.CompletedTask;
         }
 
@@ -184,12 +250,16 @@ namespace Parse
 
         public static ParseUser CurrentUser => ParseStore.Current;
 
-        // Faults when the name or the address is already taken.
+        // Faults when the address is malformed, or the name or the address is already taken.
         public Task SignUpAsync()
         {
             if (string.IsNullOrEmpty(Username) || string.IsNullOrEmpty(Password))
             {
                 return ParseStore.Fail("username and password are required");
+            }
+            if (!string.IsNullOrEmpty(Email) && !Regex.IsMatch(Email, "^.+@.+$"))
+            {
+                return ParseStore.Fail("invalid email address " + Email);
             }
             if (ParseStore.FindUser(u => u.Username == Username) != null)
             {
@@ -250,6 +320,7 @@ namespace Parse
                 return ParseStore.Fail("this Facebook account is already linked to another user");
             }
             user.FacebookId = facebookId;
+            ParseStore.Save();
             return Task.CompletedTask;
         }
 
