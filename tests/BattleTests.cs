@@ -333,6 +333,29 @@ public class BattleTests : HostTest
         NoExceptions();
     }
 
+    // The blocks slide into the puzzle one after another and take a drag only once they are in place:
+    // the hinted block dragged before its slide stays where it is, and is used when dragged after it.
+    [Fact]
+    public void APuzzleBlockTakesNoDragWhileItSlidesIn()
+    {
+        StartBattle();
+        Press("Option_Go");
+        Press("Option_Attack");
+        Assert.True(Until(() => GameObject.Find("EnemyFrame1/Choose") != null, 5f));
+        Cmd("wait 1");
+        Cmd("click EnemyFrame1/Choose");
+        Cmd("click TutoNext");
+        Cmd("wait 0.5");
+        Cmd("click TutoNext");
+        Cmd("send Block6 OnDrag -200,0");
+        Cmd("wait 2.5");
+        Assert.Equal("Fist 1 <- drag left", LabelAt("Block6").text);
+        Cmd("send Block6 OnDrag -200,0");
+        Cmd("wait 0.3");
+        Assert.Equal("Kick 3", LabelAt("Block0").text);
+        NoExceptions();
+    }
+
     [Fact]
     public void TheFirstFightDealsTheTutorialBlocksAndTakesOnlyTheHintedOne()
     {

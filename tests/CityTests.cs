@@ -26,7 +26,7 @@ public class CityTests : HostTest
         Cmd("wait 2");
         Assert.Equal("scn_Lair", Application.loadedLevelName);
         Cmd("click CityviewButton");
-        Cmd("wait 1");
+        Cmd("wait 1.5");
         Assert.Equal("scn_Cityview", Application.loadedLevelName);
     }
 
@@ -209,7 +209,7 @@ public class CityTests : HostTest
         Assert.True(Reaches("scn_Lair", 1f));
         Cmd("click CityviewButton");
         Assert.True(Reaches("scn_Cityview", 1f));
-        Cmd("wait 0.5");
+        Cmd("wait 1.5");
     }
 
     [Fact]
@@ -237,7 +237,7 @@ public class CityTests : HostTest
         // later visit begins with it pending, and the visit after it is read unlocks and opens the radio.
         Cmd("click CityviewButton");
         Assert.True(Reaches("scn_Cityview", 1f));
-        Cmd("wait 0.5");
+        Cmd("wait 1.5");
         Assert.Equal(3, PlayerPrefs.GetInt("cellphone_lastNoRead_"));
         ThroughTheLair();
         Assert.Equal(1, PlayerPrefs.GetInt("ACTIVE_RADIO"));

@@ -1,8 +1,6 @@
-// Stand-in for the HOTween tweening library: a tween sets its end values, by property or field name, and fires OnComplete when the frame it started in ends (after the code that started it).
+// Stand-in for the HOTween tweening library: a tween moves its properties or fields, by name, from their start to their end values over its duration (linearly, whatever the ease) on game time, after its delay, and then fires OnComplete; the engine's frame loop moves the tweens on after the Update messages.
 using System.Collections.Generic;
 using System.Reflection;
-using System.Threading;
-using System.Threading.Tasks;
 using UnityEngine;
 using Holoville.HOTween.Core;
 
@@ -13,19 +11,20 @@ namespace Holoville.HOTween.Core
     public abstract class ABSTweenComponent
     {
         internal TweenCallback onComplete;
-        bool complete;
+        internal float duration, delay, elapsed;
+        bool complete, paused;
 
         public bool isComplete { get { return complete; } }
 
-        protected abstract void Apply(bool atEnd);
+        protected abstract void Apply(float t);
 
-        public void Play() { Complete(); }
-        public void Pause() { }
+        public void Play() { paused = false; }
+        public void Pause() { paused = true; }
 
         public void Complete()
         {
             if (complete) return;
-            Apply(true);
+            Apply(1f);
             complete = true;
             if (onComplete != null) onComplete();
         }
@@ -34,9 +33,19 @@ namespace Holoville.HOTween.Core
         public bool GoTo(float time)
         {
             if (time > 0f) { Complete(); return true; }
-            Apply(false);
+            Apply(0f);
+            elapsed = 0f;
             complete = false;
             return false;
+        }
+
+        // Game time passes: nothing moves during the delay, then the tween runs to its end.
+        internal void Update(float deltaTime)
+        {
+            if (paused || complete) return;
+            elapsed += deltaTime;
+            if (elapsed >= delay + duration) Complete();
+            else if (elapsed >= delay) Apply((elapsed - delay) / duration);
         }
     }
 }
@@ -58,6 +67,7 @@ namespace Holoville.HOTween
 
         internal List<PropValue> props = new List<PropValue>();
         internal TweenCallback onComplete;
+        internal float delay;
 
         public TweenParms Prop(string propName, object endValue) { return Prop(propName, endValue, false); }
         public TweenParms Prop(string propName, object endValue, bool isRelative)
@@ -66,7 +76,7 @@ namespace Holoville.HOTween
             return this;
         }
         public TweenParms Ease(EaseType easeType) { return this; }
-        public TweenParms Delay(float delay) { return this; }
+        public TweenParms Delay(float delay) { this.delay = delay; return this; }
         public TweenParms Loops(int loops) { return this; }
         public TweenParms OnComplete(TweenCallback function) { onComplete = function; return this; }
     }
@@ -83,9 +93,11 @@ namespace Holoville.HOTween
         List<Channel> channels = new List<Channel>();
         internal object target;
 
-        internal Tweener(object target, TweenParms parms, bool from)
+        internal Tweener(object target, float duration, TweenParms parms, bool from)
         {
             this.target = target;
+            this.duration = duration;
+            delay = parms.delay;
             onComplete = parms.onComplete;
             foreach (TweenParms.PropValue p in parms.props)
             {
@@ -99,13 +111,14 @@ namespace Holoville.HOTween
                 c.end = from ? current : given;
                 channels.Add(c);
             }
+            if (from) Apply(0f);
         }
 
-        protected override void Apply(bool atEnd)
+        protected override void Apply(float t)
         {
             foreach (Channel c in channels)
             {
-                object v = atEnd ? c.end : c.start;
+                object v = Lerp(c.start, c.end, t);
                 if (c.property != null) c.property.SetValue(target, v, null); else c.field.SetValue(target, v);
             }
         }
@@ -118,6 +131,15 @@ namespace Holoville.HOTween
             if (current is Quaternion && value is Vector3) return Quaternion.Euler((Vector3)value);
             if (current is float && !(value is float)) return System.Convert.ToSingle(value);
             return value;
+        }
+
+        static object Lerp(object a, object b, float t)
+        {
+            if (t >= 1f) return b;
+            if (a is Vector3) return Vector3.Lerp((Vector3)a, (Vector3)b, t);
+            if (a is Quaternion) return Quaternion.Slerp((Quaternion)a, (Quaternion)b, t);
+            if (a is Color) { Color x = (Color)a, y = (Color)b; return new Color(Mathf.Lerp(x.r, y.r, t), Mathf.Lerp(x.g, y.g, t), Mathf.Lerp(x.b, y.b, t), Mathf.Lerp(x.a, y.a, t)); }
+            return a;
         }
 
         static object Add(object current, object delta)
@@ -133,21 +155,26 @@ namespace Holoville.HOTween
 
     public static class HOTween
     {
-        public static Tweener To(object target, float duration, TweenParms parms) { return Start(target, parms, false); }
-        public static Tweener From(object target, float duration, TweenParms parms) { return Start(target, parms, true); }
+        public static Tweener To(object target, float duration, TweenParms parms) { return Start(target, duration, parms, false); }
+        public static Tweener From(object target, float duration, TweenParms parms) { return Start(target, duration, parms, true); }
 
-        static readonly List<Tweener> running = new List<Tweener>();
+        internal static readonly List<Tweener> running = new List<Tweener>();
 
         // A killed tween stays where it is and never completes.
         public static int Kill(object target) { return running.RemoveAll(t => t.target == target); }
 
-        static Tweener Start(object target, TweenParms parms, bool from)
+        static Tweener Start(object target, float duration, TweenParms parms, bool from)
         {
-            var t = new Tweener(target, parms, from);
-            if (TaskScheduler.Current == TaskScheduler.Default) { t.Complete(); return t; }
+            var t = new Tweener(target, duration, parms, from);
             running.Add(t);
-            Task.Factory.StartNew(() => { if (running.Remove(t)) t.Complete(); }, CancellationToken.None, TaskCreationOptions.None, TaskScheduler.Current);
             return t;
+        }
+
+        // Each frame: every running tween moves on by the frame's game time; a finished one, or one whose target was destroyed, is dropped.
+        internal static void Update()
+        {
+            running.RemoveAll(t => t.isComplete || (t.target is Object && (Object)t.target == null));
+            foreach (Tweener t in running.ToArray()) if (running.Contains(t)) t.Update(Time.deltaTime);
         }
     }
 }

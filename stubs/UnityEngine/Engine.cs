@@ -45,7 +45,7 @@ namespace UnityEngine
         {
             objects.Clear(); behaviours.Clear(); toAwake.Clear(); coroutines.Clear(); invokes.Clear();
             destroyQueue.Clear(); animators.Clear(); agents.Clear(); assets.Clear(); levelRequests.Clear();
-            Errors.Clear(); OpenedUrls.Clear();
+            Errors.Clear(); OpenedUrls.Clear(); Holoville.HOTween.HOTween.running.Clear();
             frameCount = 0; loading = 0; buildingAsset = 0; loadedLevel = "";
             Time.time = Time.realtimeSinceStartup = 0f; Time.timeScale = 1f; Time.deltaTime = FrameTime;
             Application.persistentDataPath = persistentDataPath;
@@ -101,6 +101,7 @@ namespace UnityEngine
             foreach (MonoBehaviour b in behaviours.ToArray()) if (Runs(b) && b.started) Messages.Call(b, "FixedUpdate");
             ResumeCoroutines(0);
             foreach (MonoBehaviour b in behaviours.ToArray()) if (Runs(b) && b.started) Messages.Call(b, "Update");
+            Holoville.HOTween.HOTween.Update();
 
             foreach (Invocation inv in invokes.ToArray())
             {
