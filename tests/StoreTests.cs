@@ -197,6 +197,20 @@ public class StoreTests : LairHostTest
         Cmd("click Equip");
         Assert.Equal("Buy", LabelAt("UI Root/Equip/Button").text);
         Assert.Contains("Name=\"Bat\" Desc=\"A wooden bat.\" Asset=\"bat.unity3d\" Icon=\"bat\" Unlocked=\"false\"", File.ReadAllText(Path.Combine(Application.dataPath, "Resources", "Equipment.xml")));
+
+        // The next run loads the saved catalogue: the Switchblade is owned, at Lvl. 2.
+        Restart();
+        Cmd("load scn_WeaponStore");
+        Engine.Run(0.5f);
+        Cmd("click LeftSlot");
+        Engine.Run(0.5f);
+        Cmd("click Catalog/Owned");
+        Engine.Run(0.5f);
+        Cmd("click Catalog/Grid/CatalogNode(Clone)#1");
+        Assert.Equal("Switchblade", LabelAt("UI Root/Equip/Name").text);
+        Assert.Equal("Equip", LabelAt("UI Root/Equip/Button").text);
+        Cmd("click UpgradeTab");
+        Assert.Equal("Lvl. 2", LabelAt("UI Root/Upgrade/LevelBefore").text);
         NoExceptions();
     }
 

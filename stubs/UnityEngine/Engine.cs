@@ -470,8 +470,9 @@ namespace UnityEngine
             {
                 string key = "text:" + path;
                 if (Engine.assets.TryGetValue(key, out asset)) return asset;
-                string dir = Path.GetDirectoryName(Path.Combine(Root, path));
-                string file = Directory.Exists(dir) ? Directory.GetFiles(dir, Path.GetFileName(path) + ".*").Where(f => !f.EndsWith(".meta")).FirstOrDefault() : null;
+                // A file the game wrote under Application.dataPath/Resources comes before the build's copy, as in the editor, where both are one folder.
+                string file = new[] { Path.Combine(Application.dataPath, "Resources"), Root }.Select(r => Path.GetDirectoryName(Path.Combine(r, path))).Where(Directory.Exists)
+                    .SelectMany(dir => Directory.GetFiles(dir, Path.GetFileName(path) + ".*")).Where(f => !f.EndsWith(".meta")).FirstOrDefault();
                 if (file != null) return Engine.assets[key] = new TextAsset(Path.GetFileName(path), File.ReadAllBytes(file));
                 if (type == typeof(TextAsset)) return null;
             }
