@@ -45,7 +45,7 @@ namespace UnityEngine
         {
             objects.Clear(); behaviours.Clear(); toAwake.Clear(); coroutines.Clear(); invokes.Clear();
             destroyQueue.Clear(); animators.Clear(); agents.Clear(); assets.Clear(); levelRequests.Clear();
-            Errors.Clear(); OpenedUrls.Clear();
+            Errors.Clear(); OpenedUrls.Clear(); Holoville.HOTween.HOTween.running.Clear();
             frameCount = 0; loading = 0; buildingAsset = 0; loadedLevel = "";
             Time.time = Time.realtimeSinceStartup = 0f; Time.timeScale = 1f; Time.deltaTime = FrameTime;
             Application.persistentDataPath = persistentDataPath;
@@ -101,6 +101,7 @@ namespace UnityEngine
             foreach (MonoBehaviour b in behaviours.ToArray()) if (Runs(b) && b.started) Messages.Call(b, "FixedUpdate");
             ResumeCoroutines(0);
             foreach (MonoBehaviour b in behaviours.ToArray()) if (Runs(b) && b.started) Messages.Call(b, "Update");
+            Holoville.HOTween.HOTween.Update();
 
             foreach (Invocation inv in invokes.ToArray())
             {
@@ -469,8 +470,9 @@ namespace UnityEngine
             {
                 string key = "text:" + path;
                 if (Engine.assets.TryGetValue(key, out asset)) return asset;
-                string dir = Path.GetDirectoryName(Path.Combine(Root, path));
-                string file = Directory.Exists(dir) ? Directory.GetFiles(dir, Path.GetFileName(path) + ".*").Where(f => !f.EndsWith(".meta")).FirstOrDefault() : null;
+                // A file the game wrote under Application.dataPath/Resources comes before the build's copy, as in the editor, where both are one folder.
+                string file = new[] { Path.Combine(Application.dataPath, "Resources"), Root }.Select(r => Path.GetDirectoryName(Path.Combine(r, path))).Where(Directory.Exists)
+                    .SelectMany(dir => Directory.GetFiles(dir, Path.GetFileName(path) + ".*")).Where(f => !f.EndsWith(".meta")).FirstOrDefault();
                 if (file != null) return Engine.assets[key] = new TextAsset(Path.GetFileName(path), File.ReadAllBytes(file));
                 if (type == typeof(TextAsset)) return null;
             }
