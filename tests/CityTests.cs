@@ -235,7 +235,7 @@ public class CityTests : HostTest
         Cmd("click CityviewButton");
         Assert.True(Reaches("scn_Cityview", 1f));
 
-        Cmd("wait 0.5");
+        Cmd("wait 1.5");
         Cmd("click CellphoneRing");
         Cmd("wait 1.5");
         Cmd("click SendButton");
