@@ -254,7 +254,7 @@ public class BattleTests : HostTest
     }
 
     [Fact]
-    public void AGroupDistractionGrenadeMakesEveryEnemyCough()
+    public void AGroupDistractionGrenadeMakesEveryEnemyCoughAndGoesBackToThePool()
     {
         PickBattle("confrontation02", () => DataCombatItems.current.SetGranade(DataCombatItems.CombatItemsType.Group_Distraction, 1));
         TakeCover();
@@ -264,6 +264,8 @@ public class BattleTests : HostTest
         Assert.Equal(2, enemies.Count);
         Assert.True(Until(() => enemies.All(e => e.CurrentState == NVAgentBehaviour.AgentState.Cough), 10f));
         Assert.Equal(0, DataCombatItems.current.GetGranade(DataCombatItems.CombatItemsType.Group_Distraction));
+        // Its smoke's looping sound lasts until the grenade stops it and goes back to the pool.
+        Assert.True(Until(() => GrenadeManager.grenades.Count == 3, 15f));
         NoExceptions();
     }
 
