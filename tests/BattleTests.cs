@@ -160,6 +160,26 @@ public class BattleTests : HostTest
         NoExceptions();
     }
 
+    // A double punch (Punch2 or Punch4) hits twice, each hit half the damage: the enemy loses all of it.
+    [Fact]
+    public void ADoublePunchDealsItsWholeDamage()
+    {
+        StartBattle();
+        OpenPuzzle();
+        Cmd("click TutoNext");
+        Cmd("wait 1");
+        Cmd("click TutoNext");
+        Cmd("send Block6 OnDrag -200,0");
+        Cmd("wait 3");
+        NVCharacterBehaviour player = GameManager.s_current.m_BattleActions.m_player;
+        Random.seed = 1;
+        Cmd("click ChooseAttack/Go");
+        Assert.True(Until(() => State == "Action_Defend", 10f), State);
+        Assert.Equal(2, player.NumberOfHits);
+        Assert.Equal(30f - player.DamageToApply, EnemyHealth, 3);
+        NoExceptions();
+    }
+
     // A fight picked on the main menu, with no attack built (Go at once): the enemy attacks and the
     // first arrow to swipe shows.
     void DefendAgainst(string confrontation)
