@@ -30,14 +30,14 @@ public class ItemNotification : MonoBehaviour
 
     private CustomItem m_RequiredItem;
 
-    void Start()
+    void Awake()
     {
         m_UseLabel.text = LanguageManager.GetText(m_TextUseId);
         m_BuyStoreLabel.text = LanguageManager.GetText(m_TextBuyStoreId);
         m_NotificationLabel.text = LanguageManager.GetText(m_NotificationId);
 
-        // The fields start as language keys and are swapped for translated text here, so
-        // ShowItemBuy called before Start would show the raw key.
+        // The fields start as language keys and are swapped for translated text here, when
+        // InfoConfro first activates the notice and before it calls ShowItemBuy.
         m_notificacion1 = LanguageManager.GetText(m_notificacion1);
         m_notificacion2 = LanguageManager.GetText(m_notificacion2);
     }

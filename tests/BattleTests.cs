@@ -342,7 +342,7 @@ public class BattleTests : HostTest
     }
 
     [Fact]
-    public void ThePickerAndTheDebugWinEndMissionOnesLastFightAndTheWayOutIsTheLair()
+    public void ThePickerAndTheDebugWinEndMissionOnesLastFightUnlockMissionTwoAndTheWayOutIsTheLair()
     {
         PickBattle("confrontation03", () => InitData.KillTheVatosButton = true);
         Assert.Equal("confrontation03", LoadScene.m_Confrotation.m_strName);
@@ -350,8 +350,31 @@ public class BattleTests : HostTest
         Cmd("click KillTheFuckinVatosButton(Clone)");
         Assert.True(Until(() => State == "Anim_Victory" && Ready("Option_Exit"), 10f));
         Assert.Equal(1, PlayerPrefs.GetInt("mission_1_2"));
+        // Its first win unlocks mission 2, where the radio turns.
+        Assert.Equal(100, PlayerPrefs.GetInt("mission_2"));
+        Assert.Equal(100, PlayerPrefs.GetInt("mission_2_Porcentage_0"));
+        Assert.Equal(2, PlayerPrefs.GetInt("radio_mission"));
         Cmd("click Option_Exit");
         Assert.True(Until(() => Application.loadedLevelName == "scn_Lair", 10f));
+        NoExceptions();
+    }
+
+    // Mission 2's one fight finishes the last mission and unlocks the call whose comic ends in the
+    // credits; the way out of a later mission is the city.
+    [Fact]
+    public void WinningMissionTwoFinishesTheLastMissionAndUnlocksTheClosingCall()
+    {
+        PickBattle("confrontation05", () =>
+        {
+            InitData.KillTheVatosButton = true;
+            GameObject.Find("MissionList").GetComponent<UIPopupList>().value = "mission02";
+        });
+        Cmd("click KillTheFuckinVatosButton(Clone)");
+        Assert.True(Until(() => State == "Anim_Victory" && Ready("Option_Exit"), 10f));
+        Assert.Equal(1, PlayerPrefs.GetInt("mission_2_FINISHED "));
+        Assert.Equal(100, PlayerPrefs.GetInt("cellphone_2"));
+        Cmd("click Option_Exit");
+        Assert.True(Until(() => Application.loadedLevelName == "scn_Cityview", 10f));
         NoExceptions();
     }
 

@@ -115,6 +115,48 @@ public class CityTests : HostTest
         NoExceptions();
     }
 
+    // Mission 1's last fight unlocked mission 2 and its one confrontation.
+    static void UnlockMissionTwo()
+    {
+        PlayerPrefs.SetInt("mission_2", 100);
+        PlayerPrefs.SetInt("mission_2_Porcentage_0", 100);
+    }
+
+    [Fact]
+    public void GoIsRefusedForAnItemTheHeroLacksAndItsNoticeLeadsToTheStore()
+    {
+        ReachCity(() => { UnlockMissionTwo(); PlayerPrefs.SetInt("radio_mission", 2); });
+        Cmd("click IconObjective(Clone)");
+        Assert.Equal("Night Market", LabelAt("InfoConfro/ConfrontationName").text);
+        Assert.Equal("Jacket", LabelAt("InfoConfro/ItemNotification/ItemName").text);
+        Assert.Equal("You need this item:", LabelAt("InfoConfro/ItemNotification/Description").text);
+        Assert.False(GameObject.Find("GoButton").GetComponent<ColliderButton>().m_IsEnableButton);
+        Cmd("click GoButton");
+        Assert.False(Reaches("scn_LoadScene", 1f));
+
+        Cmd("click ItemBuyInStore");
+        Assert.True(Reaches("scn_Equipment", 2f));
+        NoExceptions();
+    }
+
+    [Fact]
+    public void TheMissionDialTunesTheSecondMissionAndLeavingTheRadioShowsItsConfrontation()
+    {
+        ReachCity(UnlockMissionTwo);
+        Assert.True(GameObject.Find("IconObjective(Clone)") == null);
+        Cmd("click RadioButton");
+        Cmd("send MissionDial OnPress true");
+        Cmd("send MissionDial OnDrag -100,0");
+        Cmd("send MissionDial OnPress false");
+        Assert.Equal(2, PlayerPrefs.GetInt("radio_mission"));
+        Assert.Equal("02", LabelAt("Radio/Mission").text);
+
+        Cmd("click Background");
+        Assert.True(GameObject.Find("IconObjective(Clone)") != null);
+        Assert.True(GameObject.Find("IconComplete(Clone)") == null);
+        NoExceptions();
+    }
+
     [Fact]
     public void TheRadioDialTunesTheChapterAndLeavingItReloadsTheMissions()
     {
@@ -160,8 +202,8 @@ public class CityTests : HostTest
         Assert.Equal(1, PlayerPrefs.GetInt("cellphone_Readed_0"));
         Assert.Equal("0,", PlayerPrefs.GetString("cellphone_Conversations_"));
         Assert.Equal(200, PlayerPrefs.GetInt("mission_1_Porcentage_2"));
-        Assert.Equal(100, PlayerPrefs.GetInt("cellphone_2"));
-        Assert.Equal(0, PlayerPrefs.GetInt("cellphone_Readed_2"));
+        Assert.Equal(100, PlayerPrefs.GetInt("cellphone_1"));
+        Assert.Equal(0, PlayerPrefs.GetInt("cellphone_Readed_1"));
 
         // Opened again, the phone lists the contact, whose conversation shows at once.
         Cmd("click CellphoneRing");
@@ -177,10 +219,11 @@ public class CityTests : HostTest
     [Fact]
     public void AConversationEndingInItsComicPlaysItAndAfterTheLastMissionTheStoryEndsInTheCredits()
     {
-        // Conversation 0 was read and unlocked conversation 2, which the phone now offers.
+        // Conversation 0 was read, and mission 2, the last, was won and unlocked conversation 2, which
+        // the phone now offers.
         ReachCity(() =>
         {
-            PlayerPrefs.SetInt("mission_1_FINISHED ", 1);
+            PlayerPrefs.SetInt("mission_2_FINISHED ", 1);
             PlayerPrefs.SetInt("cellphone_lastNoRead_", -1);
             PlayerPrefs.SetInt("cellphone_Readed_0", 1);
             PlayerPrefs.SetString("cellphone_Conversations_", "0,");
