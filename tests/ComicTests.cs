@@ -58,7 +58,7 @@ public class ComicTests : HostTest
     public void AComicOutsideTheMissionFlowEndsInTheCreditsOnceTheLastMissionIsFinished(bool finished, string end)
     {
         Boot();
-        PlayerPrefs.SetInt("mission_1_FINISHED ", finished ? 1 : 0);
+        PlayerPrefs.SetInt("mission_2_FINISHED ", finished ? 1 : 0);
         Cmd("load ch1_comic1.1");
         Cmd("click SkipComic");
         Cmd("wait 0.5");
