@@ -901,7 +901,6 @@ public static partial class Scenes
     static GameObject CityItemNotice(GameObject info)
     {
         GameObject go = Obj("ItemNotification", info);
-        go.SetActive(false);
         ItemNotification notice = Add<ItemNotification>(go);
         notice.m_NotificationId = "city_notification_title";
         notice.m_TextUseId = "city_btn_use";

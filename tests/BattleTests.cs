@@ -160,6 +160,26 @@ public class BattleTests : HostTest
         NoExceptions();
     }
 
+    // A double punch (Punch2 or Punch4) hits twice, each hit half the damage: the enemy loses all of it.
+    [Fact]
+    public void ADoublePunchDealsItsWholeDamage()
+    {
+        StartBattle();
+        OpenPuzzle();
+        Cmd("click TutoNext");
+        Cmd("wait 1");
+        Cmd("click TutoNext");
+        Cmd("send Block6 OnDrag -200,0");
+        Cmd("wait 3");
+        NVCharacterBehaviour player = GameManager.s_current.m_BattleActions.m_player;
+        Random.seed = 1;
+        Cmd("click ChooseAttack/Go");
+        Assert.True(Until(() => State == "Action_Defend", 10f), State);
+        Assert.Equal(2, player.NumberOfHits);
+        Assert.Equal(30f - player.DamageToApply, EnemyHealth, 3);
+        NoExceptions();
+    }
+
     // A fight picked on the main menu, with no attack built (Go at once): the enemy attacks and the
     // first arrow to swipe shows.
     void DefendAgainst(string confrontation)
@@ -254,7 +274,7 @@ public class BattleTests : HostTest
     }
 
     [Fact]
-    public void AGroupDistractionGrenadeMakesEveryEnemyCough()
+    public void AGroupDistractionGrenadeMakesEveryEnemyCoughAndGoesBackToThePool()
     {
         PickBattle("confrontation02", () => DataCombatItems.current.SetGranade(DataCombatItems.CombatItemsType.Group_Distraction, 1));
         TakeCover();
@@ -264,6 +284,8 @@ public class BattleTests : HostTest
         Assert.Equal(2, enemies.Count);
         Assert.True(Until(() => enemies.All(e => e.CurrentState == NVAgentBehaviour.AgentState.Cough), 10f));
         Assert.Equal(0, DataCombatItems.current.GetGranade(DataCombatItems.CombatItemsType.Group_Distraction));
+        // Its smoke's looping sound lasts until the grenade stops it and goes back to the pool.
+        Assert.True(Until(() => GrenadeManager.grenades.Count == 3, 15f));
         NoExceptions();
     }
 
@@ -320,7 +342,7 @@ public class BattleTests : HostTest
     }
 
     [Fact]
-    public void ThePickerAndTheDebugWinEndMissionOnesLastFightAndTheWayOutIsTheLair()
+    public void ThePickerAndTheDebugWinEndMissionOnesLastFightUnlockMissionTwoAndTheWayOutIsTheLair()
     {
         PickBattle("confrontation03");
         Assert.Equal("confrontation03", LoadScene.m_Confrotation.m_strName);
@@ -328,6 +350,10 @@ public class BattleTests : HostTest
         Cmd("click KillTheFuckinVatosButton(Clone)");
         Assert.True(Until(() => State == "Anim_Victory" && Ready("Option_Exit"), 10f));
         Assert.Equal(1, PlayerPrefs.GetInt("mission_1_2"));
+        // Its first win unlocks mission 2, where the radio turns.
+        Assert.Equal(100, PlayerPrefs.GetInt("mission_2"));
+        Assert.Equal(100, PlayerPrefs.GetInt("mission_2_Porcentage_0"));
+        Assert.Equal(2, PlayerPrefs.GetInt("radio_mission"));
         Cmd("click Option_Exit");
         Assert.True(Until(() => Application.loadedLevelName == "scn_Lair", 10f));
         NoExceptions();
@@ -353,6 +379,21 @@ public class BattleTests : HostTest
         Cmd("send Block6 OnDrag -200,0");
         Cmd("wait 0.3");
         Assert.Equal("Kick 3", LabelAt("Block0").text);
+        NoExceptions();
+    }
+
+    // Mission 2's one fight finishes the last mission and unlocks the call whose comic ends in the
+    // credits; the way out of a later mission is the city.
+    [Fact]
+    public void WinningMissionTwoFinishesTheLastMissionAndUnlocksTheClosingCall()
+    {
+        PickBattle("confrontation05", () => GameObject.Find("MissionList").GetComponent<UIPopupList>().value = "mission02");
+        Cmd("click KillTheFuckinVatosButton(Clone)");
+        Assert.True(Until(() => State == "Anim_Victory" && Ready("Option_Exit"), 10f));
+        Assert.Equal(1, PlayerPrefs.GetInt("mission_2_FINISHED "));
+        Assert.Equal(100, PlayerPrefs.GetInt("cellphone_2"));
+        Cmd("click Option_Exit");
+        Assert.True(Until(() => Application.loadedLevelName == "scn_Cityview", 10f));
         NoExceptions();
     }
 
