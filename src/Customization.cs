@@ -385,7 +385,7 @@ public class Customization : MonoBehaviour
 			{
 				CatalogItem CatalogItem = CatalogItemList[i].transform.Find("ItemIcon").GetComponent<CatalogItem>();
 				// AFFORDABLE lists only items the player does not own yet and whose cost fits the
-				// balance of that item's own currency. Gold is compared with soft currency and
+				// balance of that item's own currency. Coin is compared with soft currency and
 				// Diamond with hard currency.
 				if(Player.Owns(CatalogItem.MyItem) == Player.E_ITEM_OWNED.ITEM_NOT_OWNED)
 				{

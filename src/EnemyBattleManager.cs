@@ -318,7 +318,7 @@ public class EnemyBattleManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Makes one independent 50/50 Dodge-or-Block choice for each attack the player has queued. The
+    /// Makes one independent 50/50 Evade-or-Defense choice for each attack the player has queued. The
     /// int overload returns 0 or 1.
     /// </summary>
     public void SelectEnemyRandomDefense(NVCharacterBehaviour mEnemy)

@@ -253,7 +253,7 @@ public class LoadScene : MonoBehaviour
             //set outfit the player
             List<CustomItem> outfitItems = new List<CustomItem>();
             outfitItems.Add(CustomItem.GetSkinFromId(m_Confrotation.headGear));
-            // When the skin item is a chest part, legs, arms and torso are not added.
+            // When the skin item covers the whole body (BodyPartType.All), legs, arms and torso are not added.
             if(outfitItems[0].m_ArmorWeaponsDatabase.m_BodyPartType != CustomItem.BodyPartType.All)
             {
                 outfitItems.Add(CustomItem.GetPantsFromId(m_Confrotation.legs));

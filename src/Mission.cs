@@ -282,7 +282,7 @@ public class Mission
     }
 
     /// <summary>
-    /// Reloading replaces the cache and reallocates every GameSettingsManager savegame array.
+    /// Reloading replaces the cache; the GameSettingsManager savegame arrays are allocated on the first load only.
     /// </summary>
     public static void PreloadMissions()   {  s_preLoadedMissions = LoadMissions(); }
 
