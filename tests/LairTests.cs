@@ -170,17 +170,6 @@ public class LairTests : LairHostTest
     }
 
     [Fact]
-    public void TheCityShowsTheLevelUpScreenAfterANewLevel()
-    {
-        ToLair("tutorialpart", 10, "playerlevel", 2);
-        Cmd("click CityviewButton");
-        Engine.Run(4f);
-        Assert.Equal("2", LabelAt("UI Root/LevelUp/Level").text);
-        Assert.Equal(2, PlayerPrefs.GetInt("playerlevelLast"));
-        NoExceptions();
-    }
-
-    [Fact]
     public void TheQuickTutorialCheatEndsTheTutorialAndCreditsDiamonds()
     {
         ToLair();

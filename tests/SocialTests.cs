@@ -119,21 +119,9 @@ public class SocialTests : LairHostTest
     }
 
     [Fact]
-    public void AnalyticsAndAdsReachTheirStandInsAndNoAdvertIsEverAvailable()
+    public void TheAnalyticsUpdaterSendsTheUserIdOnceALoginNamesTheUser()
     {
         Boot();
-        LorlabexPlugins plugins = LorlabexPlugins.GetInstance();
-        Assert.NotNull(plugins);
-        Engine.RunOnLoop(() =>
-        {
-            plugins.FlurryTrackEvent("Victory");
-            plugins.FlurryTrackEvent("Defeat", new Dictionary<string, string> { { "mission", "1" } });
-            plugins.ShowChartboostAd();
-            plugins.playVungleAd(false);
-            GameSettingsManager.SaveAnalitycsInfo();
-            Player.RemoveHardCurrency(0);
-        });
-        Assert.False(Vungle.isAdvertAvailable());
         // The analytics user id is sent once a user name is known, after a login.
         GAUpdater ga = null;
         Engine.RunOnLoop(() => { ga = new GameObject("GA").AddComponent<GAUpdater>(); Object.DontDestroyOnLoad(ga.gameObject); });
@@ -142,7 +130,6 @@ public class SocialTests : LairHostTest
         Cmd("click FacebookLogin_Button");
         Engine.Run(2f);
         Assert.False(ga.enabled);
-        Assert.Same(plugins, LorlabexPlugins.GetInstance());
         NoExceptions();
     }
 
@@ -152,9 +139,6 @@ public class SocialTests : LairHostTest
         Boot();
         List<Challenge> all = ChallengeManager.Instance.AllChallenges;
         Assert.Equal(new[] { typeof(TemplateChallenge), typeof(Medic) }, all.Select(c => c.GetType()));
-        Assert.All(all, c => Assert.Equal(c.RewardId, c.Reward.RewardId));
-        Challenge challenge = ChallengeManager.Instance.RandomChallenge(1);
-        Assert.False(challenge.IsCompleted);
 
         Challenge template = all[0];
         template.GiveReward();

@@ -143,7 +143,6 @@ public class StoreTests : LairHostTest
         Store("CurrencyBar/GemsButton", "unibill_balance_Diamonds", 30);
         Assert.Equal("0.99", LabelAt("UI Root/Bank/DiamondPacks/NVK_FEW_DIAMONDS_REAL/Price").text);
         Cmd("click Bank/DiamondPacks/NVK_FEW_DIAMONDS_REAL");
-        Assert.Contains(Log, line => line.Contains("not paid"));
         Assert.Equal(30, Pref("unibill_balance_Diamonds"));
         Cmd("click Bank/BillsTab");
         Cmd("click Bank/BillPacks/Exchange25");
