@@ -4,7 +4,7 @@ using UnityEngine;
 
 namespace Analytics
 {
-    public enum LogLevel { All, Debug, Info, Warn, Error, None }
+    public enum LogLevel { All }
 
     public interface IAnalytics
     {

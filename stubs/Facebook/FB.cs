@@ -13,7 +13,7 @@ namespace Facebook
 
     public delegate void InitDelegate();
 
-    public enum HttpMethod { GET, POST, DELETE }
+    public enum HttpMethod { GET }
 
     public class OGActionType { }
 }
@@ -128,8 +128,7 @@ public static class FB
             }
             Answer(callback, Data(likes));
         }
-        else if ((method == HttpMethod.DELETE || arguments.Contains("method=delete"))
-            && TestRequests.RemoveAll(r => Equals(r["id"], path)) > 0)
+        else if (arguments.Contains("method=delete") && TestRequests.RemoveAll(r => Equals(r["id"], path)) > 0)
         {
             Answer(callback, new Dictionary<string, object> { { "success", true } });
         }

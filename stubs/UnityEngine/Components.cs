@@ -35,7 +35,7 @@ namespace UnityEngine
     public class ParticleSystem : Component
     {
         bool playing;
-        public float playbackSpeed = 1f, startSize = 1f, startLifetime = 1f, time, duration = 1f, startSpeed;
+        public float playbackSpeed = 1f, startSize = 1f, startLifetime = 1f, time, duration = 1f;
         public bool loop, playOnAwake = true;
         public bool isPlaying { get { return playing; } }
         public void Play() { playing = true; }
@@ -116,7 +116,7 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         public bool useGravity = true, isKinematic;
-        public Vector3 velocity = Vector3.zero, angularVelocity = Vector3.zero;
+        public Vector3 velocity = Vector3.zero;
         public void AddTorque(Vector3 torque) { }
     }
 
@@ -125,8 +125,8 @@ namespace UnityEngine
         bool playing;
         float startedAt;
         public AudioClip clip;
-        public float volume = 1f, pitch = 1f, time, panLevel, minDistance = 1f, maxDistance = 500f;
-        public bool loop, mute, playOnAwake = true, ignoreListenerVolume, ignoreListenerPause;
+        public float volume = 1f, pitch = 1f, time, maxDistance = 500f;
+        public bool loop, mute;
         public int priority = 128;
         public bool isPlaying
         {
@@ -259,11 +259,10 @@ namespace UnityEngine
     {
         Vector3 target;
         bool hasTarget, stopped;
-        public float speed = 3.5f, angularSpeed = 120f, acceleration = 8f, stoppingDistance, radius = 0.5f, height = 2f, baseOffset;
-        public bool updateRotation = true, updatePosition = true, autoBraking = true;
+        public float speed = 3.5f, stoppingDistance, radius = 0.5f, height = 2f;
+        public bool updateRotation = true, updatePosition = true;
         public Vector3 velocity { get; set; }
         public Vector3 destination { get { return hasTarget ? target : transform.position; } set { SetDestination(value); } }
-        public float remainingDistance { get { return hasTarget ? Vector3.Distance(Flat(transform.position), Flat(target)) : 0f; } }
 
         static Vector3 Flat(Vector3 v) { return new Vector3(v.x, 0f, v.z); }
 
