@@ -119,7 +119,8 @@ public static partial class Prefabs
     }
 
     // A character rig: the bones the game attaches weapons, hair and grenades to, the meshes, the
-    // animator (with the clip exits) and the state components of its state file, disabled until entered.
+    // animator (with the clip exits), the agent and its steering, the player's animator manager (the
+    // game adds the enemy's) and the state components of its state file, disabled until entered.
     static GameObject Character(string name, bool player)
     {
         var go = new GameObject(name);
@@ -141,6 +142,8 @@ public static partial class Prefabs
         go.AddComponent<Animator>();
         go.AddComponent<ClipExit>();
         go.AddComponent<NavMeshAgent>();
+        go.AddComponent<Steering>();
+        if (player) go.AddComponent<AnimatorManager>();
         foreach (string state in player ? PlayerStates : EnemyStates)
             ((Behaviour)go.AddComponent(Type.GetType(state + ", Game", true))).enabled = false;
         if (player) Grenade(go);

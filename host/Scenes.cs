@@ -989,16 +989,17 @@ public static partial class Scenes
         foreach (GameObject hidden in new[] { chat.m_sendButton, chat.m_hangUpButton, chat.m_returnButton, chat.m_lairObject }) hidden.SetActive(false);
         chat.m_npcBalloon = Engine.BuildAsset(() =>
         {
-            GameObject balloon = Obj("NpcBalloon", null, typeof(CellConvBalloon));
-            Label("Text", balloon);
-            Add<UISprite>(Obj("ImgBox", balloon));
-            return balloon;
+            CellConvBalloon balloon = Add<CellConvBalloon>(Obj("NpcBalloon"));
+            balloon.m_label = Label("Text", balloon.gameObject);
+            balloon.m_box = Add<UISprite>(Obj("ImgBox", balloon.gameObject));
+            return balloon.gameObject;
         });
         chat.m_playerBalloon = Engine.BuildAsset(() =>
         {
-            GameObject balloon = Obj("PlayerBalloon", null, typeof(CellConvBalloon));
-            Label("Text", balloon);
-            return balloon;
+            CellConvBalloon balloon = Add<CellConvBalloon>(Obj("PlayerBalloon"));
+            balloon.m_label = Label("Text", balloon.gameObject);
+            balloon.m_box = Add<UISprite>(Obj("ImgBox", balloon.gameObject));
+            return balloon.gameObject;
         });
 
         GameObject questObj = Obj("QuestInfo", cellphone);

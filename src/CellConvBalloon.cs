@@ -20,13 +20,10 @@ public class CellConvBalloon : MonoBehaviour
 	{
 		name = "Balloon" + index;
 
-		if (m_label == null)
-			m_label = GetComponentInChildren<UILabel>();
 		m_label.text = LanguageManager.GetText(msg.message);
 
 		int height = m_label.height + m_padding;
-		if (m_box != null)
-			m_box.height = height;
+		m_box.height = height;
 
 		TotalHeight = height;
 		return TotalHeight;

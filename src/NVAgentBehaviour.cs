@@ -177,27 +177,16 @@ public class NVAgentBehaviour : StateMachineBehaviourEx
 	}
 
 	/// <summary>
-	/// Adds the parts the prefabs may lack and readies them before Unity's Start runs.
+	/// Readies the AnimatorManager and the Steering before Unity's Start runs.
 	/// </summary>
 	public new void Init()
 	{
 		base.Init();
 		_activeState = null;
 
-		if (Agent == null)
-			_agent = gameObject.AddComponent<NavMeshAgent>();
-		if (Animator == null)
-			_animator = gameObject.AddComponent<Animator>();
-		if (AnimatorManager == null)
-			_animatorManager = gameObject.AddComponent<AnimatorManager>();
 		AnimatorManager.Init();
 
-		if (Agent.speed <= 0f)
-			Agent.speed = RunSpeed;
-
 		steering = GetComponent<Steering>();
-		if (steering == null)
-			steering = gameObject.AddComponent<Steering>();
 		steering.Init(Agent);
 	}
 
