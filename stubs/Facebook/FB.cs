@@ -1,5 +1,5 @@
 // Stand-in for the Facebook sign-in SDK: one local user with a plain profile and no friends, its liked pages and incoming
-// requests read at start from the file that GAME_FACEBOOK_FILE names (none without one), recorded app requests.
+// requests read from the file that GAME_FACEBOOK_FILE names when asked for (none without one; a deleted request leaves it), recorded app requests.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -55,16 +55,36 @@ public static class FB
 
     // Every AppRequest the game sent, in order.
     public static readonly List<AppRequestRecord> SentRequests = new List<AppRequestRecord>();
-    // The local account as the file holds it: {"likes": [page ids], "apprequests": [requests]} (see README).
-    static readonly Dictionary<string, object> Account = File.Exists(Environment.GetEnvironmentVariable("GAME_FACEBOOK_FILE") ?? "")
-        ? (Dictionary<string, object>)Json.Deserialize(File.ReadAllText(Environment.GetEnvironmentVariable("GAME_FACEBOOK_FILE"))) : new Dictionary<string, object>();
-    // Page ids the local user likes (answered on "/me/likes/ID"): the file's "likes", and those a test adds.
-    public static readonly List<string> TestLikedPages = Listed<string>("likes");
+    // The local account as the file that GAME_FACEBOOK_FILE names holds it at the time of asking:
+    // {"likes": [page ids], "apprequests": [requests]} (see README); empty without one.
+    static readonly string AccountFile = Environment.GetEnvironmentVariable("GAME_FACEBOOK_FILE") ?? "";
+    static Dictionary<string, object> Account()
+    {
+        return File.Exists(AccountFile) ? (Dictionary<string, object>)Json.Deserialize(File.ReadAllText(AccountFile)) : new Dictionary<string, object>();
+    }
+    // Page ids the local user likes (answered on "/me/likes/ID"), besides the file's: those a test adds.
+    public static readonly List<string> TestLikedPages = new List<string>();
     // Requests the local user received (answered on "/me/apprequests"), each an object with "id", "message",
-    // "from" {"id","name"}, "to", "application": the file's "apprequests", and those a test adds.
-    public static readonly List<Dictionary<string, object>> TestRequests = Listed<Dictionary<string, object>>("apprequests");
+    // "from" {"id","name"}, "to", "application", besides the file's: those a test adds.
+    public static readonly List<Dictionary<string, object>> TestRequests = new List<Dictionary<string, object>>();
 
-    static List<T> Listed<T>(string key) { object list; return Account.TryGetValue(key, out list) ? ((List<object>)list).Cast<T>().ToList() : new List<T>(); }
+    static List<T> Listed<T>(Dictionary<string, object> account, string key, List<T> added)
+    {
+        object list;
+        return (account.TryGetValue(key, out list) ? ((List<object>)list).Cast<T>() : Enumerable.Empty<T>()).Concat(added).ToList();
+    }
+
+    // A deleted request is gone from the test's list, or from the account's file.
+    static bool DeleteRequest(string id)
+    {
+        if (TestRequests.RemoveAll(r => Equals(r["id"], id)) > 0) return true;
+        Dictionary<string, object> account = Account();
+        List<Dictionary<string, object>> requests = Listed(account, "apprequests", new List<Dictionary<string, object>>());
+        if (requests.RemoveAll(r => Equals(r["id"], id)) == 0) return false;
+        account["apprequests"] = requests;
+        File.WriteAllText(AccountFile, JsonSerializer.Serialize(account, WriteOptions));
+        return true;
+    }
 
     private static readonly JsonSerializerOptions WriteOptions = new JsonSerializerOptions
     {
@@ -125,19 +145,19 @@ public static class FB
         }
         else if (path == "me/apprequests")
         {
-            Answer(callback, Data(new List<object>(TestRequests)));
+            Answer(callback, Data(new List<object>(Listed(Account(), "apprequests", TestRequests))));
         }
         else if (path.StartsWith("me/likes/", StringComparison.Ordinal))
         {
             string page = path.Substring("me/likes/".Length);
             List<object> likes = new List<object>();
-            if (TestLikedPages.Contains(page))
+            if (Listed(Account(), "likes", TestLikedPages).Contains(page))
             {
                 likes.Add(new Dictionary<string, object> { { "id", page }, { "name", page } });
             }
             Answer(callback, Data(likes));
         }
-        else if (arguments.Contains("method=delete") && TestRequests.RemoveAll(r => Equals(r["id"], path)) > 0)
+        else if (arguments.Contains("method=delete") && DeleteRequest(path))
         {
             Answer(callback, new Dictionary<string, object> { { "success", true } });
         }
