@@ -114,6 +114,7 @@ public class CellChatManager : MonoBehaviour
 	{
 		ClearBalloons();
 		m_data = null;
+		CityviewManager.s_current.SetActiveBGCollider(true);
 	}
 
 	// Update is called once per frame

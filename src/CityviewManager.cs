@@ -239,7 +239,7 @@ public class CityviewManager : MonoBehaviour
 		}
 	}	
 	/// <summary>
-	/// Recoge un booleano true o false que recibe de el evento TouchScreen.cs y se asigna a la variable m_IsEnableButton de
+	/// Recoge un booleano true o false que recibe de CellChatManager.cs (false durante una llamada, true al salir del chat) y se asigna a la variable m_IsEnableButton de
 	/// ColliderButton.cs
 	/// </summary>
 	/// <param name="active"> si se tiene el boolean true, si no se tiene el boolean false</param>

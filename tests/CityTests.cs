@@ -171,6 +171,10 @@ public class CityTests : HostTest
         Cmd("click QuestsTab");
         Cmd("click Quest(Clone)");
         Assert.Equal("01 : 01", LabelAt("QuestInfo/RadioFrequency").text);
+
+        // The call over, a tap on the background closes the phone again.
+        Cmd("click Background");
+        Assert.Equal("Action_TouchCity", CityviewManager.s_current.GetCurrentState);
         NoExceptions();
     }
 
