@@ -63,6 +63,8 @@ public class ParseLogout : MonoBehaviour  {
 				}
 			ParseUser.LogOut();
 			GameSettingsManager.isParseUserLogged = false;
+			GameSettingsManager.parseInfoToOverride = null;
+			GameSettingsManager.userParseId = string.Empty;
 			if(newGameLabel!=null){
 			newGameLabel.text = "NEW GAME";
 			}

@@ -25,6 +25,7 @@ public class ResetAllStuff : MonoBehaviour
         GameSettingsManager.isFacebookLinked = false;
         GameSettingsManager.isFacebookLogged = false;
         GameSettingsManager.isParseUserLogged = false;
+        GameSettingsManager.parseInfoToOverride = null;
 
         // Re-runs InitData's Awake and Start by hand so defaults are rewritten into the now empty
         // PlayerPrefs. Throws if no object named "InitData" exists.

@@ -161,6 +161,13 @@ public class MainMenuTests : HostTest
         Assert.False(GameSettingsManager.isParseUserLogged);
         Assert.Equal("NEW GAME", LabelAt("NEW_GAME/Label").text);
         Assert.Equal(1, CloudRow("erin").Get<int>("currentLevel"));
+
+        // Signed out, the game played on is no longer the account's: a pause leaves its row alone.
+        int bills = CloudRow("erin").Get<int>("currentBills");
+        Engine.RunOnLoop(() => Player.GiveSoftCurrency(50));
+        Engine.Pause(true);
+        Engine.Frame();
+        Assert.Equal(bills, CloudRow("erin").Get<int>("currentBills"));
         NoExceptions();
     }
 
@@ -176,6 +183,11 @@ public class MainMenuTests : HostTest
         Assert.Equal("NEW GAME", LabelAt("NEW_GAME/Label").text);
         Assert.Equal(999999, PlayerPrefs.GetInt("softcurrency"));
         Assert.Equal(500, Unibiller.GetCurrencyBalance("Diamonds"));
+
+        // The reset game is no longer the account's: a pause leaves its row alone.
+        Engine.Pause(true);
+        Engine.Frame();
+        Assert.NotNull(CloudRow("frank"));
         NoExceptions();
     }
 
