@@ -77,6 +77,16 @@ public class BattleTests : HostTest
         Cmd("wait 3");
     }
 
+    // The tutorial's first step: past its two explanations, the hinted fist dragged into the combo.
+    void PlaceTheHintedFist()
+    {
+        Cmd("click TutoNext");
+        Cmd("wait 1");
+        Cmd("click TutoNext");
+        Cmd("send Block6 OnDrag -200,0");
+        Cmd("wait 3");
+    }
+
     // A swipe along the current arrow (or against it), on the whole-screen area when InitData has it.
     void Swipe(bool well)
     {
@@ -122,11 +132,7 @@ public class BattleTests : HostTest
         Assert.True(Until(() => !player.GetComponent<Arriving>().enabled, 10f));
         Assert.True(Vector3.Distance(player.transform.position, GameObject.Find("_ARRIVE").transform.position) <= 1f);
         OpenPuzzle();
-        Cmd("click TutoNext");
-        Cmd("wait 1");
-        Cmd("click TutoNext");
-        Cmd("send Block6 OnDrag -200,0");
-        Cmd("wait 3");
+        PlaceTheHintedFist();
         float before = Vector3.Distance(player.transform.position, player.EnemyTransform.position), closest = before;
         bool ran = false;
         Cmd("click ChooseAttack/Go");
@@ -166,11 +172,7 @@ public class BattleTests : HostTest
     {
         StartBattle();
         OpenPuzzle();
-        Cmd("click TutoNext");
-        Cmd("wait 1");
-        Cmd("click TutoNext");
-        Cmd("send Block6 OnDrag -200,0");
-        Cmd("wait 3");
+        PlaceTheHintedFist();
         NVCharacterBehaviour player = GameManager.s_current.m_BattleActions.m_player;
         Random.seed = 1;
         Cmd("click ChooseAttack/Go");
