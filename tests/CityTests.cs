@@ -240,12 +240,7 @@ public class CityTests : HostTest
         Assert.True(Reaches("ch1_comic1.1", 2f));
         Assert.Equal(1, PlayerPrefs.GetInt("cellphone_Readed_2"));
 
-        Cmd("wait 0.1");
-        Cmd("click SkipComic");
-        Assert.True(Reaches("ch1_comic1.2", 1f));
-        Cmd("wait 0.1");
-        Cmd("click SkipComic");
-        Assert.True(Reaches("scn_Credits", 1f));
+        SkipThrough("ch1_comic1.2", "scn_Credits");
         NoExceptions();
     }
 
@@ -271,12 +266,7 @@ public class CityTests : HostTest
         Cmd("wait 0.5");
         Cmd("click comic1/Button");
         Assert.True(Reaches("ch1_comic1.1", 1f));
-        foreach (string page in new[] { "ch1_comic1.2", "scn_ComicViewer" })
-        {
-            Cmd("wait 0.1");
-            Cmd("click SkipComic");
-            Assert.True(Reaches(page, 1f));
-        }
+        SkipThrough("ch1_comic1.2", "scn_ComicViewer");
         Cmd("click BackButton");
         Assert.True(Reaches("scn_Lair", 1f));
         Cmd("click CityviewButton");
@@ -287,13 +277,19 @@ public class CityTests : HostTest
         Cmd("wait 1.5");
         Cmd("click SendButton");
         Assert.True(Reaches("ch1_comic1.1", 2f));
-        foreach (string page in new[] { "ch1_comic1.2", "scn_Credits" })
+        SkipThrough("ch1_comic1.2", "scn_Credits");
+        NoExceptions();
+    }
+
+    // Skips the comic page by page, each skip reaching the next scene named.
+    void SkipThrough(params string[] pages)
+    {
+        foreach (string page in pages)
         {
             Cmd("wait 0.1");
             Cmd("click SkipComic");
             Assert.True(Reaches(page, 1f));
         }
-        NoExceptions();
     }
 
     // Leaves the city for the lair and comes back.
