@@ -754,7 +754,8 @@ public static partial class Scenes
         manager.m_BackGrounColBtn = background;
 
         // The mission list of the phone, filled by CityviewLoadMissions. The phone's panels start active
-        // (their cells are set up through GetComponentInChildren); CellPanelManager shows one at a time.
+        // (their cells are set up through GetComponentInChildren) and shrunk, as CellPanelManager leaves
+        // them while the phone is closed; it shows one at a time.
         GameObject cellphone = Obj("Cellphone", root);
         QuestList quests = CityQuestList(cellphone);
         CityviewLoadMissions loader = Add<CityviewLoadMissions>(Obj("CityviewLoadMissions"));
@@ -1044,6 +1045,7 @@ public static partial class Scenes
         quest.m_RadioFreqTrans = quest.m_RadioFreq.transform;
         quest.m_TuneInButton = Obj("TuneIn", questObj).transform;
         CityButton("QuestBack", questObj, questObj, "back");
+        foreach (GameObject panel in new[] { contactsObj, chatObj, quests.gameObject, questObj }) panel.transform.localScale = Vector3.zero;
     }
 
     // ---- Comics ----
@@ -2011,8 +2013,8 @@ public static partial class Scenes
 
         // The slot picker that a weapon buy or equip opens, the equipped weapons' icons W1-W4 with an
         // unequip button each, and the weapons tab that refreshes them.
-        GameObject slots = Obj("SelectSlot", root);
-        button.m_messageObjSelectSlot = Add<TweenScale>(slots);
+        GameObject slots = CityPanel("SelectSlot", root);
+        button.m_messageObjSelectSlot = slots.GetComponent<TweenScale>();
         if (weapons)
         {
             GameObject moving = Obj("MovableSprite", root, typeof(UISprite));

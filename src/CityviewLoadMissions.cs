@@ -40,6 +40,8 @@ public class CityviewLoadMissions : MonoBehaviour
 
 	public void RefillMissions ()
 	{
+		m_CurrentChapterID = GameSettingsManager.CityviewRadioChapter;
+		m_CurrentMissionID = GameSettingsManager.CityviewRadioMission;
 		LoadAllMissionForChapter ();
 	}
 

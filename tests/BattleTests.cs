@@ -384,16 +384,16 @@ public class BattleTests : HostTest
         NoExceptions();
     }
 
-    // Mission 2's one fight finishes the last mission and unlocks the call whose comic ends in the
-    // credits; the way out of a later mission is the city.
+    // Mission 2's one fight finishes the last mission and rings the radio call at once; the way out of a
+    // later mission is the city.
     [Fact]
-    public void WinningMissionTwoFinishesTheLastMissionAndUnlocksTheClosingCall()
+    public void WinningMissionTwoFinishesTheLastMissionAndRingsTheRadioCall()
     {
         PickBattle("confrontation05", () => GameObject.Find("MissionList").GetComponent<UIPopupList>().value = "mission02");
         Cmd("click KillTheFuckinVatosButton(Clone)");
         Assert.True(Until(() => State == "Anim_Victory" && Ready("Option_Exit"), 10f));
         Assert.Equal(1, PlayerPrefs.GetInt("mission_2_FINISHED "));
-        Assert.Equal(100, PlayerPrefs.GetInt("cellphone_2"));
+        Assert.Equal(3, PlayerPrefs.GetInt("cellphone_lastNoRead_"));
         Cmd("click Option_Exit");
         Assert.True(Until(() => Application.loadedLevelName == "scn_Cityview", 10f));
         NoExceptions();

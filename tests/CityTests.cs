@@ -302,42 +302,97 @@ public class CityTests : HostTest
         Cmd("wait 1.5");
     }
 
-    [Fact]
-    public void TheLairOfferUnlocksTheLairAndTheRadioCallUnlocksTheRadioOnALaterVisit()
+    // A fight won with the debug button, and its way out.
+    void WinWithTheDebugButton()
     {
-        // Conversation 0 was read; conversation 1, the lair offer, is pending and nothing is unlocked yet.
-        ReachCity(() =>
-        {
-            PlayerPrefs.SetInt("UNLOCKLAIR", 0);
-            PlayerPrefs.SetInt("UNLOCKRADIO", 0);
-            PlayerPrefs.SetInt("cellphone_Readed_0", 1);
-            PlayerPrefs.SetInt("cellphone_1", 100);
-            PlayerPrefs.SetInt("cellphone_lastNoRead_", 1);
-        });
-        Assert.False(GameObject.Find("LairButton").GetComponent<Collider>().enabled);
-        Assert.False(GameObject.Find("RadioButton").GetComponent<Collider>().enabled);
+        Cmd("wait 15");
+        Cmd("click KillTheFuckinVatosButton(Clone)");
+        Cmd("wait 8");
+        Cmd("click Option_Exit");
+        Cmd("wait 15");
+    }
+
+    // The story as a player who answers every call on its first ring meets it, from mission 1's last
+    // two fights (picked in the main menu) to the credits.
+    [Fact]
+    public void AnsweringEachCallAtOnceCarriesTheStoryFromTheInformantToTheCredits()
+    {
+        Boot();
+        Cmd("type ConfrontationList confrontation02");
+        Cmd("click LoadConfrontationPopup/Go");
+        WinWithTheDebugButton();
+        WinWithTheDebugButton();
+        Cmd("click CityviewButton");
+        Cmd("wait 8");
+
+        // The city wakes on mission 2, which the last fight unlocked; the informant's call turns the map
+        // to the Old Warehouse at its hang-up.
+        Cmd("click CloseLevelUp");
+        Cmd("wait 1");
         Cmd("click CellphoneRing");
         Cmd("wait 2.5");
-        Assert.Equal(1, PlayerPrefs.GetInt("UNLOCKLAIR"));
-        Assert.Equal(4, PlayerPrefs.GetInt("tutorialpart"));
+        Cmd("click SendButton");
+        Cmd("wait 1.5");
+        Cmd("click HangUpButton");
+        Cmd("wait 5");
+        Cmd("click IconComplete(Clone)");
+        Assert.Equal("Old Warehouse", LabelAt("InfoConfro/ConfrontationName").text);
+        Cmd("click GoButton");
+        WinWithTheDebugButton();
+        Assert.Equal("scn_Lair", Application.loadedLevelName);
+
+        // The lair offer unlocks the lair and mission 2, whose fight asks for the jacket.
+        Cmd("click CityviewButton");
+        Cmd("wait 4");
+        Cmd("click CellphoneRing");
+        Cmd("wait 3");
         Cmd("click GoToLair");
         Assert.True(Reaches("scn_Lair", 1f));
-
-        // The radio call (3) is picked on the next visit; it marks the radio active only once a
-        // later visit begins with it pending, and the visit after it is read unlocks and opens the radio.
         Cmd("click CityviewButton");
-        Assert.True(Reaches("scn_Cityview", 1f));
-        Cmd("wait 1.5");
+        Cmd("wait 8");
+        Cmd("click IconObjective(Clone)");
+        Assert.Equal("Jacket", LabelAt("InfoConfro/ItemNotification/ItemName").text);
+        Cmd("click ItemBuyInStore");
+        Assert.True(Reaches("scn_Equipment", 5f));
+        foreach (string step in new[] { "TextBox/Go", "CatalogPanel/Items/CatalogItem(Clone)/ItemIcon", "SelectedPanel/UI_EquipButton",
+            "MoneyNotification/Close", "TextBox/Go", "TextBox/Go", "Classes/TORSO", "CatalogPanel/Items/CatalogItem(Clone)/ItemIcon",
+            "SelectedPanel/UI_EquipButton", "BackButton" })
+        {
+            Cmd("wait 1");
+            Cmd("click " + step);
+        }
+        Assert.True(Reaches("scn_Lair", 3f));
+        Cmd("click CityviewButton");
+        Cmd("wait 8");
+        Cmd("click IconObjective(Clone)");
+        Cmd("click GoButton");
+        WinWithTheDebugButton();
+
+        // Mission 2's win rings the radio call; the visit after it unlocks and opens the radio.
         Assert.Equal(3, PlayerPrefs.GetInt("cellphone_lastNoRead_"));
-        ThroughTheLair();
         Assert.Equal(1, PlayerPrefs.GetInt("ACTIVE_RADIO"));
-        Assert.False(GameObject.Find("RadioButton").GetComponent<Collider>().enabled);
+        Cmd("click CloseLegend");
+        Cmd("wait 1");
+        Cmd("click CloseLevelUp");
+        Cmd("wait 1");
         Cmd("click CellphoneRing");
-        Cmd("wait 2.5");
+        Cmd("wait 3");
         Cmd("click HangUpButton");
         ThroughTheLair();
-        Assert.Equal(1, PlayerPrefs.GetInt("UNLOCKRADIO"));
         Assert.Equal("Action_ViewRadio", CityviewManager.s_current.GetCurrentState);
+        Cmd("send MissionDial OnPress true");
+        Cmd("send MissionDial OnDrag 100,0");
+        Cmd("send MissionDial OnPress false");
+        Cmd("click Background");
+        Cmd("wait 2");
+        Assert.True(GameObject.Find("IconComplete(Clone)") != null);
+
+        // The comic call closes the story.
+        Cmd("click CellphoneRing");
+        Cmd("wait 2");
+        Cmd("click SendButton");
+        Assert.True(Reaches("ch1_comic1.1", 2f));
+        SkipThrough("ch1_comic1.2", "scn_Credits");
         NoExceptions();
     }
 }
