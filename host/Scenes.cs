@@ -2047,9 +2047,13 @@ public static partial class Scenes
             selectedItem.TutoManagerW = tutorial;
 
             // A slot and the picker's Back move the tutorial's slot steps on (ShowWeapons); the
-            // tutorial opens and shuts their colliders.
+            // tutorial opens and shuts their colliders. The Back also closes the picker, brings the
+            // selected panel back and hides the background, undoing what StoreItemButton opened.
             GameObject slotBack = StoreButton("Back", slots, "menu_back", "BACK");
             Add<ShowWeapons>(slotBack).MyTutorial = tutorial;
+            StoreMessage(slotBack, slots, "PlayReverse");
+            StoreMessage(slotBack, selected, "PlayForward");
+            StoreMessage(slotBack, button.m_ChangeUIPanel.gameObject, "DelayHideBackground");
             tutorial.TutoSlotCol = new Collider[4];
             for (int i = 0; i < 4; i++)
             {

@@ -355,7 +355,7 @@ public class CityTests : HostTest
         Cmd("click ItemBuyInStore");
         Assert.True(Reaches("scn_Equipment", 5f));
         foreach (string step in new[] { "TextBox/Go", "CatalogPanel/Items/CatalogItem(Clone)/ItemIcon", "SelectedPanel/UI_EquipButton",
-            "MoneyNotification/Close", "TextBox/Go", "TextBox/Go", "Classes/TORSO", "CatalogPanel/Items/CatalogItem(Clone)/ItemIcon",
+            "TextBox/Go", "TextBox/Go", "Classes/TORSO", "CatalogPanel/Items/CatalogItem(Clone)/ItemIcon",
             "SelectedPanel/UI_EquipButton", "BackButton" })
         {
             Cmd("wait 1");

@@ -81,30 +81,52 @@ public class StoreTests : LairHostTest
     }
 
     [Fact]
-    public void TooFewDiamondsRefuseTheCap()
+    public void ANewPlayersFirstOutfitVisitBuysTheTutorialsCapAndJacketWithMissionOnesBills()
     {
-        Store("VigilanteButton", "unibill_balance_Diamonds", 5);
-        Cmd("click CatalogPanel/Items/CatalogItem(Clone)/ItemIcon");
-        Assert.Equal("Cap", LabelAt("UI Root/SelectedPanel/NameLabel").text);
+        ToLair("tutorialpart", 4, "unibill_balance_Bills", 225);
+        Cmd("click VigilanteButton");
+        Engine.Run(1f);
+        foreach (string step in new[] { "TextBox/Go", "CatalogPanel/Items/CatalogItem(Clone)/ItemIcon", "SelectedPanel/UI_EquipButton" })
+            Cmd("click " + step);
+        Assert.False(Shown("UI Root/MoneyNotification"));
+        Assert.Equal(Player.E_ITEM_OWNED.ITEM_EQUIPPED, Player.Owns(CustomItem.GetItemFromId("HE_Cap")));
+        Assert.Equal(200, Pref("unibill_balance_Bills"));
+        foreach (string step in new[] { "TextBox/Go", "TextBox/Go", "Classes/TORSO", "CatalogPanel/Items/CatalogItem(Clone)/ItemIcon", "SelectedPanel/UI_EquipButton" })
+            Cmd("click " + step);
+        Assert.Equal(Player.E_ITEM_OWNED.ITEM_EQUIPPED, Player.Owns(CustomItem.GetItemFromId("TX_NV_Hero_Grunge_Torso")));
+        Assert.Equal(50, Pref("unibill_balance_Bills"));
+        NoExceptions();
+    }
+
+    // The Club, priced in Diamonds: refused with too few, bought with enough into the chosen slot.
+    void BuyTheClub(int diamonds)
+    {
+        Store("VigilanteButton", "unibill_balance_Diamonds", diamonds);
+        Cmd("click WeaponsTab");
+        Engine.Run(1f);
+        Cmd("click Classes/ShortBlunt");
+        Cmd("click CatalogPanel/Items/CatalogWeapon(Clone)/ItemIcon");
+        Assert.Equal("Club", LabelAt("UI Root/SelectedPanel/NameLabel").text);
         Cmd("click SelectedPanel/UI_EquipButton");
+    }
+
+    [Fact]
+    public void TooFewDiamondsRefuseTheClub()
+    {
+        BuyTheClub(5);
         Assert.True(Shown("UI Root/MoneyNotification"));
         Assert.Equal(5, Pref("unibill_balance_Diamonds"));
-        Assert.Equal(Player.E_ITEM_OWNED.ITEM_NOT_OWNED, Player.Owns(CustomItem.GetItemFromId("HE_Cap")));
+        Assert.Equal(Player.E_ITEM_OWNED.ITEM_NOT_OWNED, Player.Owns(CustomItem.GetItemFromId("W_BS_Club")));
         NoExceptions();
     }
 
     [Fact]
     public void AWeaponIsBoughtIntoTheChosenSlotAndUnequippedFromIt()
     {
-        Store("VigilanteButton", "unibill_balance_Bills", 1000);
-        Cmd("click WeaponsTab");
-        Engine.Run(1f);
-        Cmd("click Classes/ShortBlunt");
-        Cmd("click CatalogPanel/Items/CatalogWeapon(Clone)/ItemIcon");
-        Cmd("click SelectedPanel/UI_EquipButton");
+        BuyTheClub(15);
         Cmd("click SelectSlot/Slot2");
         Assert.Equal("W_BS_Club", Player.GetCurrentWeapon(1).name);
-        Assert.Equal(800, Pref("unibill_balance_Bills"));
+        Assert.Equal(5, Pref("unibill_balance_Diamonds"));
         Cmd("click WeaponIcons/Unequip2");
         Assert.Null(Player.GetCurrentWeapon(1));
         Cmd("click BackButton");
