@@ -84,6 +84,7 @@ public class AnimationsData : MonoBehaviour
 			
 			// Each array entry maps clip names to objects of event name to value.
 			foreach (var item in rawObj) {
+				animEvents = new Dictionary<string, float> ();
 				foreach (var evtInfo in item.Value.Obj) {
 					string strVal = evtInfo.Value.ToString();
 					float floatVal = 0f;
