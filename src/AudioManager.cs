@@ -40,6 +40,9 @@ public class AudioManager : MonoBehaviour
 	private bool bSwappingAmbients;
 
 	private bool bNeedToRecover;
+
+	//Flag to know if the saved real volumes are still waiting to be recovered.
+	private bool bVolumesLowered;
 	
 	//Time counters.
 	private float elapsedTime,
@@ -248,7 +251,7 @@ public class AudioManager : MonoBehaviour
 		}
 		
 		//The next lines uses lerp on the volume of the loop sounds in order to get an smooth transition once the one-shot FX ends its lower down effect.
-		if(bNeedToRecover)
+		if(bNeedToRecover && bVolumesLowered)
 		{
 			//Keep adding time to the time counter, until we reach the maximum time that should take to recover from the lowering effect.
 			recoverElapsedTime += Time.deltaTime;
@@ -260,7 +263,7 @@ public class AudioManager : MonoBehaviour
 			for(int i = 0; i < aliveAmbients.Count; i++)
 			{	
 				//For some reason, when deleting some audios from that array, some NULL values are also stored. This if avoid these null values.
-				if(aliveAmbients[i] != null)
+				if(aliveAmbients[i] != null && i + 1 < realVolumes.Length)
 					aliveAmbients[i].volume = Mathf.Lerp(loweredVolumes[i + 1], realVolumes[i + 1], recoverElapsedTime / audioRecoverTime);
 			}
 			
@@ -270,6 +273,7 @@ public class AudioManager : MonoBehaviour
 				// After recovery each volume sits at its saved real value, e.g. 0.8 lowered to 0.4
 				// by 0.5 returns to 0.8.
 				bNeedToRecover = false;
+				bVolumesLowered = false;
 				recoverElapsedTime = 0.0f;
 			}
 		}
@@ -746,6 +750,16 @@ public class AudioManager : MonoBehaviour
 	// This method reduce the background and ambient sounds by the passed percentage (0->1) of the maximum
 	private void LowerVolumes(float targetVolume)
 	{
+		//Without background music the volumes cannot be recovered in Update, so nothing is lowered.
+		if(currentMusicAudio == null)
+			return;
+
+		//Keep the real volumes saved by an earlier lowering that has not been recovered yet.
+		float[] savedVolumes = bVolumesLowered ? realVolumes : null;
+		bVolumesLowered = true;
+		bNeedToRecover = false;
+		recoverElapsedTime = 0.0f;
+
 		//Save the current volume and the new volume (lowered).
 		realVolumes = new float[aliveAmbients.Count + 1];
 		// Sized from the current ambient count so indices line up with the recovery loop in
@@ -753,7 +767,7 @@ public class AudioManager : MonoBehaviour
 		loweredVolumes = new float[aliveAmbients.Count + 1];
 
 		//Saved the current volume.
-		realVolumes[0] = currentMusicAudio.volume;
+		realVolumes[0] = savedVolumes != null ? savedVolumes[0] : currentMusicAudio.volume;
 		
 		//Set the new one (lowered).
 		loweredVolumes[0] = realVolumes[0] * targetVolume;
@@ -766,7 +780,7 @@ public class AudioManager : MonoBehaviour
 				continue;
 
 			//Actual value.
-			realVolumes[i+1] = aliveAmbients[i].volume;
+			realVolumes[i+1] = (savedVolumes != null && i + 1 < savedVolumes.Length) ? savedVolumes[i+1] : aliveAmbients[i].volume;
 			
 			//Lowered value.
 			loweredVolumes[i+1] = realVolumes[i+1] * targetVolume;
