@@ -15,6 +15,10 @@ public class CatalogPanel : MonoBehaviour {
 		// categoryItems.
 		PanelEvent.applyFilter +=onApplyFilter;
 	}
+
+	void OnDestroy() {
+		PanelEvent.applyFilter -=onApplyFilter;
+	}
 	
 	/// <summary>
 	/// Must run before any filter, because the filters read the array stored here. Only items
@@ -78,6 +82,7 @@ public class CatalogPanel : MonoBehaviour {
 		case FilterCatalogObjects.filters.All:
 			for(int i=0;i<categoryItems.Length;i++)
 			{
+				if(!categoryItems[i].VisibleOnStore) continue;
 				Helper=null;
 				
 				Helper=NGUITools.AddChild(Grid.gameObject, CatalogNode);
@@ -93,7 +98,7 @@ public class CatalogPanel : MonoBehaviour {
 			for(int i=0;i<categoryItems.Length;i++)
 			{
 				// An item is shown only if all four limits pass and it is still locked.
-				if(categoryItems[i].Level<=heroLevel && !categoryItems[i].Unlocked && categoryItems[i].Price<=heroCurrency && categoryItems[i].RPrice<=Ramones )
+				if(categoryItems[i].VisibleOnStore && categoryItems[i].Level<=heroLevel && !categoryItems[i].Unlocked && categoryItems[i].Price<=heroCurrency && categoryItems[i].RPrice<=Ramones )
 				{
 					Helper=null;
 				
@@ -109,7 +114,7 @@ public class CatalogPanel : MonoBehaviour {
 			float version=1.1f;
 			for(int i=0;i<categoryItems.Length;i++)
 			{
-				if(categoryItems[i].Version >= version)
+				if(categoryItems[i].VisibleOnStore && categoryItems[i].Version >= version)
 				{
 					Helper=null;
 				
@@ -124,7 +129,7 @@ public class CatalogPanel : MonoBehaviour {
 		case FilterCatalogObjects.filters.Owned:
 			for(int i=0;i<categoryItems.Length;i++)
 			{
-				if(categoryItems[i].Unlocked)
+				if(categoryItems[i].VisibleOnStore && categoryItems[i].Unlocked)
 				{
 					Helper=null;
 				
