@@ -6,6 +6,7 @@ public class ChangeSceneOnTimer : MonoBehaviour {
 	/// Delay in seconds before DestinationScene is loaded through GameSettingsManager.LoadingScene.
 	/// </summary>
 	public float Timer = 4f;
+	private bool loadScheduled;
 	
 	void Start()
 	{
@@ -19,6 +20,9 @@ public class ChangeSceneOnTimer : MonoBehaviour {
 
 	// Update is called once per frame
 	void Update () {
-		Invoke("loadNextScene", Timer);
+		if (!loadScheduled) {
+			loadScheduled = true;
+			Invoke("loadNextScene", Timer);
+		}
 	}
 }
