@@ -76,23 +76,23 @@ public class CharacterStatLabel : MonoBehaviour {
 		
 		switch(MyStat) {
 			case E_STAT.Acc:
-				newVal = (int)Stats.current.Accuracy;
+				newVal = Stats.current.Accuracy;
 				break;
 			
 			case E_STAT.Att:
-				newVal = (int)Stats.current.PhysicalAttack;
+				newVal = Stats.current.PhysicalAttack;
 				break;
 			
 			case E_STAT.Res:
-				newVal = (int)Stats.current.PhysicalResistance;
+				newVal = Stats.current.PhysicalResistance;
 				break;
 			
 			case E_STAT.Def:
-				newVal = (int)Stats.current.PhysicalDefence;
+				newVal = Stats.current.PhysicalDefence;
 				break;
 			
 			case E_STAT.Dis:
-				newVal = (int)Stats.current.Disarm;
+				newVal = Stats.current.Disarm;
 				break;
 			
 			case E_STAT.HP:
@@ -104,11 +104,11 @@ public class CharacterStatLabel : MonoBehaviour {
 				break;
 				
 			case E_STAT.Stealth:
-				newVal = (int)Stats.current.Stealth;
+				newVal = Stats.current.Stealth;
 				break;
 				
 			case E_STAT.Intimid:
-				newVal = (int)Stats.current.Intimidation;
+				newVal = Stats.current.Intimidation;
 				break;
 		}
 		
