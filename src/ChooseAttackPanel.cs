@@ -363,7 +363,7 @@ public class ChooseAttackPanel : MonoBehaviour
                         }
                         m_Weapons[i].m_isNotHit = true;
                     }
-                    else if (m_Weapons[i].m_staminaRequired < temporalStamina
+                    else if (m_Weapons[i].m_staminaRequired <= temporalStamina
                         && m_Weapons[i].m_isNotHit)
                     {
                         if (m_Weapons[i].Hit < 3)
