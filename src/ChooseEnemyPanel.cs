@@ -296,6 +296,12 @@ public class ChooseEnemyPanel : MonoBehaviour
         //Recorremos con un for para obetener información de cada enemigo
         for (int i = 0; i < m_Enemies.Length; ++i)
         {
+            if (m_Enemies[i] == null)
+            {
+                m_EnemyFrames[i].gameObject.SetActive(false);
+                continue;
+            }
+
             //obtenemos varios datos
             Archetype arch = m_Enemies[i].enemyArchetype;
             Ability abil = m_Enemies[i].enemyAbility;
@@ -350,7 +356,7 @@ public class ChooseEnemyPanel : MonoBehaviour
             //Movemos los enemigos que no están en la ventana a su layer
             for(int j = 0; j < m_Enemies.Length; ++j)
             {
-                if(j != i)
+                if(j != i && m_Enemies[j] != null)
                 {
                     m_Enemies[j].MoveToIgnoredLayer();
                 }
@@ -375,7 +381,7 @@ public class ChooseEnemyPanel : MonoBehaviour
             //movemos los enemigos no renderizados a su layer correcta
             for(int j = 0; j < m_Enemies.Length; ++j)
             {
-                if(j != i)
+                if(j != i && m_Enemies[j] != null)
                 {
                     m_Enemies[j].MoveToRenderLayer();
                 }
