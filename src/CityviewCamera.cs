@@ -88,9 +88,9 @@ public class CityviewCamera : MonoBehaviour
 			return;
 		} else {
 			Vector3 dirImpact = nearest - transform.position;	
-			Vector3 rot = (Quaternion.FromToRotation (transform.forward, dirImpact)).eulerAngles;
-			// Only yaw is kept so the turn toward the target does not tilt the camera.
-			rot = new Vector3 (0, rot.y, 0);
+			Vector3 rot = (Quaternion.FromToRotation (transform.forward, dirImpact) * transform.rotation).eulerAngles;
+			// Only the yaw turns toward the target; the current pitch is kept, so the camera does not tilt.
+			rot = new Vector3 (transform.eulerAngles.x, rot.y, 0);
 			TweenParms parms = new TweenParms ();
 			parms.Prop ("rotation", rot);
 		
