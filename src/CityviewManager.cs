@@ -163,6 +163,14 @@ public class CityviewManager : MonoBehaviour
 	}
 
 	/// <summary>
+	/// Quita la suscripcion al evento estatico al destruirse.
+	/// </summary>
+	private void OnDestroy()
+	{
+		OnProcessEvent -= ProcessEvent;
+	}
+
+	/// <summary>
 	/// Reproduce el sonido del Cityview.
 	/// </summary>
 	public void PlayBackgroundSoundCitiview()
