@@ -60,7 +60,7 @@ public class CombatResolutions : MonoBehaviour
 
 	/// <summary>
 	/// The divisor scales the attack-to-resistance ratio. For example, attack 20, resistance 10 and
-	/// divisor 10 give a condition of 0.2, and the returned value is 20 * (20 * 0.2) = 80.
+	/// divisor 10 give a condition of 0.2, and the returned value is 20 + 20 * 0.2 = 24.
 	/// </summary>
 	private static float CalculateDamage(NVCharacterBehaviour player, NVCharacterBehaviour victim,ChooseDefencePanel.DefenceType victimAction,float cociente  )
 	{
@@ -84,9 +84,8 @@ public class CombatResolutions : MonoBehaviour
 			BattleLogger.NewLog(data);
 		}
 
-		// The returned value is attack * attack * condition, not the damage value written to the
-		// log.
-		return (playerAttack * (playerAttack * condition));
+		// The returned value is the damage value written to the log.
+		return damage;
 	}
 
 	/// <summary>
