@@ -343,6 +343,7 @@ public class ComicObject : MonoBehaviour
             if (particleEffects[i].bIsActive)
             {
                 particleEffects[i].particleGameObject.particleSystem.Stop();
+                particleEffects[i].bIsActive = false;
             }
         }
 
@@ -353,7 +354,10 @@ public class ComicObject : MonoBehaviour
                 soundEffects[i].audioClipGO.audio.Stop();
                 soundEffects[i].audioClipGO.audio.time = 0.0f;
             }
+            soundEffects[i].bIsActive = false;
         }
+
+        elapsedTime = 0.0f;
 
         for (int i = 0; i < childs.Length; ++i)
         {
