@@ -9,6 +9,8 @@ public class Comic_random : MonoBehaviour {
 	
 	public Material MEfecto;
 	
+	private Texture2D lastImage;
+	
 	
 	void Update () {
 		
@@ -38,6 +40,8 @@ public class Comic_random : MonoBehaviour {
 		// camera.
 		GameObject planoBig = BigPanel(camera);
 		Comic_Effect(image,planoBig);
+		if (lastImage != null) Destroy(lastImage);
+		lastImage = image;
 	
 	}
 	GameObject BigPanel(Camera camera)
@@ -83,6 +87,7 @@ public class Comic_random : MonoBehaviour {
 		Destroy (renderTexture);
 		
 		byte[] bytes = Pantallazo.EncodeToPNG();
+		Destroy(Pantallazo);
 		
 		// The 4x4 size is temporary; LoadImage resizes the texture to the PNG's dimensions.
 		Texture2D tex2d = new Texture2D(4,4);
