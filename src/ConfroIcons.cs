@@ -89,6 +89,7 @@ public class ConfroIcons : MonoBehaviour
 		
 		m_CurrentConfrontations = new List<ConfrotationIcon>();
 		m_HideConfro = new List<GameObject>();
+		m_FirstUnlckedConfro = null;
 	}
 
 	/// <summary>
