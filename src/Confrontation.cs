@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using Boomlagoon.JSON;
 
@@ -149,8 +150,8 @@ public class Confrontation
             jsonObj.Add("cActivated", m_bActivated);
             jsonObj.Add("cZone", m_strZone);
             // Writes the pivot in the form "(x,y,z)", which confVector parses back. Both sides use
-            // the current culture's number format.
-            jsonObj.Add("cPositionPivot", string.Format("({0},{1},{2})", m_v3GlobePivot.x, m_v3GlobePivot.y, m_v3GlobePivot.z));
+            // the invariant culture's number format.
+            jsonObj.Add("cPositionPivot", string.Format(CultureInfo.InvariantCulture, "({0},{1},{2})", m_v3GlobePivot.x, m_v3GlobePivot.y, m_v3GlobePivot.z));
             jsonObj.Add("cBalloonType", (int)m_balloonType);
 
             jsonObj.Add("cEnvironment", m_strEnvironment);
@@ -279,7 +280,7 @@ public class Confrontation
             // plain numbers.
             pivot = pivot.Trim(new char[] { '(', ')' });
             string[] arrCoordinate = pivot.Split(new char[] { ',' });
-            vector = new Vector3(float.Parse(arrCoordinate[0]), float.Parse(arrCoordinate[1]), float.Parse(arrCoordinate[2]));
+            vector = new Vector3(float.Parse(arrCoordinate[0], CultureInfo.InvariantCulture), float.Parse(arrCoordinate[1], CultureInfo.InvariantCulture), float.Parse(arrCoordinate[2], CultureInfo.InvariantCulture));
         }
 
         return vector;
