@@ -50,6 +50,7 @@ public class CreditsBox : MonoBehaviour
 			// Passing TopPos wraps the text back to BottomPos, so the credits loop.
 			if(CreditsText.transform.localPosition.y > TopPos)
 			{
+				newPos = CreditsText.transform.localPosition;
 				newPos.y = BottomPos;
 				CreditsText.transform.localPosition = newPos;
 			}
