@@ -196,6 +196,7 @@ public class CustomItem {
 			m_ArmorWeaponsDatabase.m_posType                 = (PositionType)      (int) json.GetNumber("PositionType");
 			m_ArmorWeaponsDatabase.m_materialType            = (MaterialType)      (int) json.GetNumber("MaterialType");
 			m_ArmorWeaponsDatabase.m_animationType           = (AnimationType)     (int) json.GetNumber("AnimationType");
+			m_ArmorWeaponsDatabase.m_weaponsSize             = (WeaponSize)        (int) json.GetNumber("WeaponsSize");
 
 			// The keys must match the names SaveStats writes, including "BaseStats" and all four
 			// "Upgrade_i" objects.
@@ -212,6 +213,7 @@ public class CustomItem {
 			m_weaponsEnemy.m_weaponType              = (WeaponType)        (int) json.GetNumber("WeaponType");
 			m_weaponsEnemy.m_materialType            = (MaterialType)      (int) json.GetNumber("MaterialType");
 			m_weaponsEnemy.m_animationType           = (AnimationType)     (int) json.GetNumber("AnimationType");
+			m_weaponsEnemy.m_weaponsSize             = (WeaponSize)        (int) json.GetNumber("WeaponsSize");
 
 			LoadStats("EnemyStats", json, m_weaponsEnemy.m_EnemyStats);
 		}
