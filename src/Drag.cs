@@ -10,7 +10,7 @@ public class Drag : MonoBehaviour
 
 	void Update ()
     {
-		if(GameManager.s_current.GetCurrentState != "Exit"){
+		if(GameManager.s_current.GetCurrentState == "Exit"){
 			Drop();
 		}
 		
