@@ -45,6 +45,9 @@ public class EnemyMaterialDef
         shoesColor = other.shoesColor;
         beardTextureColor = other.beardTextureColor;
 
+        baseEnemyId = other.baseEnemyId;
+        variationId = other.variationId;
+
         mainTexture = other.mainTexture;
         alphaTexture = other.alphaTexture;
         beardTexture = other.beardTexture;
