@@ -622,16 +622,16 @@ public class FBRequest : MonoBehaviour
 
     public void HelpAllHealthCallBack(FBResult result)
     {
+        // Read by SendStaminaIfHealthSended to release the queued stamina request, also when the
+        // health request failed. AcceptAll resets it to false before each health send.
+        HelathSended = true;
+
         if (result.Error != null)
         {
            return;
         }
 
         Debug.Log("health sended");
-
-        // Read by SendStaminaIfHealthSended to release the queued stamina request. Nothing shown
-        // resets it to false, so after the first success later stamina sends are not held back.
-        HelathSended = true;
     }
 
     /// <summary>
@@ -705,6 +705,7 @@ public class FBRequest : MonoBehaviour
             if(toHelpHealthIDs.Count > 0)
             {
                 healthEntry = true;
+                HelathSended = false;
                 Debug.Log("health entry true");
                 FriendRequestGiveHealth(RequestManager.GetInstance().MensajeParaEnviarHealth, toHelpHealthIDs.ToArray());
             }
@@ -738,9 +739,8 @@ public class FBRequest : MonoBehaviour
             else
             {
                 Debug.Log("activate invoke");
-                // Polls every 0.1 s until HelathSended is true. If the health request fails or is
-                // cancelled, the callback returns before setting the flag, so this keeps polling
-                // and stamina is not sent.
+                // Polls every 0.1 s until HelathSended is true, which the health callback sets
+                // whether or not the request succeeded.
                 InvokeRepeating("SendStaminaIfHealthSended", 0.1f, 0.1f);
             }
         }
