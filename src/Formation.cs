@@ -45,9 +45,9 @@ public class Formation : INVState {
 			destination = Vector3.Lerp(Character.transform.position,
 				Character.steering.OffsetPursuit(Character.Offsets[Character.Id - 1], Character.Leader, Character.DistMin),
 				   Character.SqrDistanceFormEnemy());
-			// The separation term is added to the pursuit point rather than averaged with it, so
-			// the destination is a sum of two positions.
-			destination += Vector3.Lerp(Character.transform.position,
+			// The separation push is added to the pursuit point, shrunk toward zero when the enemy
+			// is within one unit.
+			destination += Vector3.Lerp(Vector3.zero,
 			Character.steering.Separation(Character.EnemyBehaviour.Agent), Character.SqrDistanceFormEnemy());
 			Character.LookAtRotating();
 		}
