@@ -125,7 +125,7 @@ public class GameEnemy : MonoBehaviour
             case CustomItem.WeaponType.Bludgeon_Large:
                 return enemyAbility.m_baseStats.m_physicalDefenseBat;
             case CustomItem.WeaponType.Bludgeon_Short:
-                return enemyAbility.m_baseStats.m_physicalAttackHammers;
+                return enemyAbility.m_baseStats.m_physicalDefenseHammers;
             case CustomItem.WeaponType.Fist:
                 return enemyAbility.m_baseStats.m_physicalDefenseFist;
             case CustomItem.WeaponType.Kick:
