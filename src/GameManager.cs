@@ -60,6 +60,11 @@ public class GameManager : MonoBehaviour
         OnProcessEvent += ProcessEvent;
 		PlayerLevelManager.LoadData();
     }
+
+    private void OnDestroy()
+    {
+        OnProcessEvent -= ProcessEvent;
+    }
     
     IEnumerator Start()
     {
