@@ -85,7 +85,7 @@ public class GameSettingsManager : MonoBehaviour {
     private const string HAS_FINISHED_FIRST_SEASON = "finishedFirstSeason";
 
     private const string BATTLES_WON = "battlesWon";
-    private const string BATTLES_LOST = "battlesFought";
+    private const string BATTLES_LOST = "battlesLost";
 
     private const string KARMA_TIME_TRAVEL = "KarmaTimeTravel";
     private static int currentTutorialSection;
@@ -326,7 +326,7 @@ public class GameSettingsManager : MonoBehaviour {
         System.TimeSpan diferenciaEpoca;
         diferenciaEpoca = thisDay.Subtract(oldDay);
 
-        int minutes = diferenciaEpoca.Minutes;
+        int minutes = (int)diferenciaEpoca.TotalMinutes;
 
         while (minutes >= 1)
         {
@@ -356,7 +356,7 @@ public class GameSettingsManager : MonoBehaviour {
         totalMoneySpent = PlayerPrefs.GetFloat(MONEY_SPENT);
         battlesFought = PlayerPrefs.GetInt(BATTLES_FOUGHT);
         battlesWon = PlayerPrefs.GetInt(BATTLES_WON);
-        battlesLost = PlayerPrefs.GetInt(BATTLES_FOUGHT);
+        battlesLost = PlayerPrefs.GetInt(BATTLES_LOST);
 
         currentMission = PlayerPrefs.GetString(CURRENT_MISSION);
         currentConfrontation = PlayerPrefs.GetInt(CURRENT_CONFRONTATION);
@@ -407,6 +407,7 @@ public class GameSettingsManager : MonoBehaviour {
         hasShownBalloonInfo = (PlayerPrefs.GetInt(HAS_SHOWN_BALLOON_INFO) == 0) ? false : true;
         hasGivenRating = (PlayerPrefs.GetInt(HAS_GIVEN_RATING) == 0) ? false : true;
         hasAnsweredQuestionary = (PlayerPrefs.GetInt(HAS_ANSWERED_QUESTIONARY) == 0) ? false : true;
+        hasFinishedFirstSeason = (PlayerPrefs.GetInt(HAS_FINISHED_FIRST_SEASON) == 0) ? false : true;
 
 		// The id, unlock and finished arrays are parallel. Only the id array is null-checked, so
 		// all three must be allocated together and have the same length.
@@ -484,7 +485,7 @@ public class GameSettingsManager : MonoBehaviour {
         PlayerPrefs.SetInt(BILLS_SPENT, billsSpent);
         PlayerPrefs.SetFloat(MONEY_SPENT, totalMoneySpent);
         PlayerPrefs.SetInt(BATTLES_FOUGHT, battlesFought);
-        PlayerPrefs.SetInt(BATTLES_FOUGHT, battlesLost);
+        PlayerPrefs.SetInt(BATTLES_LOST, battlesLost);
         PlayerPrefs.SetInt(BATTLES_WON, battlesWon);
         PlayerPrefs.SetInt(CURRENT_LEVEL, parsePlayerLevel);
         PlayerPrefs.SetInt(CURRENT_EXPERIENCE, parseExperience);
@@ -1155,14 +1156,15 @@ public class GameSettingsManager : MonoBehaviour {
 
 
         Debug.Log("COMIC UNLOCK OVERRIDING! "+comUnlockString);
-        // Entries have the form "key&flag", for example "c01&1". Unlike the lists above, there is
-        // no field-count check: an entry without '&' throws IndexOutOfRangeException. comicUnlock
-        // must already exist.
+        // Entries have the form "key&flag", for example "c01&1". An entry without '&' is skipped.
+        // comicUnlock must already exist.
         string[] comics = comUnlockString.Split(new char[] { '|' });
         Debug.Log("COMIC LENGHT: " + comics.Length);
         for (int i = 0; i < comics.Length; i++)
         {
             string[] unlockComic = comics[i].Split(new char[] { '&' });
+            if (unlockComic.Length > 1)
+            {
             
                 string keyComic = unlockComic[0];
                 Debug.Log("COMIC KEY: " + keyComic);
@@ -1172,6 +1174,7 @@ public class GameSettingsManager : MonoBehaviour {
                 Debug.Log("COMIC UNLOCK");
                 PlayerPrefs.SetInt(UNLOCKED_COMICS + keyComic, unlockComicFromParse);
                 Debug.Log("COMIC SET IN PLAYERPREFS");
+            }
   
             
         }
