@@ -57,6 +57,7 @@ public class Grenade : MonoBehaviour
     public Transform transform;
     public Vector3 target;
     private bool exploding;
+    private bool fuseLit;
     private GameObject audioSrcEffect;
     public Grenade.GrenadeRange RangeType { get; set; }
     public Grenade.GrenadeAttack AttackType { get; set; }
@@ -376,9 +377,11 @@ public class Grenade : MonoBehaviour
     /// </summary>
     private IEnumerator OnTriggerEnter(Collider other)
     {
-        if ((other.gameObject.layer == 0) && (other.gameObject.layer != 2))
+        if ((other.gameObject.layer == 0) && (other.gameObject.layer != 2) && (state == State.Thrown) && !fuseLit)
         {
+            fuseLit = true;
             yield return new WaitForSeconds(2.5f);
+            fuseLit = false;
             state = State.Exploded;
             yield return StartCoroutine(CauseDamage());
         }
