@@ -17,8 +17,8 @@ public class GunTrail : Trail
 
         // Always records HG here, whatever weaponType was passed in.
         AnimationType = CustomItem.AnimationType.HG;
-        // Lifetime is read from the particle system's current time, which is set before any Play.
-        LifeTime = Particles.time;
+        // Lifetime is read from the particle system's configured duration.
+        LifeTime = Particles.duration;
 
         TrailObj.transform.parent = Hand;
         // Offsets the trail to the gun's muzzle relative to the hand.
