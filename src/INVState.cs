@@ -123,9 +123,9 @@ public abstract partial class INVState : StateMachineBehaviourEx
 			}
 		}
 
-		// Rows equal the node count and columns the total transition count, but cells are indexed
-		// by enum value, so enum values beyond those counts would be out of range.
-		StateTransitions = new object[states, numTransitions];
+		// Rows and columns cover every AgentState and AgentEvents value, since cells are indexed
+		// by enum value.
+		StateTransitions = new object[Enum.GetValues(typeof(AgentState)).Length, Enum.GetValues(typeof(AgentEvents)).Length];
 
 		foreach (JSONValue node in data)
 		{
@@ -145,7 +145,7 @@ public abstract partial class INVState : StateMachineBehaviourEx
 						StateTransitions[
 								(int)Enum.Parse(typeof(AgentState), stateName),
 								(int)Enum.Parse(typeof(AgentEvents), transition.Key)]
-							= newStateName;
+							= Enum.Parse(typeof(AgentState), newStateName);
 					}
 
 
