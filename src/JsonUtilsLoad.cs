@@ -192,6 +192,10 @@ public class JsonUtilsLoad : MonoBehaviour
 			{
 				object val = f.GetValue(obj);
 				Deserialize(val, json.GetObject(f.Name));
+				if (f.FieldType.IsValueType)
+				{
+					f.SetValue(obj, val);
+				}
 			}
 		}
 	}
