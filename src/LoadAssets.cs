@@ -86,6 +86,13 @@ public class LoadAssets : MonoBehaviour {
 
 		yield return www;
 
+		if (!string.IsNullOrEmpty(www.error) || www.assetBundle == null)
+		{
+			obj(null);
+			www.Dispose();
+			yield break;
+		}
+
 		AssetBundleRequest request = www.assetBundle.LoadAsync(Asset[Asset.Length - 1], typeof(GameObject));
 
 		yield return request;
