@@ -2,8 +2,10 @@ using UnityEngine;
 using System.Collections.Generic;
 public class LoadConfrontation : MonoBehaviour
 {
+	[SerializeField]
 	private UIPopupList popupListConfrontations;
 
+	[SerializeField]
 	private GameObject Button;
 
 	public LoadConfrontation ()
