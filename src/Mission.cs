@@ -167,8 +167,8 @@ public class Mission
     }
 
     /// <summary>
-    /// Returns the first position whose confrontation ID differs from its index, assuming the list
-    /// is in ID order. IDs 0,1,3 give 2. IDs 0,1,2 give 3. An empty list gives 0.
+    /// Returns the smallest ID not used by any confrontation, whatever the list order. IDs 0,1,3
+    /// give 2. IDs 0,1,2 give 3. An empty list gives 0.
     /// </summary>
     private int getCleanID()
     {
@@ -176,9 +176,10 @@ public class Mission
         return 0;
 
     
-      for (int i = 0; i < m_lstConfrontations.Count; ++i)
+      for (int i = 0; i <= m_lstConfrontations.Count; ++i)
       {
-        if (m_lstConfrontations[i].m_nID != i)
+        int candidate = i;
+        if (!m_lstConfrontations.Exists(c => c.m_nID == candidate))
           return i;
       }
 
