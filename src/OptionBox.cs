@@ -109,7 +109,7 @@ public class OptionBox : MonoBehaviour {
     }
 
 	public IEnumerator AnimTimeBtn () {
-        while (m_OptionBoxType == OptionBoxType.Default && m_limitedByTime && m_greenBar.localScale.x > 0 && m_time > 0)
+        while ((m_OptionBoxType == OptionBoxType.Default || m_OptionBoxType == OptionBoxType.Enable) && m_limitedByTime && m_greenBar.localScale.x > 0 && m_time > 0)
         {
             float speed = initialScale / m_time;
             float scale = Mathf.Max(m_greenBar.localScale.x - speed * Time.deltaTime, 0);
@@ -124,7 +124,7 @@ public class OptionBox : MonoBehaviour {
                     EndTime();
                 }
                 Deactivate();
-                yield return 0;
+                yield break;
             }
             else
             {
