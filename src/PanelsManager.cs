@@ -102,7 +102,8 @@ public class PanelsManager : MonoBehaviour
 		m_frontPageTexture.Apply ();
 		
 		//Camera Render
-		Transform emptySceneObj = GameObject.Find ("EmptySceneObj").transform;
+		GameObject emptySceneGo = GameObject.Find ("EmptySceneObj");
+		Transform emptySceneObj = (emptySceneGo != null) ? emptySceneGo.transform : null;
 		if (emptySceneObj != null) {
 			
 			// The loading screen is rendered once into this texture, so the first page that turns
