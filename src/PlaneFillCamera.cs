@@ -11,6 +11,6 @@ public class PlaneFillCamera : MonoBehaviour
 		// Unity's plane is 10 units wide, so orthographic size 5 gives scale 1: ten units, the
 		// full view height.
 		var scaleNormalizer = cam.orthographicSize / 5f; // Normalize plane scale to camera size
-		transform.localScale = new Vector3(scaleNormalizer, 0.1f, scaleNormalizer);
+		transform.localScale = new Vector3(scaleNormalizer * cam.aspect, 0.1f, scaleNormalizer);
 	}
 }
