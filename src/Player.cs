@@ -284,7 +284,7 @@ public static class Player
 //==============================================================================================//
 	public static void RecalculateStats(int _weapon_index, bool no_weapon = false)
 	{
-		AfterWeaponStats = StartingStats;
+		AfterWeaponStats = new CustomItem.Stats(StartingStats);
 		
 		if(!no_weapon){
 			AfterWeaponStats.m_intimidation += CurrentWeapons[_weapon_index].m_ArmorWeaponsDatabase.m_Upgrade[CurrentWeapons[_weapon_index].m_ArmorWeaponsDatabase.m_level].m_Stats.m_intimidation;
@@ -339,55 +339,55 @@ public static class Player
 		// case below reads CurrentWeapons and a missing or null slot is never touched.
 		switch(LatestWeaponType){
 		case CustomItem.WeaponType.Bludgeon_Large:
-			AfterWeaponStats.m_accuracyBats += (StartingStats.m_accuracyBats += 
+			AfterWeaponStats.m_accuracyBats += (
 			                                    CurrentWeapons[_weapon_index].m_ArmorWeaponsDatabase.m_Upgrade[CurrentWeapons[_weapon_index].m_ArmorWeaponsDatabase.m_level].m_Stats.m_accuracyBats);
 			
-			AfterWeaponStats.m_physicalAttackBats += (StartingStats.m_physicalDefenseBat += 
+			AfterWeaponStats.m_physicalAttackBats += (
 			                                         	CurrentWeapons[_weapon_index].m_ArmorWeaponsDatabase.m_Upgrade[CurrentWeapons[_weapon_index].m_ArmorWeaponsDatabase.m_level].m_Stats.m_physicalAttackBats);
 			
-			AfterWeaponStats.m_physicalResistanceBats += (StartingStats.m_physicalResistanceBats += 
+			AfterWeaponStats.m_physicalResistanceBats += (
 			                                        	 CurrentWeapons[_weapon_index].m_ArmorWeaponsDatabase.m_Upgrade[CurrentWeapons[_weapon_index].m_ArmorWeaponsDatabase.m_level].m_Stats.m_physicalResistanceBats);
 			
-			AfterWeaponStats.m_physicalDefenseBat += (StartingStats.m_physicalDefenseBat += 
+			AfterWeaponStats.m_physicalDefenseBat += (
 			                                         	CurrentWeapons[_weapon_index].m_ArmorWeaponsDatabase.m_Upgrade[CurrentWeapons[_weapon_index].m_ArmorWeaponsDatabase.m_level].m_Stats.m_physicalDefenseBat);
 			break;
 		case CustomItem.WeaponType.Bludgeon_Short:
-			AfterWeaponStats.m_accuracyHammers += (StartingStats.m_accuracyHammers += 
+			AfterWeaponStats.m_accuracyHammers += (
 			                                       CurrentWeapons[_weapon_index].m_ArmorWeaponsDatabase.m_Upgrade[CurrentWeapons[_weapon_index].m_ArmorWeaponsDatabase.m_level].m_Stats.m_accuracyHammers);
 			
-			AfterWeaponStats.m_physicalAttackHammers += (StartingStats.m_physicalAttackHammers += 
+			AfterWeaponStats.m_physicalAttackHammers += (
 			                                            CurrentWeapons[_weapon_index].m_ArmorWeaponsDatabase.m_Upgrade[CurrentWeapons[_weapon_index].m_ArmorWeaponsDatabase.m_level].m_Stats.m_physicalAttackHammers);
 			
-			AfterWeaponStats.m_physicalResistanceHammers += (StartingStats.m_physicalResistanceHammers += 
+			AfterWeaponStats.m_physicalResistanceHammers += (
 			                                            	 CurrentWeapons[_weapon_index].m_ArmorWeaponsDatabase.m_Upgrade[CurrentWeapons[_weapon_index].m_ArmorWeaponsDatabase.m_level].m_Stats.m_physicalResistanceHammers);
 			
-			AfterWeaponStats.m_physicalDefenseHammers += (StartingStats.m_physicalDefenseHammers += 
+			AfterWeaponStats.m_physicalDefenseHammers += (
 			                                            CurrentWeapons[_weapon_index].m_ArmorWeaponsDatabase.m_Upgrade[CurrentWeapons[_weapon_index].m_ArmorWeaponsDatabase.m_level].m_Stats.m_physicalDefenseHammers);
 			break;
 		case CustomItem.WeaponType.Sharp_Short:
-			AfterWeaponStats.m_accuracyKnives += (StartingStats.m_accuracyKnives += 
+			AfterWeaponStats.m_accuracyKnives += (
 			                                      CurrentWeapons[_weapon_index].m_ArmorWeaponsDatabase.m_Upgrade[CurrentWeapons[_weapon_index].m_ArmorWeaponsDatabase.m_level].m_Stats.m_accuracyKnives);
 			
-			AfterWeaponStats.m_physicalAttackKnives += (StartingStats.m_physicalAttackKnives += 
+			AfterWeaponStats.m_physicalAttackKnives += (
 			                                           CurrentWeapons[_weapon_index].m_ArmorWeaponsDatabase.m_Upgrade[CurrentWeapons[_weapon_index].m_ArmorWeaponsDatabase.m_level].m_Stats.m_physicalAttackKnives);
 			
-			AfterWeaponStats.m_physicalResistanceKnives += (StartingStats.m_physicalResistanceKnives += 
+			AfterWeaponStats.m_physicalResistanceKnives += (
 			                                           	   CurrentWeapons[_weapon_index].m_ArmorWeaponsDatabase.m_Upgrade[CurrentWeapons[_weapon_index].m_ArmorWeaponsDatabase.m_level].m_Stats.m_physicalResistanceKnives);
 			
-			AfterWeaponStats.m_physicalDefenseKnives += (StartingStats.m_physicalDefenseKnives += 
+			AfterWeaponStats.m_physicalDefenseKnives += (
 			                                           CurrentWeapons[_weapon_index].m_ArmorWeaponsDatabase.m_Upgrade[CurrentWeapons[_weapon_index].m_ArmorWeaponsDatabase.m_level].m_Stats.m_physicalDefenseKnives);
 			break;
 		case CustomItem.WeaponType.Sharp_Large:
-			AfterWeaponStats.m_accuracyBlades += (StartingStats.m_accuracyBlades += 
+			AfterWeaponStats.m_accuracyBlades += (
 			                                      CurrentWeapons[_weapon_index].m_ArmorWeaponsDatabase.m_Upgrade[CurrentWeapons[_weapon_index].m_ArmorWeaponsDatabase.m_level].m_Stats.m_accuracyBlades );
 			
-			AfterWeaponStats.m_physicalAttackBlades += (StartingStats.m_physicalAttackBlades += 
+			AfterWeaponStats.m_physicalAttackBlades += (
 			                                           CurrentWeapons[_weapon_index].m_ArmorWeaponsDatabase.m_Upgrade[CurrentWeapons[_weapon_index].m_ArmorWeaponsDatabase.m_level].m_Stats.m_physicalAttackBlades );
 			
-			AfterWeaponStats.m_physicalResistanceBlades += (StartingStats.m_physicalResistanceBlades += 
+			AfterWeaponStats.m_physicalResistanceBlades += (
 			                                           	   CurrentWeapons[_weapon_index].m_ArmorWeaponsDatabase.m_Upgrade[CurrentWeapons[_weapon_index].m_ArmorWeaponsDatabase.m_level].m_Stats.m_physicalResistanceBlades);
 			
-			AfterWeaponStats.m_physicalDefenseBlades += (StartingStats.m_physicalDefenseBlades += 
+			AfterWeaponStats.m_physicalDefenseBlades += (
 			                                           CurrentWeapons[_weapon_index].m_ArmorWeaponsDatabase.m_Upgrade[CurrentWeapons[_weapon_index].m_ArmorWeaponsDatabase.m_level].m_Stats.m_physicalDefenseBlades);
 			break;
 		// Fist and Kick get no weapon bonus here, which is why an unarmed recalculation can pass
@@ -997,7 +997,7 @@ public static class Player
 			for(int i = 0; i < _itemIds.Length; i++)
 			{
 				_newWeapons[i] = CustomItem.GetWeaponFromId(_itemIds[i]);
-				Debug.Log("ADDING " + _newWeapons[i].name);
+				if(_newWeapons[i] != null) Debug.Log("ADDING " + _newWeapons[i].name);
 			}
 			
 			SetCurrentWeapons(_newWeapons);
