@@ -195,7 +195,8 @@ public class RequestManager : MonoBehaviour
 	public void LogIn()
 	{
 		// Starts a 7-second timeout that calls LogOut. FBLogInCallBack cancels it when the login
-		// response arrives, so the timeout fires only if no response comes back in time.
+		// response arrives, or it is cancelled at once when already logged in, so the timeout
+		// fires only if no response comes back in time.
 		this.Invoke("LogOut", 7.0F);
 		if (!FB.IsLoggedIn) {
 			if(TestConnection())
@@ -204,6 +205,7 @@ public class RequestManager : MonoBehaviour
 				Debug.Log("making log in");
 			}							
 		} else {
+			CancelInvoke("LogOut");
 			OnLoggedIn ();
 		}
 	}
@@ -430,7 +432,7 @@ public class RequestManager : MonoBehaviour
 
 	IEnumerator DownloadPicture()
 	{
-		WWW url = new WWW("https://graph.facebook.com/" + FBPlayerInfo.UserID
+		WWW url = new WWW("https://graph.facebook.com/" + FB.UserId
 			+ "/picture?type=large");
 		FBPlayerInfo.ProfilePic = new Texture2D( 128, 128, TextureFormat.DXT5, false);
 		yield return url;
