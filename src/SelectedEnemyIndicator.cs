@@ -35,8 +35,8 @@ public class SelectedEnemyIndicator : MonoBehaviour
 
     public bool TryDetach(Transform trans)
     {
-        // Throws if nothing was ever selected, since selectedEnemy is still null then.
-        if (selectedEnemy.GetInstanceID() == trans.GetInstanceID())
+        // Returns false if nothing was ever selected, since selectedEnemy is still null then.
+        if (selectedEnemy != null && selectedEnemy.GetInstanceID() == trans.GetInstanceID())
         {
             // Only unparents the ring; selectedEnemy keeps its old value, so HasParent stays true.
             selectedEnemyIndicator.transform.parent = null;
