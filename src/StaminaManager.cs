@@ -87,7 +87,7 @@ public static class StaminaManager
 		{
 			returnTime = DateTimeIntenet.GetNetworkTime ();
 			// Retornó la misma hora que tengo es porque no estoy conectado
-			if (DateTime.Compare (returnTime, DateTime.Now) != 0) {
+			if ((returnTime - DateTime.Now).Duration () > TimeSpan.FromMinutes (1)) {
 				playerCheated = true;
 				// Pela al viajero del tiempo.
 				if (!GameSettingsManager.KarmaTimeTraveler)
