@@ -486,7 +486,7 @@ public class Stats {
 		float ret = 0;
 		var config = GetConfigValues(skill);
 		// EndLevel below StartLevel counts as a zero span. With a zero span the ratio is infinite,
-		// so levels past StartLevel clamp to 1 and levels before it to 0.
+		// so levels past StartLevel clamp to 1 and levels at or before it to 0.
 		float diff = (config.EndLevel - config.StartLevel);
 		diff = (diff < 0) ? 0 : diff;
 			
@@ -494,7 +494,7 @@ public class Stats {
 			var nLvl = (level - config.StartLevel)/diff;
 			
 			// Levels outside the span stay at the ends of the curve.
-			if(nLvl < 0){
+			if(!(nLvl > 0)){
 				nLvl = 0;
 			}else if(nLvl > 1){
 				nLvl = 1;
@@ -568,8 +568,8 @@ public class Stats {
 	}
 
 	/// <summary>
-	/// levels is the absolute target. Raising adds only the missing levels; lowering zeroes param
-	/// and its linked bonuses, then replays from level 1.
+	/// levels is the absolute target. Raising adds only the missing levels; lowering takes param
+	/// to zero, removing the bonuses its levels gave, then replays from level 1.
 	/// </summary>
 	public void ADDParamEditor(string param, int levels){
 		if(levels == this[param]){
@@ -589,9 +589,11 @@ public class Stats {
 		}else{
 			string[] skillsParam = GetSkills(param);
 			var weights = GetWeights(param);	
-			this[param] = 0;
-			foreach(var skill in skillsParam){
-				this["last_"+skill] = 0;
+			while(this[param] > 0){
+				for(int k = 0; k < skillsParam.Length; k++){
+					this["last_"+skillsParam[k]] -= GetAdditionalPoints(skillsParam[k], (int)this[param], weights[k]);
+				}
+				this[param]--;
 			}
 			for(int i = 1 ; i <= levels ;i++){
 				this[param]++;
@@ -794,6 +796,7 @@ public class Stats {
 		last_stealth = (GameSettingsManager.Stealth != -1)? GameSettingsManager.Stealth : last_stealth;
 		last_intimidation = (GameSettingsManager.Intimidation != -1)? GameSettingsManager.Intimidation : last_intimidation;
 		currentStamina = (GameSettingsManager.CurrentStamina != -1)? GameSettingsManager.CurrentStamina : Stamina;
+		currentHealth = (GameSettingsManager.CurrentHealth != -1)? GameSettingsManager.CurrentHealth : currentHealth;
 	
 		// Nothing saved yet, so the file defaults are written out.
 		if(GameSettingsManager.Vitality == -1){
