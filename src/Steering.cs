@@ -146,9 +146,8 @@ public class Steering : MonoBehaviour {
     }
     public Vector3 Seek(Vector3 targetPos) {
         Vector3 steeringVelocity = (targetPos - transform.position).normalized*Agent.speed;
-        // This lerps from a world position toward a velocity difference by the frame time, so the
-        // result mixes a position with a force.
-        return Vector3.Lerp(transform.position, steeringVelocity - Agent.velocity, Time.deltaTime);
+        // The force is the desired velocity minus the current velocity.
+        return steeringVelocity - Agent.velocity;
     }
     public Vector3 Flee(Vector3 targetPos) {
         Vector3 steeringVelocity = (transform.position-targetPos).normalized * Agent.speed;
@@ -183,10 +182,9 @@ public class Steering : MonoBehaviour {
                if (gameObject.GetInstanceID() == agent.gameObject.GetInstanceID()) {
                    continue;
                }
-               // The threshold is a length, not a squared length, yet it is compared with a
-               // squared distance; with the defaults of 15 and a max speed of 4, an agent at speed
-               // 4 gets a box value of 30, so only obstacles closer than about 5.5 units pass.
-               if ((transform.position - agent.transform.position).sqrMagnitude < m_dDBoxLength) {
+               // The threshold is a length, so it is squared before it is compared with the
+               // squared distance.
+               if ((transform.position - agent.transform.position).sqrMagnitude < m_dDBoxLength * m_dDBoxLength) {
                    // Pointing the helper's right axis along the velocity makes local x the
                    // distance ahead and local z the sideways offset, which the tests below rely
                    // on.
@@ -293,12 +291,12 @@ public class Steering : MonoBehaviour {
         Vector3 dAvoidanceForce = new Vector3(0f, 0f, 0f);
 
         if (mostThreatening != null) {
-            dAvoidanceForce.x = dVelocity.x - mostThreatening.transform.position.x;
-            dAvoidanceForce.z = dVelocity.z - mostThreatening.transform.position.z;
+            dAvoidanceForce.x = transform.position.x + dVelocity.x - mostThreatening.transform.position.x;
+            dAvoidanceForce.z = transform.position.z + dVelocity.z - mostThreatening.transform.position.z;
 
             float safeDistance = 5f;
             dAvoidanceForce = dAvoidanceForce.normalized * safeDistance;
-            return transform.position + dAvoidanceForce;
+            return dAvoidanceForce;
         }
         return Vector3.zero;
     }
@@ -328,9 +326,9 @@ public class Steering : MonoBehaviour {
     }
 
     public Vector3 ProjectedPerp(Vector3 origin, Vector3 dirNormal, float radius, bool swapHand) {
-        // With swapHand true the x component keeps its sign and z flips; with it false x flips and
-        // z keeps its sign, so the two results are opposite.
-        Vector3 perp = (swapHand) ? new Vector3(dirNormal.x, 0, -dirNormal.z) : new Vector3(-dirNormal.x, 0, dirNormal.z);
+        // The two hands give the two perpendiculars of the direction in the x-z plane, so the two
+        // results are opposite.
+        Vector3 perp = (swapHand) ? new Vector3(dirNormal.z, 0, -dirNormal.x) : new Vector3(-dirNormal.z, 0, dirNormal.x);
         Vector3 projectedPoint = new Vector3(origin.x+ radius*perp.x,0, origin.z+ radius*perp.z);
         return projectedPoint;
     }
