@@ -854,7 +854,7 @@ public class StoreVigilanteCustomizer : MonoBehaviour {
 				tempSkin = null;
 				lastItems[(int) Player.E_DEFAULTITEM_ID.SKIN_ID] = null;
 			}
-			lastItems[(int) Player.E_DEFAULTITEM_ID.BEARD_ID] = null;
+			lastItems[(int) Player.E_DEFAULTITEM_ID.SKIN_ID] = null;
 			break;
 		case Player.E_DEFAULTITEM_ID.BEARD_ID:
 			lastItems[(int) Player.E_DEFAULTITEM_ID.BEARD_ID] = null;
@@ -1194,7 +1194,8 @@ public class StoreVigilanteCustomizer : MonoBehaviour {
 			}
 			if(a.m_ArmorWeaponsDatabase.m_posType == CustomItem.PositionType.Bottom_Middle) {
 				if(b.m_ArmorWeaponsDatabase.m_posType == CustomItem.PositionType.Bottom ||
-				   b.m_ArmorWeaponsDatabase.m_posType == CustomItem.PositionType.Top_Middle) {
+				   b.m_ArmorWeaponsDatabase.m_posType == CustomItem.PositionType.Top_Middle ||
+				   b.m_ArmorWeaponsDatabase.m_posType == CustomItem.PositionType.Top_Bottom) {
 					return true;
 				}
 			}
