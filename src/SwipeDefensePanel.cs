@@ -179,7 +179,7 @@ public class SwipeDefensePanel : MonoBehaviour
 
         // Reveals one arrow every TimeBeetweenEachButton seconds. ResetValues starts ElapsedTime
         // at that interval, so the first arrow appears on the next frame after it is exceeded.
-        if(ElapsedTime > TimeBeetweenEachButton && ButtonToShow < _swipeButtons.Length)
+        if(ElapsedTime > TimeBeetweenEachButton && ButtonToShow < _swipeQuantity)
         {
             _swipeButtons[ButtonToShow].gameObject.SetActive(true);
 
@@ -291,16 +291,15 @@ public class SwipeDefensePanel : MonoBehaviour
         {
             _enemy = GameManager.s_current.m_BattleActions.m_enemy;
         }
-        // Example: 3 of 5 arrows gives 0.6, an evade. 0.85 falls in no band above 0.8 and below 1,
-        // so it ends in Defense_Fail, the same as 0. If _swipeQuantity is 0 the result is NaN,
-        // which also ends in Defense_Fail.
+        // Example: 3 of 5 arrows gives 0.6, an evade, and 0.85 is an evade too. If _swipeQuantity
+        // is 0 the result is NaN, which ends in Defense_Fail.
         float DefensePercentage = ((float)_currentSwipeButton) / _swipeQuantity;
         if (DefensePercentage > 0 && DefensePercentage <= 0.5f)
         {
             _enemy.DamageToApply = CombatResolutions.ProtectDefense(_enemy);
             _enemy.SetPlayerDefense(ChooseDefencePanel.DefenceType.Defense_Sccs);
         }
-        else if (DefensePercentage > 0.5f && DefensePercentage <= 0.8f)
+        else if (DefensePercentage > 0.5f && DefensePercentage < 1)
         {
             _enemy.DamageToApply = 0;
             _enemy.SetPlayerDefense(ChooseDefencePanel.DefenceType.Evade_Sccs);
@@ -408,7 +407,7 @@ public class SwipeDefensePanel : MonoBehaviour
         SwipeTrail.ShowTrail = true;
         _player = GameManager.s_current.m_BattleActions.m_player;
         _enemy = GameManager.s_current.m_BattleActions.m_enemy;
-        _swipeQuantity = CombatResolutions.ArrowSpawnQuantity(_player, _enemy);
+        _swipeQuantity = Mathf.Min(CombatResolutions.ArrowSpawnQuantity(_player, _enemy), _swipeButtons.Length);
         ResetValues();
 
         if (InitData.DragAllScreen)
