@@ -55,12 +55,16 @@ public class UserControl
                     var info = GameSettingsManager.CreateInitialInfo();
                     Debug.LogWarning("Before user info");
                     // The info record has to be saved before GetUserInfo, or the query would not
-                    // find the new row. If this save fails, neither callback is called.
+                    // find the new row. If this save fails, failureFunc is called.
                     info.SaveAsync().ContinueWith(task =>
                     {
                         if(!task.IsFaulted && task.IsCompleted)
                         {
                             GetUserInfo(successFunc,failureFunc);
+                        }
+                        else
+                        {
+                            failureFunc();
                         }
                     });
                 }
@@ -83,10 +87,12 @@ public class UserControl
                 {
                     //Retrieve info from this account (userId)
                     GameSettingsManager.currentUserName = ParseUser.CurrentUser.Username;
-                    GetUserInfo(successFunc,failureFunc);
-                    // This is called right after GetUserInfo starts its async query, so it does
-                    // not wait for parseInfoToOverride to be set by that query.
-                    GameSettingsManager.OverrideInfoFromParse(false,false); //This might be a bad idea
+                    // The override runs once GetUserInfo's query has set parseInfoToOverride.
+                    GetUserInfo(() =>
+                    {
+                        GameSettingsManager.OverrideInfoFromParse(false,false); //This might be a bad idea
+                        successFunc();
+                    },failureFunc);
                       
                 }
                 else
