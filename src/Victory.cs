@@ -19,7 +19,7 @@ public class Victory : INVState {
 				anim = 2;
 				break;
 			case StateTextType.Positive:
-				anim = 1;
+				anim = 3;
 				break;
 			case StateTextType.Negative:
 				anim = 4;
