@@ -90,7 +90,7 @@ public class WeaponStore : MonoBehaviour
 								// aborts the whole load.
 								itmItem.Unlocked = XmlConvert.ToBoolean (node.FirstChild.Attributes.Item (4).Value);
 								itmItem.Category = Category.Name;
-								itmItem.Version = float.Parse (node.FirstChild.Attributes.Item (5).Value);
+								itmItem.Version = float.Parse (node.FirstChild.Attributes.Item (5).Value, System.Globalization.CultureInfo.InvariantCulture);
 								itmItem.ItemLevel = int.Parse (node.FirstChild.Attributes.Item (6).Value);
 								itmItem.Level = int.Parse (node.FirstChild.Attributes.Item (7).Value);
 								itmItem.Price = int.Parse (node.FirstChild.Attributes.Item (8).Value);
