@@ -26,6 +26,12 @@ public class ItemInventory : MonoBehaviour
         }
     }
 
+    void OnDestroy()
+    {
+        PanelEvent.buyComsumable -= onBuyConsumable;
+        PanelEvent.buyTool -= onBuyTool;
+    }
+
     void createDatabase()
     {
         Consumable[] ItemsDatabase = new Consumable[3];

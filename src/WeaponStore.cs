@@ -323,6 +323,17 @@ public class WeaponStore : MonoBehaviour
 				Debug.Log (Application.internetReachability);
 
 		}
+
+		void OnDestroy ()
+		{
+				PanelEvent.changeItem -= onChangeItem;
+				PanelEvent.changeCategory -= onChangeCategory;
+				PanelEvent.equipItem -= onEquipItem;
+				PanelEvent.buyItem -= onBuyItem;
+				PanelEvent.upgradeEquipment -= onUpgradeItem;
+				PanelEvent.saleItem -= onSaleItem;
+				PanelEvent.weaponPanelSetUp -= onWeaponPanelSetUp;
+		}
 	
 	
 		/// <summary>
