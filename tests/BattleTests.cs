@@ -167,6 +167,7 @@ public class BattleTests : HostTest
     }
 
     // A double punch (Punch2 or Punch4) hits twice, each hit half the damage: the enemy loses all of it.
+    // The damage is the attack (10) plus the attack times its ratio to the enemy's resistance (11) over 10.
     [Fact]
     public void ADoublePunchDealsItsWholeDamage()
     {
@@ -178,6 +179,7 @@ public class BattleTests : HostTest
         Cmd("click ChooseAttack/Go");
         Assert.True(Until(() => State == "Action_Defend", 10f), State);
         Assert.Equal(2, player.NumberOfHits);
+        Assert.Equal(10f + 10f * (10f / 11f / 10f), player.DamageToApply, 3);
         Assert.Equal(30f - player.DamageToApply, EnemyHealth, 3);
         NoExceptions();
     }
@@ -204,6 +206,35 @@ public class BattleTests : HostTest
         Swipe(false);
         Assert.True(Until(() => Player.CurrentHealth < 100f, 5f));
         Assert.Equal("BAD", Object.FindObjectsOfType<UILabel>().Single(l => l.name == "Bad").text);
+        NoExceptions();
+    }
+
+    // Confrontation03's enemy sends seven arrows: six of seven swiped well is still an evade.
+    [Fact]
+    public void SwipingAllButTheLastArrowStillAvoidsTheBlow()
+    {
+        DefendAgainst("confrontation03");
+        var battle = GameManager.s_current.m_BattleActions;
+        int arrows = CombatResolutions.ArrowSpawnQuantity(battle.m_player, battle.m_enemy);
+        for (int i = 0; i < arrows; i++)
+        {
+            Assert.True(Until(() => GameObject.Find("Arrow") != null, 2f), "arrow " + i);
+            Swipe(i < arrows - 1);
+        }
+        Assert.True(Until(() => State == "Action_Second_Defend", 10f), State);
+        Assert.Equal(100f, Player.CurrentHealth);
+        NoExceptions();
+    }
+
+    // The enemy's attack waits 5 seconds for the defence's Go, then the defence starts on its own.
+    [Fact]
+    public void AnUnansweredDefendOptionRunsOutAndTheArrowsShow()
+    {
+        PickBattle("confrontation03");
+        OpenPuzzle();
+        Cmd("click ChooseAttack/Go");
+        Assert.True(Until(() => State == "Action_Defend" && Ready("Option_Go"), 10f));
+        Assert.True(Until(() => GameObject.Find("Arrow") != null, 10f), State);
         NoExceptions();
     }
 
@@ -322,6 +353,19 @@ public class BattleTests : HostTest
 
         Cmd("click Option_Exit");
         Assert.True(Until(() => LoadScene.m_Confrotation.m_strName == "confrontation02" && State == "Action_Arrive", 20f));
+        NoExceptions();
+    }
+
+    [Fact]
+    public void AWonFightIsSavedAmongTheBattlesFought()
+    {
+        PickBattle("confrontation03");
+        Cmd("click KillTheFuckinVatosButton(Clone)");
+        Assert.True(Until(() => State == "Anim_Victory" && Ready("Option_Exit"), 10f));
+        Cmd("click Option_Exit");
+        Assert.True(Until(() => Application.loadedLevelName == "scn_Lair", 10f));
+        Assert.Equal(1, PlayerPrefs.GetInt("battlesFought"));
+        Assert.Equal(1, PlayerPrefs.GetInt("battlesWon"));
         NoExceptions();
     }
 
