@@ -146,6 +146,15 @@ public class LairTests : LairHostTest
         NoExceptions();
     }
 
+    [Fact]
+    public void HealthComesBackForEveryMinuteOfAnAbsenceLongerThanAnHour()
+    {
+        // 20 when the game was closed seventy minutes ago: 90 at start, and 91 a second in.
+        ToLair("tutorialpart", 10, "lastt_health", 20f, "oldDate", DateTime.Now.AddMinutes(-70).ToString());
+        Assert.Equal("91/100", LabelAt("UI Root/Status/Health").text);
+        NoExceptions();
+    }
+
     [Theory]
     [InlineData(2)]
     [InlineData(0)]

@@ -80,6 +80,18 @@ public class SaveTests : LairHostTest
     }
 
     [Fact]
+    public void AFinishedFirstSeasonStaysFinishedThroughASave()
+    {
+        Engine.Reset(SaveDir);
+        PlayerPrefs.SetInt("finishedFirstSeason", 1);
+        PlayerPrefs.Save();
+        Boot();
+        Engine.Pause(true);
+        Assert.Equal(1, PlayerPrefs.GetInt("finishedFirstSeason"));
+        NoExceptions();
+    }
+
+    [Fact]
     public void CloudProgressComesBackAfterLogoutAndResetAll()
     {
         // A player who has won mission 1 and is past the lair tutorial logs in with Facebook.
@@ -115,6 +127,24 @@ public class SaveTests : LairHostTest
         Assert.Equal(1, PlayerPrefs.GetInt("likedNVPage"));
         Assert.Equal(1, new GameSettingsManager.ConfrontationStatus(1, 0).FinishCount);
         Assert.Equal(5, GameSettingsManager.TutorialSection);
+        NoExceptions();
+    }
+
+    [Fact]
+    public void AFacebookLoginRestoresANewCloudRowThatHasNoComicsYet()
+    {
+        // The row as CreateInitialInfo starts it for this Facebook player, before any upload.
+        Boot();
+        Engine.RunOnLoop(() =>
+        {
+            GameSettingsManager.currentUserName = FB.LocalUserId;
+            GameSettingsManager.CreateInitialInfo();
+        });
+        Assert.Equal("", CloudRow().Get<string>("unlockedComics"));
+        Cmd("click FacebookLogin_Button");
+        Engine.Run(1f);
+        Assert.NotNull(Object.FindObjectOfType<LoadScene>());
+        Assert.NotEqual("", CloudRow().Get<string>("unlockedComics"));
         NoExceptions();
     }
 
