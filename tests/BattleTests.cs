@@ -1,4 +1,4 @@
-// The confrontation (issue 9): a guest game's first fight from the main menu, through the host's
+// The confrontation: a guest game's first fight from the main menu, through the host's
 // scn_LoadScene, the street and scn_Managers: choosing the enemy, the attack puzzle and its hit, the
 // enemy's attack and the swipe defence, items and grenades, waves, victory, defeat and the way out,
 // the tutorial blocks, the debug instant win and the debug confrontation picker.

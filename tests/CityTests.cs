@@ -1,4 +1,4 @@
-// The city view (issue 7): mission selection and Go with its refusals, the level-up screen, the radio
+// The city view: mission selection and Go with its refusals, the level-up screen, the radio
 // and a whole cellphone conversation, through the host's scn_Cityview.
 using System.Linq;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Story comics, the comic gallery and the credits (issue 8), through the host's comic page scenes,
+// Story comics, the comic gallery and the credits, through the host's comic page scenes,
 // scn_ComicViewer and scn_Credits.
 using UnityEngine;
 using Xunit;

@@ -1,4 +1,4 @@
-// The lair (issue 6): hub and tutorial, skills and the paid respec, records, health and stamina, level-up.
+// The lair: hub and tutorial, skills and the paid respec, records, health and stamina, level-up.
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// The start and the main menu's jobs through the host's scn_MainMenu (issues 4 and 5): boot and save,
+// The start and the main menu's jobs through the host's scn_MainMenu: boot and save,
 // new game / continue, guest play, sign-up, Facebook login, password recovery, log out, reset all,
 // options and the language of the labels.
 using System.IO;

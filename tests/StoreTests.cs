@@ -1,4 +1,4 @@
-// The stores (issue 10): packs and grenades, outfit and weapons, currency purchase and exchange, the reward
+// The stores: packs and grenades, outfit and weapons, currency purchase and exchange, the reward
 // video, the cheats and the legacy XML weapon store.
 using System.IO;
 using System.Linq;
