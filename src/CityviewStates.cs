@@ -22,8 +22,8 @@ public class CityviewStates : ScriptableObject{
 		root.AddNode(CityStates.EXIT); //9
 
 		
-		// DEFAULT only leaves by level up, challenge, rotate or radio; it is never the initial
-		// node, so it is reached only if something else selects it.
+		// DEFAULT only leaves by level up, challenge, rotate or radio; CityviewManager.Start selects
+		// it once a frame after Awake, and no link leads back to it.
 		root[CityStates.DEFAULT].Link( CityEvents.EVENT_LEVELUP , root[ CityStates.ACTION_LEVELUP ]);
 		root[CityStates.DEFAULT].Link( CityEvents.EVENT_CHALLENGE , root[ CityStates.ACTION_CHALLENGE ]);
 		root[CityStates.DEFAULT].Link( CityEvents.EVENT_ROTATECITY , root[ CityStates.ACTION_ROTATECITY ]);
@@ -56,8 +56,7 @@ public class CityviewStates : ScriptableObject{
 		root[CityStates.ACTION_VIEWCONFRONTATION].Link( CityEvents.EVENT_TOUCHCITY , root[ CityStates.ACTION_TOUCHCITY ]);
 		root[CityStates.ACTION_VIEWCONFRONTATION].Link( CityEvents.EVENT_EXIT , root[ CityStates.EXIT ]);
 
-		// The screen starts in TOUCHCITY, not DEFAULT, so the first accepted events are the ones
-		// linked from TOUCHCITY.
+		// The screen starts in TOUCHCITY until CityviewManager.Start selects DEFAULT.
 		root.SetInitialNode(CityStates.ACTION_TOUCHCITY);
 		
 		return root;
