@@ -178,8 +178,7 @@ public class Mission
     
       for (int i = 0; i <= m_lstConfrontations.Count; ++i)
       {
-        int candidate = i;
-        if (!m_lstConfrontations.Exists(c => c.m_nID == candidate))
+        if (!m_lstConfrontations.Exists(c => c.m_nID == i))
           return i;
       }
 
