@@ -357,19 +357,6 @@ public class BattleTests : HostTest
     }
 
     [Fact]
-    public void AWonFightIsSavedAmongTheBattlesFought()
-    {
-        PickBattle("confrontation03");
-        Cmd("click KillTheFuckinVatosButton(Clone)");
-        Assert.True(Until(() => State == "Anim_Victory" && Ready("Option_Exit"), 10f));
-        Cmd("click Option_Exit");
-        Assert.True(Until(() => Application.loadedLevelName == "scn_Lair", 10f));
-        Assert.Equal(1, PlayerPrefs.GetInt("battlesFought"));
-        Assert.Equal(1, PlayerPrefs.GetInt("battlesWon"));
-        NoExceptions();
-    }
-
-    [Fact]
     public void LosingAFightOfMissionOneReplaysIt()
     {
         PickBattle("confrontation03", () => Player.CurrentHealth = 10f);
@@ -402,6 +389,9 @@ public class BattleTests : HostTest
         Assert.Equal(2, PlayerPrefs.GetInt("radio_mission"));
         Cmd("click Option_Exit");
         Assert.True(Until(() => Application.loadedLevelName == "scn_Lair", 10f));
+        // The way out saves the win among the battles fought.
+        Assert.Equal(1, PlayerPrefs.GetInt("battlesFought"));
+        Assert.Equal(1, PlayerPrefs.GetInt("battlesWon"));
         NoExceptions();
     }
 
