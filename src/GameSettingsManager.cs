@@ -567,7 +567,7 @@ public class GameSettingsManager : MonoBehaviour {
 
         userInfo[MONEY_SPENT] = 0;
         userInfo[BATTLES_FOUGHT] = 0;
-        userInfo[BATTLES_FOUGHT] = 0;
+        userInfo[BATTLES_LOST] = 0;
         userInfo[BATTLES_WON] = 0;
         userInfo[CURRENT_LEVEL] = 1;
         userInfo[CURRENT_EXPERIENCE] = 0;
@@ -695,7 +695,7 @@ public class GameSettingsManager : MonoBehaviour {
 
         userInfo[MONEY_SPENT] = totalMoneySpent;
         userInfo[BATTLES_FOUGHT] = battlesFought;
-        userInfo[BATTLES_FOUGHT] = battlesLost;
+        userInfo[BATTLES_LOST] = battlesLost;
         userInfo[BATTLES_WON] = battlesWon;
         userInfo[CURRENT_LEVEL] = parsePlayerLevel;
         userInfo[CURRENT_EXPERIENCE] = parseExperience;
@@ -889,7 +889,8 @@ public class GameSettingsManager : MonoBehaviour {
 
         totalMoneySpent = userInfo.Get<int>(MONEY_SPENT);
         battlesFought = userInfo.Get<int>(BATTLES_FOUGHT);
-        battlesLost = userInfo.Get<int>(BATTLES_FOUGHT);
+        // A row uploaded before the lost count had its own key holds it under BATTLES_FOUGHT.
+        battlesLost = userInfo.ContainsKey(BATTLES_LOST) ? userInfo.Get<int>(BATTLES_LOST) : userInfo.Get<int>(BATTLES_FOUGHT);
         battlesWon = userInfo.Get<int>(BATTLES_WON);
         parsePlayerLevel = userInfo.Get<int>(CURRENT_LEVEL);
         parseExperience = userInfo.Get<int>(CURRENT_EXPERIENCE);

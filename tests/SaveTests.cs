@@ -108,12 +108,16 @@ public class SaveTests : LairHostTest
         Cmd("click FacebookLike_Button");
         Engine.RunOnLoop(() => Player.BuyConsumable(ConsumableBuyButton.ItemType.Health, DataCombatItems.CombatItemsType.Individual_Distraction, 0, 2));
         int packs = DataCombatItems.current.m_HealthPacks;
+        PlayerPrefs.SetInt("battlesFought", GameSettingsManager.battlesFought = 3);
+        PlayerPrefs.SetInt("battlesLost", GameSettingsManager.battlesLost = 1);
         Cmd("click MainMenuButton");
         Engine.Run(1f);
         Cmd("click Logout_Button");
         Engine.Run(0.5f);
         Assert.Null(ParseUser.CurrentUser);
         Assert.Equal(packs, CloudRow().Get<int>("healthpacks"));
+        Assert.Equal(3, CloudRow().Get<int>("battlesFought"));
+        Assert.Equal(1, CloudRow().Get<int>("battlesLost"));
 
         Cmd("click ResetAll_Button");
         Assert.Equal(0, Player.GetSoftCurrency());
@@ -127,6 +131,8 @@ public class SaveTests : LairHostTest
         Assert.Equal(1, PlayerPrefs.GetInt("likedNVPage"));
         Assert.Equal(1, new GameSettingsManager.ConfrontationStatus(1, 0).FinishCount);
         Assert.Equal(5, GameSettingsManager.TutorialSection);
+        Assert.Equal(3, GameSettingsManager.battlesFought);
+        Assert.Equal(1, GameSettingsManager.battlesLost);
         NoExceptions();
     }
 

@@ -137,6 +137,8 @@ namespace Parse
             }
         }
 
+        public bool ContainsKey(string key) => data.ContainsKey(key);
+
         public T Get<T>(string key)
         {
             object value = data[key];
