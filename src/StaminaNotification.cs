@@ -101,18 +101,18 @@ public class StaminaNotification : MonoBehaviour {
 			// m_MyConsumables is still null and the price check below will throw.
 			Start();
 		}
-		// If player has a pack of stamina use it
-		if( DataCombatItems.current.m_StaminaPacks > 0 )
+		// If player has a pack of stamina (of health for the health prompt) use it
+		if( (isHealth ? DataCombatItems.current.m_HealthPacks : DataCombatItems.current.m_StaminaPacks) > 0 )
 		{
 			m_MyState = State.Use;
 			m_NotificationInfo.text = m_notificacion1;
 		}
 		// If you have softcurrency to buy new packs now
-		else if( Player.GetSoftCurrency() >= m_MyConsumables.m_RecoveryConsumables.m_Stamina.m_PriceSinglePack )
+		else if( Player.GetSoftCurrency() >= (isHealth ? m_MyConsumables.m_RecoveryConsumables.m_Health : m_MyConsumables.m_RecoveryConsumables.m_Stamina).m_PriceSinglePack )
 		{
 			m_MyState = State.BuyNow;
             // The price sits between two translated fragments, for example "text1 50 text2".
-            m_NotificationInfo.text = m_notificacion2 + " " + m_MyConsumables.m_RecoveryConsumables.m_Stamina.m_PriceSinglePack.ToString() + " " + m_notificacion3;
+            m_NotificationInfo.text = m_notificacion2 + " " + (isHealth ? m_MyConsumables.m_RecoveryConsumables.m_Health : m_MyConsumables.m_RecoveryConsumables.m_Stamina).m_PriceSinglePack.ToString() + " " + m_notificacion3;
 		}
 		// Needs more softcurrency
 		else

@@ -86,6 +86,24 @@ public class CityTests : HostTest
     }
 
     [Fact]
+    public void TheHealthNoticeCountsHealthPacksAndSellsOneAtItsPrice()
+    {
+        ReachCity();
+        Player.CurrentHealth = 10;
+        DataCombatItems.current.m_HealthPacks = 0;
+        DataCombatItems.current.m_StaminaPacks = 1;
+        Player.GiveSoftCurrency(100);
+        int bills = Player.GetSoftCurrency();
+        Cmd("click IconComplete(Clone)");
+        Assert.Equal("Buy a health pack for 20 bills?", LabelAt("HealthNotification/Info").text);
+        Cmd("click HealthGo");
+        Assert.Equal(bills - 20, Player.GetSoftCurrency());
+        Assert.True(Player.CurrentHealth >= 30);
+        Assert.Equal(1, DataCombatItems.current.m_StaminaPacks);
+        NoExceptions();
+    }
+
+    [Fact]
     public void WithNoPackAndNoBillsTheStaminaNoticeSendsToTheStore()
     {
         ReachCity();
