@@ -35,14 +35,12 @@ public class ResetSkillsBtn : MonoBehaviour
 		
 		if(Player.GetHardCurrency() >= 10)
 		{
-			// The 10 hard currency is taken before the reset is tried; if ResetAllStatsToFirstConf
-			// returns false, the method returns with the currency already spent.
-			Player.RemoveHardCurrency(10);
-			
+			// The 10 hard currency is taken only once the reset has succeeded.
 			if(!Stats.current.ResetAllStatsToFirstConf())
 			{
 				return;
 			}
+			Player.RemoveHardCurrency(10);
 			// Restores the full allowance, e.g. level 4 gives (4 - 1) * 3 = 9 points.
 			GameSettingsManager.AvailableSkillPoints = (Player.GetPlayerLevel() - 1) * 3;
 			SkillAddButton.Reset();
