@@ -257,9 +257,13 @@ public class UserControl
         waitingFailureCallback = null;
     }
 
+    // Failed friends requests retried since the last GetFriends.
+    private static int friendsRetries;
+
     public static void GetFriends()
     {
         Util.Log("GetFriends()");
+        friendsRetries = 0;
         // Asks for the user's own id and first name plus up to 100 friends, each with first_name
         // and id.
         FB.API("/me?fields=id,first_name,friends.limit(100).fields(first_name,id)", HttpMethod.GET, FriendsCallback);
@@ -295,8 +299,9 @@ public class UserControl
         if (result.Error != null)
         {
             Util.LogError(result.Error);
-            // Let's just try again
-            FB.API("/me?fields=id,first_name,friends.limit(100).fields(first_name,id)", HttpMethod.GET, FriendsCallback);
+            // Let's just try again, three times at most
+            if (friendsRetries++ < 3)
+                FB.API("/me?fields=id,first_name,friends.limit(100).fields(first_name,id)", HttpMethod.GET, FriendsCallback);
             return;
         }
 
